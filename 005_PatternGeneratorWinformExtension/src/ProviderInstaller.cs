@@ -1,0 +1,36 @@
+using System;
+using System.ComponentModel;
+
+namespace PatternGenerator.WinformExtensions
+{
+	/// <summary>
+	/// Puts a DynamicCustomTypeDescriptor in front of one object, so TypeDescriptor and the
+	/// PropertyGrid see its CustomPropertyDescriptors.
+	/// </summary>
+	public static class ProviderInstaller
+	{
+		public static DynamicCustomTypeDescriptor Install(object instance)
+		{
+			TypeDescriptionProvider parentProvider = TypeDescriptor.GetProvider(instance);
+			DynamicCustomTypeDescriptor descriptor = new DynamicCustomTypeDescriptor(parentProvider.GetTypeDescriptor(instance));
+			TypeDescriptor.AddProvider(new DynamicTypeDescriptionProvider(parentProvider, descriptor), instance);
+			return descriptor;
+		}
+
+		class DynamicTypeDescriptionProvider : TypeDescriptionProvider
+		{
+			DynamicCustomTypeDescriptor m_Descriptor;
+
+			public DynamicTypeDescriptionProvider(TypeDescriptionProvider parent, DynamicCustomTypeDescriptor descriptor)
+				: base(parent)
+			{
+				m_Descriptor = descriptor;
+			}
+
+			public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance)
+			{
+				return m_Descriptor;
+			}
+		}
+	}
+}

@@ -63,12 +63,12 @@ namespace PatternGenerator.WinformExtensions
 		}
 		public override bool Equals(object obj)
 		{
-			if ( ! (obj is ClassResourceAttribute) )
+			if ( ! (obj is EnumResourceAttribute) )
 			{
 				return false;
 			}
 
-			ClassResourceAttribute val = obj as ClassResourceAttribute;
+			EnumResourceAttribute val = obj as EnumResourceAttribute;
             if ( string.Compare(BaseName, val.BaseName,true) == 0 &&
 				string.Compare(AssemblyFullName,val.AssemblyFullName,true)==0)
 			{
@@ -84,8 +84,8 @@ namespace PatternGenerator.WinformExtensions
 			if ( obj == null ) 
 				return false;
 
-			if ( obj is ClassResourceAttribute )
-				return ((((ClassResourceAttribute)obj).GetHashCode() & GetHashCode())
+			if ( obj is EnumResourceAttribute )
+				return ((((EnumResourceAttribute)obj).GetHashCode() & GetHashCode())
 					== GetHashCode());
 			return false;
 

@@ -106,8 +106,7 @@ namespace PatternGenerator.WinformExtensions
             strValueMustBeGreaterThan = resources.GetString("NortaZaStrings_ValueMustBeGreaterThan", culture);
             strValueMustBeUInt32 = resources.GetString("NortaZaStrings_ValueMustBeUInt32", culture);
             strValueMustBeInt32 = resources.GetString("NortaZaStrings_ValueMustBeInt32", culture);
-            // This reads the Int32 message key, so the PNG text gets the Int32 wording.
-            strSupportOnly32BitPng = resources.GetString("NortaZaStrings_ValueMustBeInt32", culture);
+            strSupportOnly32BitPng = resources.GetString("NortaZaStrings_SupportOnly32BitPng", culture);
             strCloseTabConfirmation = resources.GetString("NortaZaStrings_CloseTabConfirmation", culture);
             strConfirmClose = resources.GetString("NortaZaStrings_ConfirmClose", culture);
         }

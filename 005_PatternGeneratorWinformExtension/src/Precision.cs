@@ -14,7 +14,9 @@ namespace PatternGenerator.WinformExtensions
         public  enum DisplayUnits
         {
             Millimeter = 0,
-            Inches = 1
+            Inches = 1,
+            Metric = Millimeter,
+            Imperial = Inches
         };
 
         public const int NbDigitMetric = 1;

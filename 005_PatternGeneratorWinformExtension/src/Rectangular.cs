@@ -90,6 +90,17 @@ namespace PatternGenerator.WinformExtensions
             }
         }
 
+        /// <summary>
+        /// As Calcul.Intersect2D; overlapX and overlapY receive the size of the area common to
+        /// both rectangles. It is a method of the class because the Calcul extension of the same
+        /// name takes out parameters, and C# cannot tell the two apart.
+        /// </summary>
+        public bool Intersect2D(Rectangular other, ref double overlapX, ref double overlapY, double precision)
+        {
+            return Calcul.Intersect2D(centerX, centerY, lx, ly, other.centerX, other.centerY, other.lx, other.ly,
+                ref overlapX, ref overlapY, precision, 0, 0, 0, 0, 0, 0);
+        }
+
         public override string ToString()
         {
             return String.Format("Cx={0}, Cy={1}, o={2}, lx={3}, ly={4})", centerX, centerY, orientation, lx, ly);

@@ -16,6 +16,15 @@ namespace PatternGenerator.WinformExtensions
         public const int maxXHigher = 1;
         public const int minYHigher = 2;
         public const int maxYHigher = 3;
+
+        /// <summary>
+        /// The same modes by what comes first once sorted: the left-most or the bottom-most center.
+        /// </summary>
+        public class ComparisonMode
+        {
+            public const int BY_LEFT_POSITION = maxXHigher;
+            public const int BY_BOTTOM_POSITION = maxYHigher;
+        }
         
         public int CompareMode { get; set; }
 

@@ -310,6 +310,7 @@ namespace PatternGenerator.WinformExtensions
                 control.MouseDown -= new MouseEventHandler(OnControlMouseDown);
                 control.MouseUp -= new MouseEventHandler(OnControlMouseUp);
                 control.MouseDoubleClick -= new MouseEventHandler(OnControlMouseDoubleClick);
+                control.PreviewKeyDown -= new PreviewKeyDownEventHandler(OnControlPreviewKeyDown);
                 control.KeyDown -= new KeyEventHandler(OnControlKeyDown);
                 control.KeyUp -= new KeyEventHandler(OnControlKeyUp);
             }
@@ -1486,18 +1487,12 @@ namespace PatternGenerator.WinformExtensions
                     {
                         if (item.MoveEnabled == true)
                         {
-                            if (item.MoveEnabledX == false)
+                            double itemDeltaX = (item.MoveEnabledX == false) ? 0 : moveDeltaX;
+                            double itemDeltaY = (item.MoveEnabledY == false) ? 0 : moveDeltaY;
+                            if (itemDeltaX != 0 || itemDeltaY != 0)
                             {
-                                moveDeltaX = 0;
-                            }
-                            if (item.MoveEnabledY == false)
-                            {
-                                moveDeltaY = 0;
-                            }
-                            if (moveDeltaX != 0 || moveDeltaY != 0)
-                            {
-                                item.CenterPositionX += moveDeltaX;
-                                item.CenterPositionY += moveDeltaY;
+                                item.CenterPositionX += itemDeltaX;
+                                item.CenterPositionY += itemDeltaY;
                                 listItemMoved.Add(item);
                                 bDoMove = true;
                             }
@@ -1848,18 +1843,12 @@ namespace PatternGenerator.WinformExtensions
                         {
                             if (item.MoveEnabled == true)
                             {
-                                if (item.MoveEnabledX == false)
+                                double itemDeltaX = (item.MoveEnabledX == false) ? 0 : box.ValueX;
+                                double itemDeltaY = (item.MoveEnabledY == false) ? 0 : box.ValueY;
+                                if (itemDeltaX != 0 || itemDeltaY != 0)
                                 {
-                                    box.ValueX = 0;
-                                }
-                                if (item.MoveEnabledY == false)
-                                {
-                                    box.ValueY = 0;
-                                }
-                                if (box.ValueX != 0 || box.ValueY != 0)
-                                {
-                                    item.CenterPositionX += box.ValueX;
-                                    item.CenterPositionY += box.ValueY;
+                                    item.CenterPositionX += itemDeltaX;
+                                    item.CenterPositionY += itemDeltaY;
                                     movedItems.Add(item);
                                     bItemModified = true;
                                 }

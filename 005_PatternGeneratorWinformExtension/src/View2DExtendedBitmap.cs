@@ -1,0 +1,44 @@
+using System;
+
+namespace PatternGenerator.WinformExtensions
+{
+    /// <summary>
+    /// A View2D that draws its context into an ExtendedBitmap instead of a control, for still
+    /// images. The bitmap's size is the view port.
+    /// </summary>
+    public class View2DExtendedBitmap : View2D
+    {
+        private ExtendedBitmap extendedBitmap = null;
+
+        public void AttachToExtendedBitmap(ExtendedBitmap extendedBitmap)
+        {
+            this.extendedBitmap = extendedBitmap;
+            NbPixelLeftToRight = extendedBitmap.Bitmap.Width;
+            NbPixelTopBottom = extendedBitmap.Bitmap.Height;
+        }
+
+        /// <summary>
+        /// With adjustScaleToFitItems the items fill the bitmap, without border. Attach the bitmap
+        /// first, since the fit uses its size.
+        /// </summary>
+        public void LoadContext(View2DContext view2DContext, bool adjustScaleToFitItems)
+        {
+            LoadContext(view2DContext, adjustScaleToFitItems, 0);
+        }
+
+        /// <summary>
+        /// Draws the context on the bitmap's Graphics, over what the bitmap already holds.
+        /// </summary>
+        public void UpdateExtendedBitmap()
+        {
+            if (extendedBitmap != null && context != null)
+            {
+                if (context.NeedUpdate())
+                {
+                    context.Update();
+                }
+                Paint(extendedBitmap.Graphics, 0, _drawFont, _drawBrush);
+            }
+        }
+    }
+}

@@ -126,7 +126,7 @@ namespace PatternGenerator.View2DItems
 					double worldY = 0;
 					bool bHitGripper = false;
 					
-					this.ScreenToWorldCoordinates(e.X, e.Y, out worldX, out worldY);
+					this.ScreenToWorldCoordinates(e.X, e.Y, ref worldX, ref worldY);
 					View2DItem hitItemGripper = this.GetCursorHitItem(worldX, worldY);
 					View2DItem hitItemSqueleton = null;
 					

@@ -1333,6 +1333,7 @@ namespace PatternGenerator.WinformExtensions
 					}
 					if (copiedBoundaryPoint3 == 1)
 					{
+						coord.x -= topOverlap;
 					}
 					else if (copiedBoundaryPoint3 == 2)
 					{
@@ -1431,16 +1432,16 @@ namespace PatternGenerator.WinformExtensions
 
 					if (copiedBoundaryPoint2 == 1)
 					{
-						coord.y -= airGapX;
+						coord.y += airGapX;
 					}
 					else if (copiedBoundaryPoint2 == 2)
 					{
-						coord.x += airGapY;
+						coord.x -= airGapY;
 					}
 
 					if (copiedBoundaryPoint3 == 1)
 					{
-						coord.x -= topOverlap;
+						coord.y -= topOverlap;
 					}
 					else if (copiedBoundaryPoint3 == 2)
 					{
@@ -1448,7 +1449,7 @@ namespace PatternGenerator.WinformExtensions
 					}
 					else if (copiedBoundaryPoint3 == 3)
 					{
-						coord.y += sidesOverlap;
+						coord.x += sidesOverlap;
 					}
 				}
 				else if (copiedBoundaryPoint == Right)
@@ -1490,6 +1491,14 @@ namespace PatternGenerator.WinformExtensions
 					{
 						coord.x += airGapY;
 					}
+					if (copiedBoundaryPoint3 == 1)
+					{
+						coord.y -= topOverlap;
+					}
+					else if (copiedBoundaryPoint3 == 3)
+					{
+						coord.x -= sidesOverlap;
+					}
 				}
 				else if (copiedBoundaryPoint == Bottom)
 				{
@@ -1527,6 +1536,14 @@ namespace PatternGenerator.WinformExtensions
 					else if (copiedBoundaryPoint2 == 2)
 					{
 						coord.x += airGapY;
+					}
+					if (copiedBoundaryPoint3 == 2)
+					{
+						coord.y += bottomOverlap;
+					}
+					else if (copiedBoundaryPoint3 == 3)
+					{
+						coord.x -= sidesOverlap;
 					}
 				}
 				else if (copiedBoundaryPoint == Left)
@@ -1574,11 +1591,11 @@ namespace PatternGenerator.WinformExtensions
 					}
 					else if (copiedBoundaryPoint3 == 2)
 					{
-						coord.x += bottomOverlap;
+						coord.y += bottomOverlap;
 					}
 					else if (copiedBoundaryPoint3 == 3)
 					{
-						coord.y += sidesOverlap;
+						coord.x += sidesOverlap;
 					}
 				}
 				else if (copiedBoundaryPoint == Top)
@@ -1660,7 +1677,7 @@ namespace PatternGenerator.WinformExtensions
 					}
 					else if (copiedBoundaryPoint3 == 3)
 					{
-						coord.y += sidesOverlap;
+						coord.y -= sidesOverlap;
 					}
 				}
 				else if (copiedBoundaryPoint == BottomLeft)
@@ -1898,7 +1915,7 @@ namespace PatternGenerator.WinformExtensions
 					}
 					else if (copiedBoundaryPoint3 == 3)
 					{
-						coord.x += sidesOverlap;
+						coord.x -= sidesOverlap;
 					}
 				}
 				else if (copiedBoundaryPoint == Top)

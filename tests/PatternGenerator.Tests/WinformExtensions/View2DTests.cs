@@ -104,6 +104,29 @@ namespace PatternGenerator.Tests.WinformExtensions
         }
 
         [Fact]
+        public void DroppedItemSnapsToTheAirGapOfATurnedItem()
+        {
+            View2DItem fixedItem = AddItem(100, 50, 0, 0);
+            View2DItem dropped = AddItem(100, 50, -59, 100);
+            fixedItem.Orientation = 90;
+            fixedItem.AirGapY = 10;
+            dropped.Orientation = 90;
+            fixedItem.SnapEnabled = dropped.SnapEnabled = true;
+            view.LoadContext(context);
+
+            // Turned, the fixed item spans x -25..25 and its gap reaches x = -35 on its left. The
+            // dropped item's right edge (x = -34, at scale 1 world (-59, 100) is at (141, 70)) is
+            // 1 mm from that gap line and 9 mm from the item itself.
+            Mouse("OnMouseDown", MouseButtons.Left, 141, 70);
+            Mouse("OnMouseMove", MouseButtons.Left, 141, 70);
+            Mouse("OnMouseMove", MouseButtons.Left, 141, 70);
+            Mouse("OnMouseUp", MouseButtons.Left, 141, 70);
+
+            Assert.Equal(-60, dropped.CenterPositionX, 6);
+            Assert.Equal(100, dropped.CenterPositionY, 6);
+        }
+
+        [Fact]
         public void ContextMenuAlignsToTheRightClickedItemAndRotatesTheSelection()
         {
             View2DItem a = AddItem(100, 50, 0, 0);

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 
 namespace PatternGenerator.WinformExtensions
 {
@@ -24,6 +25,14 @@ namespace PatternGenerator.WinformExtensions
         public void LoadContext(View2DContext view2DContext, bool adjustScaleToFitItems)
         {
             LoadContext(view2DContext, adjustScaleToFitItems, 0);
+        }
+
+        /// <summary>
+        /// A still image has no cursor or selection rectangle, so the overlay drawn over the items
+        /// on a control (status of the item under the cursor, axis, snap points) is left out.
+        /// </summary>
+        protected override void PaintScreenOriented(Graphics graphics, int OrientationOnScreen, Font drawFont, Brush drawBrush)
+        {
         }
 
         /// <summary>

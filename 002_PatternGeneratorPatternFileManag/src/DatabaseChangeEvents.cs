@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Windows;
-using Microsoft.Seko.PalletEditor;
 
 namespace PatternGenerator.PatternFileManager
 {
@@ -80,10 +79,10 @@ namespace PatternGenerator.PatternFileManager
         public int virtualGripperID;
 
         /// <summary>
-        /// RowID is set to virtualGripperID. The gripperID argument is not stored.
+        /// RowID holds the gripper ID, as for the other gripper sub-tables.
         /// </summary>
         public VirtualGripperTableChangeEvent(DataRowAction action, DataColumn column, int gripperID, int virtualGripperID)
-            : base(action, column, virtualGripperID)
+            : base(action, column, gripperID)
         {
             this.virtualGripperID = virtualGripperID;
         }

@@ -57,7 +57,12 @@ namespace PatternGenerator.PatternFileManager
             /// <summary>
             /// Use Area 3 and 4 on zone
             /// </summary>
-            Set2
+            Set2,
+
+            /// <summary>
+            /// The names the 2D gripper view gives to the sets above
+            /// </summary>
+            Fork = Full, Fork1 = Set1, Fork2 = Set2
         }
 
         /// <summary>
@@ -133,7 +138,18 @@ namespace PatternGenerator.PatternFileManager
             /// <summary>
             /// Bag control
             /// </summary>
-            Bags
+            Bags,
+
+            /// <summary>
+            /// No editor control
+            /// </summary>
+            None = -1,
+
+            /// <summary>
+            /// The names the editors give to the controls above
+            /// </summary>
+            Table = Packages, GripperTable = Grippers, InfeedStation = InfeedStations, BuildStation = BuildStations, DispensingStation = DispenserStations,
+            PatternTable = PatternComponents, Graphic = LayerDesign, Generic = PlaceSequencing, Tree = PalletBuild
         }
 
         /// <summary>
@@ -177,9 +193,22 @@ namespace PatternGenerator.PatternFileManager
             VariableStrokeFork,
 
             /// <summary>
-            /// Bag gripper type
+            /// Bag gripper type: two fork sets, each with its own side wall
             /// </summary>
-            BagGripper
+            BagGripper,
+
+            /// <summary>
+            /// The names the menus, the project explorer, the 2D views and the pattern checks give to
+            /// the types above
+            /// </summary>
+            None = All, Standard = All,
+            Vacuum = SuctionCup, VacuumGripper = SuctionCup, GRIPPER_VACUUM_CUPS = SuctionCup,
+            ClampFixed = ClampFixedEdge, ClampGripperFixedEdge = ClampFixedEdge, MechanicalGripper = ClampFixedEdge, Clamps = ClampFixedEdge, GRIPPER_PNP = ClampFixedEdge,
+            ClampGripperMovingEdge = ClampMovingEdge, MechanicalSideGripper = ClampMovingEdge, ADSA = ClampMovingEdge, GRIPPER_PADDLE_PALLET_FORKS = ClampMovingEdge,
+            FixedForkGripper = FixedFork, ForkGripper = FixedFork, ForksConstantSensor = FixedFork, Forks = FixedFork, GRIPPER_PALLET_FORKS = FixedFork,
+            RetractableForkGripper = RetractableFork, ForkGripperSimple = RetractableFork, ForksVariableSensor = RetractableFork, ForksHalfScrewOpened = RetractableFork, GRIPPER_PALLET_FORKS_V2 = RetractableFork,
+            ForkGripperBidirectionnalFixe = VariableStrokeFork, ForksVariableNoSensor = VariableStrokeFork, ForksScrewOpened = VariableStrokeFork, GRIPPER_PALLET_FORKS_2 = VariableStrokeFork,
+            ForkGripperMultiUnit = BagGripper, ForksMultipleFork1 = BagGripper, ForksCrab = BagGripper, GRIPPER_ROLLER_CYLINDER = BagGripper
         }
 
         /// <summary>
@@ -349,7 +378,19 @@ namespace PatternGenerator.PatternFileManager
             /// <summary>
             /// Bags node
             /// </summary>
-            Bags
+            Bags,
+
+            /// <summary>
+            /// Tool file node
+            /// </summary>
+            ToolFile,
+
+            /// <summary>
+            /// The names the editor, the menus and the explorer's tests give to the nodes above
+            /// </summary>
+            PackageFolder = Packages, BoxPackageFolder = Boxes, PalletPackageFolder = Pallets, SlipsheetPackageFolder = Slipsheets, BoxPackageExtra = Bags,
+            GripperFolder = Grippers, InfeedStation = InfeedStations, BuildStation = BuildStations, DispensingStations = DispenserStations,
+            DispensingStationFolder = DispenserStations, PatternFile = Pattern
         }
 
         /// <summary>
@@ -365,7 +406,12 @@ namespace PatternGenerator.PatternFileManager
             /// <summary>
             /// Weight quantity
             /// </summary>
-            Weight
+            Weight,
+
+            /// <summary>
+            /// The names the package grid gives to the quantities above
+            /// </summary>
+            Length = Dimensions, Mass = Weight
         }
 
         /// <summary>
@@ -391,7 +437,12 @@ namespace PatternGenerator.PatternFileManager
             /// <summary>
             /// Error result type
             /// </summary>
-            Error
+            Error,
+
+            /// <summary>
+            /// The name the pattern editor gives to Warn
+            /// </summary>
+            WARNING = Warn
         }
 
         /// <summary>
@@ -422,7 +473,12 @@ namespace PatternGenerator.PatternFileManager
             /// <summary>
             /// Package of type bag
             /// </summary>
-            Bag = 4
+            Bag = 4,
+
+            /// <summary>
+            /// The names the main form, the editors and the pattern helper give to the types above
+            /// </summary>
+            None = All, BoxExtra = Bag, CustomPallet = Pallet
         }
 
         /// <summary>
@@ -512,6 +568,27 @@ namespace PatternGenerator.PatternFileManager
             /// Pound unit of mass
             /// </summary>
             Pound,
+
+            /// <summary>
+            /// The names the package grid gives to the length units above
+            /// </summary>
+            Metric = Millimeter, Imperial = Inch
+        }
+
+        /// <summary>
+        /// Cell editor mode
+        /// </summary>
+        public enum CellEditorMode : int
+        {
+            /// <summary>
+            /// Edit the components of a cell
+            /// </summary>
+            Edit = 0,
+
+            /// <summary>
+            /// Change the number of stations of a cell
+            /// </summary>
+            ChangeNSS
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using PatternGenerator.Utilities;
 using System;
 using System.Data;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using PatternGenerator.PalletizationDataSetV2;
 using PatternGenerator.WinformExtensions;
 
 namespace PatternGenerator.PatternFileManager

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using PatternGenerator.PalletizationDataSetV2;
-using PatternGenerator.PalletizationDataSetV3;
 using PatternGenerator.WinformExtensions;
 
 namespace PatternGenerator.PatternFileManager

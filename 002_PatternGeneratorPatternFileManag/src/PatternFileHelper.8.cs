@@ -4,10 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using PatternGenerator.PatternDataSet;
 using System.Resources;
-using PatternGeneratorV2.Resources;
-using PatternGeneratorV2.Libraries;
 
 namespace PatternGenerator.PatternFileManager
 {

@@ -6,7 +6,6 @@ using PatternGenerator.WinformExtensions;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 
-using PatternGenerator.PalletizationDataSetV3;
 using System.Data;
 
 namespace PatternGenerator.PatternFileManager {

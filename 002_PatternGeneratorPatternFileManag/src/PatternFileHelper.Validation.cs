@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using PatternGenerator.PalletizationDataSetV2;
-using PatternGenerator.PalletizationDataSetV3;
 using PatternGenerator.WinformExtensions;
 using System.Resources;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using PatternGenerator.PalletizationDataSetV2;
 
 using System.Globalization;
 using System.Resources;
-using PatternGenerator.PalletizationDataSetV3;
 using PatternGenerator.WinformExtensions;
 using System.Linq;
 using System.Threading;

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System.Windows;
-using PatternGenerator.PalletizationDataSetV3;
 using PatternGenerator.WinformExtensions;
 using Point3D = System.Windows.Media.Media3D.Point3D;
 using Vector3D = System.Windows.Media.Media3D.Vector3D;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Globalization;
 using System.Drawing;
 using System.Data;
-using PatternGenerator.PatternFileManager.PalletizationDataSetTableAdapters;
 using PatternGenerator.WinformExtensions;
 
 namespace PatternGenerator.PatternFileManager

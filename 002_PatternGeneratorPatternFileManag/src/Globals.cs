@@ -193,13 +193,14 @@ namespace PatternGenerator.PatternFileManager
             VariableStrokeFork,
 
             /// <summary>
-            /// Bag gripper type: two fork sets, each with its own side wall
+            /// Bag gripper type
             /// </summary>
             BagGripper,
 
             /// <summary>
             /// The names the menus, the project explorer, the 2D views and the pattern checks give to
-            /// the types above
+            /// the types above. 2 and 3 are clamps, 4 to 6 forks (6 of variable stroke), and 7 has two
+            /// fork sets, each with its own side wall.
             /// </summary>
             None = All, Standard = All,
             Vacuum = SuctionCup, VacuumGripper = SuctionCup, GRIPPER_VACUUM_CUPS = SuctionCup,

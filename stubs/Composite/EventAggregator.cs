@@ -1,4 +1,4 @@
-// Stand-in for the event aggregator of Microsoft.Practices.Composite (not served by any registry here): only what ControlsEventAggregator calls.
+// Stand-in for the event aggregator of Microsoft.Practices.Composite (Prism 2; no registry serves it here): only what ControlsEventAggregator calls.
 using System;
 using System.Collections.Generic;
 

@@ -45,7 +45,8 @@ namespace PatternGenerator.PatternFileManager
                 new PackageDataTable(), new GripperDataTable(), new GripAreaDataTable(), new SensorDataTable(),
                 new VirtualGripperDataTable(), new GripperZoneDataTable(), new ZoneGripAreaDataTable(), new ZoneSensorDataTable(),
                 new CellDataTable(), new InfeedStationDataTable(), new BuildStationDataTable(), new PalletDispensingStationDataTable(),
-                new SlipsheetDispensingStationDataTable(), new PatternDataTable(), new DatabaseDataTable()
+                new SlipsheetDispensingStationDataTable(), new PatternDataTable(), new DatabaseDataTable(),
+                new ProjectInformationDataTable()
             });
             // Relations only, with no foreign-key constraints: a zone may name a grip area that is
             // gone (validation reports it), and a gripper or cell is replaced on import by deleting

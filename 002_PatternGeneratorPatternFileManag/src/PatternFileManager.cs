@@ -94,7 +94,6 @@ namespace PatternGenerator.PatternFileManager
                 this.dataSet = value;
                 if (value != null)
                 {
-                    AddProjectInformationTable(value);
                     this.AttachTableEvents(value, true);
                 }
             }
@@ -138,7 +137,6 @@ namespace PatternGenerator.PatternFileManager
         public void InitializeDataset(string filePath, bool projectFile)
         {
             PalletizationDataSet newDataSet = new PalletizationDataSet();
-            AddProjectInformationTable(newDataSet);
             newDataSet.ReadXml(filePath);
             if (projectFile)
             {
@@ -641,14 +639,6 @@ namespace PatternGenerator.PatternFileManager
         #endregion
 
         #region Private
-
-        private static void AddProjectInformationTable(PalletizationDataSet dataSet)
-        {
-            if (dataSet.ProjectInformation == null)
-            {
-                dataSet.Tables.Add(new PalletizationDataSet.ProjectInformationDataTable());
-            }
-        }
 
         /// <summary>
         /// Writes the project settings of the configuration into the data set's one project

@@ -1,0 +1,4 @@
+using Xunit;
+
+// WinForms and GDI+ under Mono are not safe to drive from several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -714,13 +714,13 @@ namespace PatternGenerator.PatternFileManager
                     int nextLine = i + 1;
 
                     // The first entry may be on the same line as the label
-                    if (list[i + 1].Value.Substring(0, 2) != "1=")
+                    if (list[i + 1].Field != "1")
                     {
                         nextLine = i + 2;
                     }
 
-                    // Create a list of each line, starting from nextLine for the number of lines specified in 'capeFile.LoadInfo.iLDTNUM'
-                    List<Line> list2 = list.GetRange(nextLine, capeFile.LoadInfo.iLDTNUM);
+                    // Create a list of each line, starting from nextLine for the number of lines specified in 'capeFile.LoadInfo.iLDBNUM'
+                    List<Line> list2 = list.GetRange(nextLine, capeFile.LoadInfo.iLDBNUM);
                     ParseBoxLocations(list2);
                 }
 

@@ -13,5 +13,10 @@ namespace PatternGenerator.PatternFileManager
         public int CyclePackageId;
         public int GripperZoneId;
         public int CanvasPackageId;
+
+        /// <summary>
+        /// The event codes, also reachable under this class.
+        /// </summary>
+        public class LayerStyleEventType : global::PatternGenerator.PatternFileManager.LayerStyleEventType { }
     }
 }

@@ -34,5 +34,18 @@ namespace PatternGenerator.PatternFileManager
         /// </summary>
         public const int PlacementApproachVectorChanged = 45;
         public const int PlacementGripperZoneActionChanged = 46;
+
+        /// <summary>
+        /// The names PatternFileHelper raises, joined to the codes above. The three without a
+        /// counterpart take the next free code of their subject.
+        /// </summary>
+        public const int Added = LayerStyleAdded, Removed = LayerStyleRemoved, NameChanged = LayerStyleNameChanged, UpdateDataSource = 4;
+        public const int CanvasPackageAdded = LayerStyleCanvasPackageAdded, CanvasPackageRemoved = LayerStyleCanvasPackageRemoved,
+            CanvasPackagePositionChanged = LayerStyleCanvasPackagePositionChanged, CanvasPackageGapChanged = LayerStyleCanvasPackageGapChanged,
+            CanvasPackageOverlapChanged = LayerStyleCanvasPackageOverlapChanged, CanvasAllPackagePositionChanged = 15;
+        public const int LayerStyleEventType_CycleAdded = LayerBuildCycleAdded, LayerStyleEventType_CycleRemoved = LayerBuildCycleRemoved,
+            LayerStyleEventType_CycleGripperVirtualIndexChanged = LayerBuildCycleVirtualGripperChanged,
+            LayerStyleEventType_CyclePackageCountChanged = LayerBuildCyclePackageRemoved, LayerStyleEventType_CyclePackageOrientationChanged = 25,
+            LayerStyleEventType_PointTeachingChanged = PickPositionChanged;
     }
 }

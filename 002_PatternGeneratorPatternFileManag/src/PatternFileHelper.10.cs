@@ -330,6 +330,11 @@ namespace PatternGenerator.PatternFileManager
             SendChangeEvent(InfeedStopperOffsetChangedEvent);
         }
 
+        public void NotifyApproachVectorMagnitudeChanged()
+        {
+            SendChangeEvent(ApproachVectorMagnitudeChangedEvent);
+        }
+
         public void NotifyUserDefinedDataChanged()
         {
             SendChangeEvent(UserDefinedDataChangedEvent);
@@ -387,7 +392,7 @@ namespace PatternGenerator.PatternFileManager
 
         /// <summary>
         /// Case records are grouped into layer styles by consecutive LayerIndex; each group is
-        /// added when the next LayerIndex begins.
+        /// added when the next LayerIndex begins, and the last one after the loop.
         /// </summary>
         public void ImportTopsData(TopsFile topsFile)
         {
@@ -435,6 +440,10 @@ namespace PatternGenerator.PatternFileManager
                         tmpLayerID = tccItem.LayerIndex;
                     }
                 }
+            }
+            if (tmpLayerStyle != null && !LayerStyleExists(tmpLayerStyle))
+            {
+                this.listOfLayerStyles.Add(tmpLayerStyle);
             }
         }
         #endregion

@@ -336,8 +336,7 @@ namespace PatternGenerator.PatternFileManager
                 if (patternInfo.ApproachVectorMagnitude != magnitude)
                 {
                     patternInfo.ApproachVectorMagnitude = magnitude;
-                    // This sends the stopper-offset notice, not a separate approach-vector notice.
-                    NotifyInfeedStopperOffsetChanged();
+                    NotifyApproachVectorMagnitudeChanged();
                     NotifyPatternChanged();
                     return true;
                 }

@@ -316,9 +316,7 @@ namespace PatternGenerator.PatternFileManager
                     {
                         LayerStyleEventArgs evArgs = new LayerStyleEventArgs();
                         evArgs.layerStyleId = layerStyleId;
-                        // idx has been advanced by the renumbering loop above, so this is not
-                        // necessarily the index that was removed.
-                        evArgs.CycleId = idx;
+                        evArgs.CycleId = cycleIndex;
                         evArgs.layerStyleEventType = LayerStyleEventArgs.LayerStyleEventType.LayerStyleEventType_CycleRemoved;
 
                         LayerStyleChanged(this, evArgs);

@@ -585,7 +585,7 @@ namespace PatternGenerator.PatternFileManager
                 Package package0 = new Package();
                 package0.SetPackage(boxPackageRow.PackageID, boxPackageRow.ProductID, (int)boxPackageRow.Type, boxPackageRow.Name,
                     boxPackageRow.LengthX, boxPackageRow.WidthY, boxPackageRow.HeightZ, boxPackageRow.Weight, boxPackageRow.Acceleration, boxPackageRow.Velocity,
-                    (int)boxPackageRow.LabelPosition);
+                    boxPackageRow.LabelPosition);
                 xmlPatternFile.PackagesInfo.Packages.Add(package0);
                 xmlPatternFile.PatternInfo.ProductID = boxPackageRow.ProductID;
                 xmlPatternFile.PatternInfo.ProductName = boxPackageRow.Name;
@@ -595,7 +595,7 @@ namespace PatternGenerator.PatternFileManager
                 Package package1 = new Package();
                 package1.SetPackage(palletPackageRow.PackageID, palletPackageRow.ProductID, (int)palletPackageRow.Type, palletPackageRow.Name,
                     palletPackageRow.LengthX, palletPackageRow.WidthY, palletPackageRow.HeightZ, palletPackageRow.Weight, palletPackageRow.Acceleration, palletPackageRow.Velocity,
-                    (int)palletPackageRow.LabelPosition);
+                    palletPackageRow.LabelPosition);
                 xmlPatternFile.PackagesInfo.Packages.Add(package1);
             }
             if (slipsheetPackageRow1 != null)
@@ -603,7 +603,7 @@ namespace PatternGenerator.PatternFileManager
                 Package package2 = new Package();
                 package2.SetPackage(slipsheetPackageRow1.PackageID, slipsheetPackageRow1.ProductID, (int)slipsheetPackageRow1.Type, slipsheetPackageRow1.Name,
                     slipsheetPackageRow1.LengthX, slipsheetPackageRow1.WidthY, slipsheetPackageRow1.HeightZ, slipsheetPackageRow1.Weight, slipsheetPackageRow1.Acceleration, slipsheetPackageRow1.Velocity,
-                    (int)slipsheetPackageRow1.LabelPosition);
+                    slipsheetPackageRow1.LabelPosition);
                 xmlPatternFile.PackagesInfo.Packages.Add(package2);
             }
             else if(!bToOutputFile)
@@ -617,7 +617,7 @@ namespace PatternGenerator.PatternFileManager
                 Package package3 = new Package();
                 package3.SetPackage(slipsheetPackageRow2.PackageID, slipsheetPackageRow2.ProductID, (int)slipsheetPackageRow2.Type, slipsheetPackageRow2.Name,
                     slipsheetPackageRow2.LengthX, slipsheetPackageRow2.WidthY, slipsheetPackageRow2.HeightZ, slipsheetPackageRow2.Weight, slipsheetPackageRow2.Acceleration, slipsheetPackageRow2.Velocity,
-                    (int)slipsheetPackageRow2.LabelPosition);
+                    slipsheetPackageRow2.LabelPosition);
                 xmlPatternFile.PackagesInfo.Packages.Add(package3);
             }
             // The count is written from the list so it always agrees with the entries written.

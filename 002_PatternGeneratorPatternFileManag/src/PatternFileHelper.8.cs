@@ -11,6 +11,8 @@ using PatternGeneratorV2.Libraries;
 
 namespace PatternGenerator.PatternFileManager
 {
+    using static PatternGenerator.PatternFileManager.Globals;
+
     #region PatternFileHelper
 
     public partial class PatternFileHelper
@@ -885,7 +887,7 @@ namespace PatternGenerator.PatternFileManager
         /// </summary>
         public LayerStyle GetPalletLayerStyle()
         {
-            LayerStyle ls = listOfLayerStyles.FirstOrDefault(e => (int)e.PackageType == (int)PackageType.CustomPallet);
+            LayerStyle ls = listOfLayerStyles.FirstOrDefault(e => (int)e.PackageType == (int)PackageType.Pallet);
             return ls;
         }
         /// <summary>

@@ -76,9 +76,6 @@ namespace PatternGenerator.PatternFileManager
 
         public List<GripperPickTableEntry> GetPatternGripperPickTable(int virtualGripperId, PickInformation pickInformation)
         {
-            pickInformation.Coordinates.X = 359.9;
-            pickInformation.Coordinates.Y = 180.0;
-
             // The cached table is reused only when it exists and both the gripper id and
             // pickInformation match the previous call; any other combination rebuilds it.
             // InvalidatePatternGripperPickTable forces the next call to rebuild.
@@ -207,7 +204,7 @@ namespace PatternGenerator.PatternFileManager
                         validZoneHeight = Precision.Round(validZoneHeight, Precision.GetPrecisionDigits());
                         validZoneCenterY = Precision.Round(validZoneCenterY, Precision.GetPrecisionDigits());
 
-                        int maxNumberOfBox = GetVirtualGripperRowMaxNumberOfBox(fakeLayerBuildCycle, pickInformation.Rows.Last().OrientationOfPackages);
+                        int maxNumberOfBox = GetVirtualGripperRowMaxNumberOfBox(fakeLayerBuildCycle, fakeLayerBuildCycle.PickInformation.Rows.Last().OrientationOfPackages);
 
                         int nbBoxSingle = maxNumberOfBox;
                         int nbBoxMax = maxNumberOfBox;
@@ -509,7 +506,7 @@ namespace PatternGenerator.PatternFileManager
                         validZoneWidth = Precision.Round(validZoneWidth, Precision.GetPrecisionDigits());
                         validZoneCenterX = Precision.Round(validZoneCenterX, Precision.GetPrecisionDigits());
 
-                        int maxNumberOfBox = GetVirtualGripperRowMaxNumberOfBox(fakeLayerBuildCycle, pickInformation.Rows.Last().OrientationOfPackages);
+                        int maxNumberOfBox = GetVirtualGripperRowMaxNumberOfBox(fakeLayerBuildCycle, fakeLayerBuildCycle.PickInformation.Rows.Last().OrientationOfPackages);
                         int nbBoxSingle = maxNumberOfBox;
                         int nbBoxMax = maxNumberOfBox;
 

@@ -6,6 +6,8 @@ using PatternGenerator.WinformExtensions;
 
 namespace PatternGenerator.PatternFileManager
 {
+    using EnumGripperType = Globals.GripperType;
+
     public partial class PatternFileHelper
     {
         /// <summary>
@@ -291,7 +293,7 @@ namespace PatternGenerator.PatternFileManager
                         lBox2Orientation, overLapYTopBuildBox,
                         overLapYTopBuildBox + overLapYBottomBuildBox, overLapXBuildBox);
 
-                    if (!Calcul.Intersect2D(lBox1X, lBox1Y, lBox1Lx, lBox1Ly, xLBox2, lBox2Y, lBox2Lx, lBox2Ly,
+                    if (Calcul.Intersect2D(lBox1X, lBox1Y, lBox1Lx, lBox1Ly, xLBox2, lBox2Y, lBox2Lx, lBox2Ly,
                         Precision.GetCurrentIntersectPrecision()))
                     {
                         description = resourceManager.GetString("PatternFileHelper_BoxesCollisionWithBoxes", culture);
@@ -355,7 +357,7 @@ namespace PatternGenerator.PatternFileManager
                         lBox2Orientation, overLapYTopBuildBox,
                         overLapYTopBuildBox + overLapYBottomBuildBox, overLapXBuildBox);
 
-                    if (!Calcul.Intersect2D(lBox1X, lBox1Y, lBox1Lx, lBox1Ly, xLBox2, lBox2Y, lBox2Lx, lBox2Ly,
+                    if (Calcul.Intersect2D(lBox1X, lBox1Y, lBox1Lx, lBox1Ly, xLBox2, lBox2Y, lBox2Lx, lBox2Ly,
                         Precision.GetCurrentIntersectPrecision()))
                     {
                         description = resourceManager.GetString("PatternFileHelper_BoxesCollisionWithBoxesAtApproach", culture);
@@ -416,7 +418,7 @@ namespace PatternGenerator.PatternFileManager
 
 
 
-                    if (!Calcul.Intersect2D(lBox1X, lBox1Y, lBox1Lx, lBox1Ly, xLBox2, lBox2Y, lBox2Lx, lBox2Ly, Precision.GetCurrentIntersectPrecision()))
+                    if (Calcul.Intersect2D(lBox1X, lBox1Y, lBox1Lx, lBox1Ly, xLBox2, lBox2Y, lBox2Lx, lBox2Ly, Precision.GetCurrentIntersectPrecision()))
                     {
                         description = resourceManager.GetString("PatternFileHelper_BoxesCollisionWithBoxes", culture);
                         details = string.Format(resourceManager.GetString("PatternFileHelper_LayerStyleNumCycleNumPlacementNum", culture), ls.LayerStyleName,
@@ -487,7 +489,7 @@ namespace PatternGenerator.PatternFileManager
                         lBox2Orientation, overLapYTopBuildBox,
                         overLapYTopBuildBox + overLapYBottomBuildBox, overLapXBuildBox);
 
-                    if (!Calcul.Intersect2D(lBox1X, lBox1Y, lBox1Lx, lBox1Ly, xLBox2, lBox2Y, lBox2Lx, lBox2Ly, Precision.GetCurrentIntersectPrecision()))
+                    if (Calcul.Intersect2D(lBox1X, lBox1Y, lBox1Lx, lBox1Ly, xLBox2, lBox2Y, lBox2Lx, lBox2Ly, Precision.GetCurrentIntersectPrecision()))
                     {
                         description = resourceManager.GetString("PatternFileHelper_BoxesCollisionWithBoxesAtApproach", culture);
                         details = string.Format(resourceManager.GetString("PatternFileHelper_LayerStyleNumCycleNumPlacementNum", culture), ls.LayerStyleName,

@@ -887,7 +887,7 @@ namespace PatternGenerator.PatternFileManager
         /// </summary>
         public LayerStyle GetPalletLayerStyle()
         {
-            LayerStyle ls = listOfLayerStyles.FirstOrDefault(e => (int)e.PackageType == (int)PackageType.Pallet);
+            LayerStyle ls = listOfLayerStyles.FirstOrDefault(e => (int)e.PackageType == (int)PackageType.CustomPallet);
             return ls;
         }
         /// <summary>

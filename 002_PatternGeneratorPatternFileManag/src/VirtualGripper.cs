@@ -30,6 +30,17 @@ namespace PatternGenerator.PatternFileManager
         public List<GripperZone> Zones;
 
         /// <summary>
+        /// The gripper types under the names the pick position search gives them (Globals.GripperType)
+        /// </summary>
+        public enum GripperType
+        {
+            GRIPPER_VACUUM_CUPS = (int)Globals.GripperType.GRIPPER_VACUUM_CUPS, GRIPPER_PNP = (int)Globals.GripperType.GRIPPER_PNP,
+            GRIPPER_PADDLE_PALLET_FORKS = (int)Globals.GripperType.GRIPPER_PADDLE_PALLET_FORKS, GRIPPER_PALLET_FORKS = (int)Globals.GripperType.GRIPPER_PALLET_FORKS,
+            GRIPPER_PALLET_FORKS_V2 = (int)Globals.GripperType.GRIPPER_PALLET_FORKS_V2, GRIPPER_PALLET_FORKS_2 = (int)Globals.GripperType.GRIPPER_PALLET_FORKS_2,
+            GRIPPER_ROLLER_CYLINDER = (int)Globals.GripperType.GRIPPER_ROLLER_CYLINDER
+        }
+
+        /// <summary>
         /// Initializes a new instance of the VirtualGripper class
         /// </summary>
         public VirtualGripper()

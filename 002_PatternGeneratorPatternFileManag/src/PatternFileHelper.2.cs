@@ -425,7 +425,7 @@ namespace PatternGenerator.PatternFileManager
             return true;
         }
 
-        public bool CommandAddNewBoxLayerStyleFromCanvas(ref int newLayerStyleId, string name, PatternFileManager.LayerStyleCanvas layerStyleCanva)
+        public bool CommandAddNewBoxLayerStyleFromCanvas(ref int newLayerStyleId, string name, LayerStyleCanvas layerStyleCanva)
         {
             if (patternInfo == null)
                 return false;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using PatternGenerator.PatternFileManager;
+using Manager = PatternGenerator.PatternFileManager.PatternFileManager;
 
 namespace PatternGenerator.Tests.PatternFileManager
 {
@@ -18,10 +19,10 @@ namespace PatternGenerator.Tests.PatternFileManager
     }
 
     /// <summary>
-    /// A small project: a pallet (ID 1) and a 400 x 300 box (ID 2); a suction gripper, 800 x 300
-    /// from its TCP, with two 400 x 300 grip areas side by side, each the only area of one zone of
-    /// virtual gripper 5; two cells with that gripper, each with a centered 500 wide infeed and a
-    /// build station, and no dispensers.
+    /// A small project made through the PatternFileManager: a pallet (ID 1) and a 400 x 300 box
+    /// (ID 2); a suction gripper, 800 x 300 from its TCP, with two 400 x 300 grip areas side by
+    /// side, each the only area of one zone of virtual gripper 5; two cells with that gripper, each
+    /// with a centered 500 wide infeed and a build station, and no dispensers.
     /// </summary>
     internal static class PatternFixture
     {
@@ -35,41 +36,44 @@ namespace PatternGenerator.Tests.PatternFileManager
 
         public static PalletizationDataSet CreateDataSet()
         {
-            var ds = new PalletizationDataSet();
+            var manager = new Manager();
+            manager.SetGUIStrings(new KeyNameResourceManager(), CultureInfo.InvariantCulture);
+            PalletizationDataSet ds = manager.DataSet;
             ds.GenerateGUID();
-            ds.Package.AddPackageRow("P1", 2, "Pallet", 1200, 800, 150, 0, 25, 100, 100, 0, 0, 0);
-            ds.Package.AddPackageRow("B1", 1, "Box", 400, 300, 200, 0, 10, 100, 100, 0, 0, 0);
+            manager.AddNewPackage("P1", Globals.PackageType.Pallet, "Pallet", 1200, 800, 150, 25);
+            manager.AddNewPackage("B1", Globals.PackageType.Box, "Box", 400, 300, 200, 10);
 
-            var gripper = (PalletizationDataSet.GripperRow)ds.Gripper.NewRow();
-            foreach (System.Data.DataColumn column in ds.Gripper.Columns)
-            {
-                if (column.DataType != typeof(int) && column.DataType != typeof(string))
-                {
-                    gripper[column] = column.DataType == typeof(bool) ? (object)false : 0.0;
-                }
-            }
-            gripper.GripperID = GripperId;
-            gripper.Name = "Suction";
-            gripper.Type = (int)Globals.GripperType.SuctionCup;
+            manager.AddNewGripper(GripperId, Globals.GripperType.SuctionCup, "Suction");
+            PalletizationDataSet.GripperRow gripper = ds.Gripper.FindByGripperID(GripperId);
             gripper.PositiveConstraintX = 800;
             gripper.PositiveConstraintY = 300;
-            gripper.PackageCenterControlX = -50;
-            gripper.PackageCenterControlY = -50;
-            ds.Gripper.Rows.Add(gripper);
             ds.VirtualGripper.AddVirtualGripperRow(VirtualGripperId, gripper, "Both zones");
             for (int area = 1; area <= 2; area++)
             {
-                ds.GripArea.AddGripAreaRow(area, gripper, 400 * area - 200, 150, 400, 300);
+                // A new grip area covers the gripper; it is then narrowed to its half.
+                manager.AddNewGripArea(GripperId);
+                PalletizationDataSet.GripAreaRow gripArea = ds.GripArea.Single(a => a.GripAreaID == area);
+                gripArea.CenterPositionX = 400 * area - 200;
+                gripArea.LX = 400;
                 ds.GripperZone.AddGripperZoneRow(area, GripperId, VirtualGripperId);
                 ds.ZoneGripArea.AddZoneGripAreaRow(GripperId, VirtualGripperId, area, area);
             }
 
             foreach (int cell in new[] { CellId, OtherCellId })
             {
-                ds.Cell.Rows.Add(cell, "Cell " + cell, GripperId, 1, 1, 0, 0);
-                ds.InfeedStation.Rows.Add(cell, 1, "Infeed", 500.0, (int)Globals.InfeedStationAlignment.Center, 0, (byte)0, 0,
-                    500.0, 2000.0, 500.0, 1000.0, 0.0, 0.0, 0.0, 0.0, 0.0);
-                ds.BuildStation.Rows.Add(cell, 1, "Build", (byte)0, 0, 500.0, 2000.0, 500.0, 1500.0, 0.0, 0.0);
+                manager.AddNewCell(cell, "Cell " + cell, GripperId, 1, 1, 0, 0);
+                PalletizationDataSet.InfeedStationRow infeed = ds.InfeedStation.FindByCellIDStationID(cell, 1);
+                infeed.Width = 500;
+                infeed.Alignment = (int)Globals.InfeedStationAlignment.Center;
+                infeed.NegativeConstraintX = 500;
+                infeed.PositiveConstraintX = 2000;
+                infeed.NegativeConstraintY = 500;
+                infeed.PositiveConstraintY = 1000;
+                PalletizationDataSet.BuildStationRow build = ds.BuildStation.FindByCellIDStationID(cell, 1);
+                build.NegativeConstraintX = 500;
+                build.PositiveConstraintX = 2000;
+                build.NegativeConstraintY = 500;
+                build.PositiveConstraintY = 1500;
             }
             return ds;
         }

@@ -158,6 +158,36 @@ namespace PatternGenerator.Tests.PatternFileManager
         }
 
         [Fact]
+        public void PalletBuildLayersAreStackedRemovedAndKeptUnderTheMaximumHeight()
+        {
+            PatternFileHelper helper = CreatePattern(CreateDataSet());
+            int boxStyle = AddPlacedLayerStyle(helper);
+            int palletStyle = helper.GetPalletLayerStyle().LayerStyleIndex;
+            var removed = new List<int>();
+            helper.LayerRemoved += (sender, e) => removed.Add(e.layerId);
+
+            int layerIndex = 0;
+            foreach (int layerStyleId in new[] { palletStyle, boxStyle, boxStyle })
+            {
+                helper.CommandAddLayer(layerStyleId, ref layerIndex);
+            }
+            Assert.Equal(3, layerIndex);
+            Assert.Equal(550, helper.TotalBuildHeight);
+
+            helper.CommandRemoveLayer(2);
+            Assert.Equal(new[] { new[] { 1, palletStyle }, new[] { 2, boxStyle } }, helper.listOfLayers.Select(l => new[] { l.LayerIndex, l.LayerStyleIndex }));
+            Assert.Equal(350, helper.TotalBuildHeight);
+
+            helper.patternInfo.MaxBuildHeight = 500;
+            var tooHigh = Assert.Throws<InvalidOperationException>(() => helper.CommandAddLayer(boxStyle, ref layerIndex));
+            Assert.Equal("PatternFileHelper_LayersExceedMaxHeight", tooHigh.Message);
+
+            helper.CommandRemoveLayerStyle(boxStyle);
+            Assert.Equal(palletStyle, helper.listOfLayers.Single().LayerStyleIndex);
+            Assert.Equal(new[] { 2, 2 }, removed);
+        }
+
+        [Fact]
         public void OutputFileIsValidatedRenumberedFromOneAndRounded()
         {
             PatternFileHelper helper = CreatePattern(CreateDataSet());

@@ -392,8 +392,8 @@ namespace PatternGenerator.PatternFileManager
             if (placement == null)
                 return false;
 
-            IEnumerable<PackageInfo> packagesOfZone = placement.Packages.Where(pi => pi.GripperZoneIndex == gripperZoneIndex).ToList();
-            if (packagesOfZone.Count() == 0)
+            List<PackageInfo> packagesOfZone = placement.Packages.Where(pi => pi.GripperZoneIndex == gripperZoneIndex).ToList();
+            if (packagesOfZone.Count == 0)
                 return false;
 
             foreach (PackageInfo packageInfo in packagesOfZone)

@@ -1,0 +1,352 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Resources;
+using System.Windows.Forms;
+using PatternGenerator.PatternFileManager;
+
+namespace PatternGenerator.PatternGeneratorEditor
+{
+    /// <summary>
+    /// Grid of the station rows of one cell, shared by the infeed, build and dispensing station
+    /// editors. Edits write the rows through the binding. Number columns hold a range: a typed
+    /// value outside it, an empty value or one that is not a number is refused with its message.
+    /// Length columns are kept in millimetres and shown in the project's length unit.
+    /// </summary>
+    public class StationGridView : DataGridView
+    {
+        /// <summary>
+        /// Largest width, interference and roll value of a station, in millimetres, as for a
+        /// package dimension
+        /// </summary>
+        public const double MaximumDimension = 4000.0;
+
+        /// <summary>
+        /// Largest distance of the robot from a station on each axis, in millimetres
+        /// </summary>
+        public const double MaximumRobotPosition = 10000.0;
+
+        /// <summary>
+        /// Gripper orientation restrictions are a bit mask: 1 forbids 0 degrees, 2 forbids 90, 4
+        /// forbids 180 and 8 forbids 270
+        /// </summary>
+        public const int MaximumGripperOrientationRestriction = 15;
+
+        /// <summary>
+        /// Range of a number column, in millimetres for a length column
+        /// </summary>
+        private class NumberRange
+        {
+            public double Minimum;
+            public double Maximum;
+            public bool IsLength;
+            public bool IsInteger;
+        }
+
+        /// <summary>
+        /// Entry of a combo box column: the stored value, of the column's type, and its text
+        /// </summary>
+        public class ComboItem
+        {
+            public ComboItem(object value, string text)
+            {
+                Value = value;
+                Text = text;
+            }
+
+            public object Value { get; private set; }
+
+            public string Text { get; private set; }
+        }
+
+        private readonly Dictionary<DataGridViewColumn, NumberRange> numberRanges = new Dictionary<DataGridViewColumn, NumberRange>();
+        private readonly List<DataGridViewColumn> fixedReadOnlyColumns = new List<DataGridViewColumn>();
+        private readonly List<DataGridViewColumn> requiredColumns = new List<DataGridViewColumn>();
+        private PatternFileManager.PatternFileManager patternFileManager;
+        private ResourceManager resources;
+        private CultureInfo culture;
+
+        public StationGridView()
+        {
+            this.AutoGenerateColumns = false;
+            this.AllowUserToAddRows = false;
+            this.AllowUserToDeleteRows = false;
+            this.AllowUserToResizeRows = false;
+            this.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.CellValidating += new DataGridViewCellValidatingEventHandler(StationGridView_CellValidating);
+            this.CellFormatting += new DataGridViewCellFormattingEventHandler(StationGridView_CellFormatting);
+            this.CellParsing += new DataGridViewCellParsingEventHandler(StationGridView_CellParsing);
+            this.DataError += new DataGridViewDataErrorEventHandler(StationGridView_DataError);
+        }
+
+        /// <summary>
+        /// Values are checked only once the grid is populated, so binding never shows messages.
+        /// </summary>
+        public bool Populated { get; set; }
+
+        public void SetPatternFileManager(PatternFileManager.PatternFileManager patternFileManager)
+        {
+            this.patternFileManager = patternFileManager;
+        }
+
+        public void SetGUIStrings(ResourceManager resources, CultureInfo culture)
+        {
+            this.resources = resources;
+            this.culture = culture;
+        }
+
+        /// <summary>
+        /// The station ID column: bound to StationID and never editable
+        /// </summary>
+        public DataGridViewTextBoxColumn AddStationIDColumn()
+        {
+            DataGridViewTextBoxColumn column = AddTextColumn("StationID", false);
+            fixedReadOnlyColumns.Add(column);
+            column.ReadOnly = true;
+            return column;
+        }
+
+        public DataGridViewTextBoxColumn AddTextColumn(string dataPropertyName, bool required)
+        {
+            DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
+            column.Name = dataPropertyName;
+            column.DataPropertyName = dataPropertyName;
+            column.HeaderText = dataPropertyName;
+            column.SortMode = DataGridViewColumnSortMode.NotSortable;
+            if (required)
+            {
+                requiredColumns.Add(column);
+            }
+            this.Columns.Add(column);
+            return column;
+        }
+
+        /// <summary>
+        /// A number column whose values lie from minimum to maximum (millimetres for a length)
+        /// </summary>
+        public DataGridViewTextBoxColumn AddNumberColumn(string dataPropertyName, double minimum, double maximum, bool isLength)
+        {
+            DataGridViewTextBoxColumn column = AddTextColumn(dataPropertyName, true);
+            column.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            if (isLength)
+            {
+                column.DefaultCellStyle.Format = "0.000";
+            }
+            numberRanges.Add(column, new NumberRange { Minimum = minimum, Maximum = maximum, IsLength = isLength });
+            return column;
+        }
+
+        /// <summary>
+        /// A whole number column whose values lie from minimum to maximum
+        /// </summary>
+        public DataGridViewTextBoxColumn AddIntegerColumn(string dataPropertyName, int minimum, int maximum)
+        {
+            DataGridViewTextBoxColumn column = AddTextColumn(dataPropertyName, true);
+            column.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            numberRanges.Add(column, new NumberRange { Minimum = minimum, Maximum = maximum, IsInteger = true });
+            return column;
+        }
+
+        public DataGridViewComboBoxColumn AddComboColumn(string dataPropertyName)
+        {
+            DataGridViewComboBoxColumn column = new DataGridViewComboBoxColumn();
+            column.Name = dataPropertyName;
+            column.DataPropertyName = dataPropertyName;
+            column.HeaderText = dataPropertyName;
+            column.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
+            column.FlatStyle = FlatStyle.Flat;
+            column.ValueMember = "Value";
+            column.DisplayMember = "Text";
+            this.Columns.Add(column);
+            return column;
+        }
+
+        /// <summary>
+        /// Gives a combo box column its entries; their values must have the type of the column's
+        /// data.
+        /// </summary>
+        public static void SetComboItems(DataGridViewComboBoxColumn column, List<ComboItem> items)
+        {
+            // The entries are replaced as a whole: a combo box column does not allow its items to
+            // change while it is bound.
+            column.DataSource = null;
+            column.Items.Clear();
+            column.ValueMember = "Value";
+            column.DisplayMember = "Text";
+            column.DataSource = items;
+        }
+
+        /// <summary>
+        /// The entries of a pallet or slipsheet orientation column (a byte). The pattern helper
+        /// turns the pallet or slipsheet by 90 degrees only for Globals.Orientation.LengthOnY (2);
+        /// a new station holds 0, which lies along X.
+        /// </summary>
+        public static List<ComboItem> OrientationItems(ResourceManager resources, CultureInfo culture)
+        {
+            return new List<ComboItem> {
+                new ComboItem((byte)0, resources.GetString("CellEditor_LengthOnX", culture)),
+                new ComboItem((byte)Globals.Orientation.LengthOnY, resources.GetString("CellEditor_LengthOnY", culture)) };
+        }
+
+        /// <summary>
+        /// Shows the rows of the table that belong to the cell, in station order
+        /// </summary>
+        public void SetRows(DataTable table, int cellID)
+        {
+            this.DataSource = new DataView(table, "CellID = " + cellID.ToString(CultureInfo.InvariantCulture), "StationID", DataViewRowState.CurrentRows);
+        }
+
+        public void ClearRows()
+        {
+            this.DataSource = null;
+        }
+
+        /// <summary>
+        /// Sizes the grid to its columns and rows, so no empty area is shown
+        /// </summary>
+        public void FitToContent()
+        {
+            this.Width = this.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + this.RowHeadersWidth + 2;
+            this.Height = this.ColumnHeadersHeight + this.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + 2;
+        }
+
+        /// <summary>
+        /// While locked every column is read-only; unlocked, only the station ID stays read-only.
+        /// </summary>
+        public void SetLocked(bool locked)
+        {
+            foreach (DataGridViewColumn column in this.Columns)
+            {
+                column.ReadOnly = locked || fixedReadOnlyColumns.Contains(column);
+            }
+        }
+
+        /// <summary>
+        /// The message for a typed value of the column, or null when it is accepted
+        /// </summary>
+        public string CheckValue(int columnIndex, string text)
+        {
+            DataGridViewColumn column = this.Columns[columnIndex];
+            NumberRange range;
+            bool isNumber = numberRanges.TryGetValue(column, out range);
+            if (!isNumber && !requiredColumns.Contains(column))
+            {
+                return null;
+            }
+            if (string.IsNullOrEmpty(text) || text.Trim().Length == 0)
+            {
+                return column.HeaderText + GetString("PatternFileManager_CannotBeEmpty");
+            }
+            if (isNumber)
+            {
+                double value;
+                int integer;
+                if (range.IsInteger && !int.TryParse(text, NumberStyles.Integer, CultureInfo.CurrentCulture, out integer))
+                {
+                    return column.HeaderText + GetString("PatternGenerator_MustBeUnsignedInteger");
+                }
+                if (!double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out value))
+                {
+                    return column.HeaderText + GetString("PatternFileManager_MustBeNumber");
+                }
+                double factor = LengthFactor(range);
+                double minimum = Math.Round(range.Minimum * factor, 3);
+                double maximum = Math.Round(range.Maximum * factor, 3);
+                if (value < minimum || value > maximum)
+                {
+                    return column.HeaderText + string.Format(GetString("PatternGenerator_ValueRangeError"), minimum, maximum);
+                }
+            }
+            return null;
+        }
+
+        private void StationGridView_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+        {
+            // Only a value the user has typed is checked: a cell left unchanged (for example an
+            // empty robot position of an older project) is not refused.
+            if (!Populated || !this.IsCurrentCellDirty || e.ColumnIndex < 0)
+            {
+                return;
+            }
+            string message = CheckValue(e.ColumnIndex, Convert.ToString(e.FormattedValue));
+            if (message != null)
+            {
+                MessageBox.Show(message);
+                e.Cancel = true;
+            }
+        }
+
+        /// <summary>
+        /// A length is shown in inches when the project's length unit is the inch
+        /// </summary>
+        private void StationGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            NumberRange range;
+            if (e.ColumnIndex < 0 || !numberRanges.TryGetValue(this.Columns[e.ColumnIndex], out range) || !(e.Value is double))
+            {
+                return;
+            }
+            double factor = LengthFactor(range);
+            if (factor != 1.0)
+            {
+                e.Value = ((double)e.Value * factor).ToString(e.CellStyle.Format, CultureInfo.CurrentCulture);
+                e.FormattingApplied = true;
+            }
+        }
+
+        /// <summary>
+        /// A typed number is stored in the column's type; a length typed in inches is stored in
+        /// millimetres.
+        /// </summary>
+        private void StationGridView_CellParsing(object sender, DataGridViewCellParsingEventArgs e)
+        {
+            NumberRange range;
+            double value;
+            if (e.ColumnIndex < 0 || !numberRanges.TryGetValue(this.Columns[e.ColumnIndex], out range)
+                || !double.TryParse(Convert.ToString(e.Value), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out value))
+            {
+                return;
+            }
+            e.Value = Convert.ChangeType(value / LengthFactor(range), e.DesiredType ?? typeof(double), CultureInfo.InvariantCulture);
+            e.ParsingApplied = true;
+        }
+
+        /// <summary>
+        /// A stored value that no entry of a combo box shows (for example a deleted package) is
+        /// shown empty; other errors are shown.
+        /// </summary>
+        private void StationGridView_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+            if ((e.Context & (DataGridViewDataErrorContexts.Display | DataGridViewDataErrorContexts.Formatting)) == 0)
+            {
+                MessageBox.Show(e.Exception.Message);
+            }
+        }
+
+        /// <summary>
+        /// The unit text that follows the header of a length column, e.g. " (mm)"
+        /// </summary>
+        public string LengthUnitText()
+        {
+            bool inch = patternFileManager != null && patternFileManager.ProjectConfig.Units[Globals.Quantity.Length] == Globals.Unit.Inch;
+            return GetString(inch ? "PatternGenerator_Inch" : "PatternGenerator_Millimeter");
+        }
+
+        private double LengthFactor(NumberRange range)
+        {
+            if (range.IsLength && patternFileManager != null
+                && patternFileManager.ProjectConfig.Units[Globals.Quantity.Length] == Globals.Unit.Inch)
+            {
+                return Globals.MillimeterToInch;
+            }
+            return 1.0;
+        }
+
+        private string GetString(string name)
+        {
+            return resources != null ? resources.GetString(name, culture) : name;
+        }
+    }
+}

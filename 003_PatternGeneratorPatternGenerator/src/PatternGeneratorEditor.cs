@@ -156,7 +156,9 @@ namespace PatternGenerator.PatternGeneratorEditor
 
         private void CellNameChangedEvent(CellNameChangedEvent e)
         {
-            SetSelectedControlName(e.CellName, true);
+            // The tab keeps the name of the cell's explorer node, "Cell <ID> - <name>", by which
+            // ShowSelectedCellEditor finds it again.
+            SetSelectedControlName(resourceManager.GetString("PatternGenerator_Cell", culture) + " " + e.CellID + " - " + e.CellName, true);
         }
 
         private void PatternNameChangedEvent(PatternNameChangedEvent e)

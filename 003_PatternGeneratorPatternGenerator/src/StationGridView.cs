@@ -207,8 +207,20 @@ namespace PatternGenerator.PatternGeneratorEditor
         /// </summary>
         public void FitToContent()
         {
-            this.Width = this.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + this.RowHeadersWidth + 2;
-            this.Height = this.ColumnHeadersHeight + this.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + 2;
+            // The widths and heights are added up here: Mono's GetColumnsWidth and GetRowsHeight
+            // count no column or row as visible.
+            int width = this.RowHeadersVisible ? this.RowHeadersWidth : 0;
+            foreach (DataGridViewColumn column in this.Columns)
+            {
+                width += column.Visible ? column.Width : 0;
+            }
+            int height = this.ColumnHeadersVisible ? this.ColumnHeadersHeight : 0;
+            foreach (DataGridViewRow row in this.Rows)
+            {
+                height += row.Visible ? row.Height : 0;
+            }
+            this.Width = width + 2;
+            this.Height = height + 2;
         }
 
         /// <summary>

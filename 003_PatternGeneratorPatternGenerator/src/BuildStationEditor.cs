@@ -58,7 +58,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             dataGridView.Columns["PositiveConstraintY"].HeaderText = resources.GetString("InfeedStationEditor_PosYInterference", culture) + unit;
             dataGridView.Columns["RobotPositionX"].HeaderText = resources.GetString("CellEditor_RobotPositionX", culture) + unit;
             dataGridView.Columns["RobotPositionY"].HeaderText = resources.GetString("CellEditor_RobotPositionY", culture) + unit;
-            StationGridView.SetComboItems((DataGridViewComboBoxColumn)dataGridView.Columns["Orientation"], StationGridView.OrientationItems(resources, culture));
+            dataGridView.SetComboItems("Orientation", StationGridView.OrientationItems(resources, culture));
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         {
             if (bSave)
             {
-                dataGridView.EndEdit();
+                dataGridView.EndEdits();
             }
             else
             {

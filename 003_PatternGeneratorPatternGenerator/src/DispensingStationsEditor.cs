@@ -76,8 +76,8 @@ namespace PatternGenerator.PatternGeneratorEditor
             palletDispensersGridView.Columns["PalletOrientation"].HeaderText = resources.GetString("CellEditor_Orientation", culture);
             slipsheetDispensersGridView.Columns["SlipsheetPackageID"].HeaderText = resources.GetString("PatternGenerator_Slipsheet", culture);
             slipsheetDispensersGridView.Columns["SlipsheetOrientation"].HeaderText = resources.GetString("CellEditor_Orientation", culture);
-            StationGridView.SetComboItems((DataGridViewComboBoxColumn)palletDispensersGridView.Columns["PalletOrientation"], StationGridView.OrientationItems(resources, culture));
-            StationGridView.SetComboItems((DataGridViewComboBoxColumn)slipsheetDispensersGridView.Columns["SlipsheetOrientation"], StationGridView.OrientationItems(resources, culture));
+            palletDispensersGridView.SetComboItems("PalletOrientation", StationGridView.OrientationItems(resources, culture));
+            slipsheetDispensersGridView.SetComboItems("SlipsheetOrientation", StationGridView.OrientationItems(resources, culture));
         }
 
         /// <summary>
@@ -160,8 +160,8 @@ namespace PatternGenerator.PatternGeneratorEditor
         {
             if (bSave)
             {
-                palletDispensersGridView.EndEdit();
-                slipsheetDispensersGridView.EndEdit();
+                palletDispensersGridView.EndEdits();
+                slipsheetDispensersGridView.EndEdits();
                 return;
             }
             if (palletListChanged)
@@ -200,11 +200,11 @@ namespace PatternGenerator.PatternGeneratorEditor
             }
             if (type == Globals.PackageType.Pallet)
             {
-                StationGridView.SetComboItems((DataGridViewComboBoxColumn)palletDispensersGridView.Columns["PalletPackageID"], items);
+                palletDispensersGridView.SetComboItems("PalletPackageID", items);
             }
             else
             {
-                StationGridView.SetComboItems((DataGridViewComboBoxColumn)slipsheetDispensersGridView.Columns["SlipsheetPackageID"], items);
+                slipsheetDispensersGridView.SetComboItems("SlipsheetPackageID", items);
             }
         }
 

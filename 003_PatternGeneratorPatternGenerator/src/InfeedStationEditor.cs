@@ -65,16 +65,16 @@ namespace PatternGenerator.PatternGeneratorEditor
             dataGridView.Columns["RobotPositionX"].HeaderText = resources.GetString("CellEditor_RobotPositionX", culture) + unit;
             dataGridView.Columns["RobotPositionY"].HeaderText = resources.GetString("CellEditor_RobotPositionY", culture) + unit;
 
-            StationGridView.SetComboItems((DataGridViewComboBoxColumn)dataGridView.Columns["Alignment"], new List<StationGridView.ComboItem> {
+            dataGridView.SetComboItems("Alignment", new List<StationGridView.ComboItem> {
                 new StationGridView.ComboItem((int)Globals.InfeedStationAlignment.Left, resources.GetString("InfeedStationEditor_AlignmentLeft", culture)),
                 new StationGridView.ComboItem((int)Globals.InfeedStationAlignment.Right, resources.GetString("InfeedStationEditor_AlignmentRight", culture)),
                 new StationGridView.ComboItem((int)Globals.InfeedStationAlignment.Center, resources.GetString("InfeedStationEditor_AlignmentCenter", culture)) });
-            StationGridView.SetComboItems((DataGridViewComboBoxColumn)dataGridView.Columns["FeedType"], new List<StationGridView.ComboItem> {
+            dataGridView.SetComboItems("FeedType", new List<StationGridView.ComboItem> {
                 new StationGridView.ComboItem((int)Globals.InfeedFeedType.SingleLengthwiseRow, resources.GetString("InfeedStationEditor_SingleLengthwiseRow", culture)),
                 new StationGridView.ComboItem((int)Globals.InfeedFeedType.MultipleLengthwiseRow, resources.GetString("InfeedStationEditor_MultipleLengthwiseRow", culture)),
                 new StationGridView.ComboItem((int)Globals.InfeedFeedType.MultipleWidthwiseRow, resources.GetString("InfeedStationEditor_MultipleWidthwiseRow", culture)) });
             // The forkable side is stored as a byte, so the entries hold bytes.
-            StationGridView.SetComboItems((DataGridViewComboBoxColumn)dataGridView.Columns["ForkableSide"], new List<StationGridView.ComboItem> {
+            dataGridView.SetComboItems("ForkableSide", new List<StationGridView.ComboItem> {
                 new StationGridView.ComboItem((byte)Globals.InfeedStationForkableSide.None, resources.GetString("InfeedStationEditor_ForkableSideNone", culture)),
                 new StationGridView.ComboItem((byte)Globals.InfeedStationForkableSide.Left, resources.GetString("InfeedStationEditor_ForkableSideLeft", culture)),
                 new StationGridView.ComboItem((byte)Globals.InfeedStationForkableSide.Right, resources.GetString("InfeedStationEditor_ForkableSideRight", culture)),
@@ -113,7 +113,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         {
             if (bSave)
             {
-                dataGridView.EndEdit();
+                dataGridView.EndEdits();
             }
             else
             {

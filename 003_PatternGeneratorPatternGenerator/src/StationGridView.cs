@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using PatternGenerator.PatternFileManager;
@@ -60,10 +61,22 @@ namespace PatternGenerator.PatternGeneratorEditor
             public string Text { get; private set; }
         }
 
+        /// <summary>
+        /// A combo box column's entries and the hidden column that holds the chosen value
+        /// </summary>
+        private class ComboColumn
+        {
+            public DataGridViewColumn ValueColumn;
+            public List<ComboItem> Items;
+        }
+
+        private readonly Dictionary<DataGridViewComboBoxColumn, ComboColumn> comboColumns = new Dictionary<DataGridViewComboBoxColumn, ComboColumn>();
+        private bool showingComboTexts = false;
         private readonly Dictionary<DataGridViewColumn, NumberRange> numberRanges = new Dictionary<DataGridViewColumn, NumberRange>();
         private readonly List<DataGridViewColumn> fixedReadOnlyColumns = new List<DataGridViewColumn>();
         private readonly List<DataGridViewColumn> requiredColumns = new List<DataGridViewColumn>();
         private PatternFileManager.PatternFileManager patternFileManager;
+        private bool convertingLength = false;
         private ResourceManager resources;
         private CultureInfo culture;
 
@@ -76,7 +89,9 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.CellValidating += new DataGridViewCellValidatingEventHandler(StationGridView_CellValidating);
             this.CellFormatting += new DataGridViewCellFormattingEventHandler(StationGridView_CellFormatting);
-            this.CellParsing += new DataGridViewCellParsingEventHandler(StationGridView_CellParsing);
+            this.CellValueChanged += new DataGridViewCellEventHandler(StationGridView_CellValueChanged);
+            this.CellEndEdit += new DataGridViewCellEventHandler(StationGridView_CellEndEdit);
+            this.DataBindingComplete += (sender, e) => ShowComboTexts();
             this.DataError += new DataGridViewDataErrorEventHandler(StationGridView_DataError);
         }
 
@@ -148,33 +163,47 @@ namespace PatternGenerator.PatternGeneratorEditor
             return column;
         }
 
+        /// <summary>
+        /// A column whose value is chosen from a list. The list shows texts and the row keeps the
+        /// value of the chosen text, in a hidden column bound to the data: the combo box column
+        /// itself holds only the texts, because Mono's combo box cells do not turn a text into its
+        /// value.
+        /// </summary>
         public DataGridViewComboBoxColumn AddComboColumn(string dataPropertyName)
         {
+            DataGridViewTextBoxColumn valueColumn = AddTextColumn(dataPropertyName + "Value", false);
+            valueColumn.DataPropertyName = dataPropertyName;
+            valueColumn.Visible = false;
             DataGridViewComboBoxColumn column = new DataGridViewComboBoxColumn();
             column.Name = dataPropertyName;
-            column.DataPropertyName = dataPropertyName;
             column.HeaderText = dataPropertyName;
             column.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
             column.FlatStyle = FlatStyle.Flat;
-            column.ValueMember = "Value";
-            column.DisplayMember = "Text";
+            column.SortMode = DataGridViewColumnSortMode.NotSortable;
             this.Columns.Add(column);
+            comboColumns.Add(column, new ComboColumn { ValueColumn = valueColumn, Items = new List<ComboItem>() });
             return column;
         }
 
         /// <summary>
         /// Gives a combo box column its entries; their values must have the type of the column's
-        /// data.
+        /// data, and their texts must differ.
         /// </summary>
-        public static void SetComboItems(DataGridViewComboBoxColumn column, List<ComboItem> items)
+        public void SetComboItems(string columnName, List<ComboItem> items)
         {
-            // The entries are replaced as a whole: a combo box column does not allow its items to
-            // change while it is bound.
-            column.DataSource = null;
+            DataGridViewComboBoxColumn column = (DataGridViewComboBoxColumn)this.Columns[columnName];
+            comboColumns[column].Items = items;
             column.Items.Clear();
-            column.ValueMember = "Value";
-            column.DisplayMember = "Text";
-            column.DataSource = items;
+            column.Items.AddRange(items.Select(item => (object)item.Text).ToArray());
+            ShowComboTexts();
+        }
+
+        /// <summary>
+        /// The entries of a combo box column
+        /// </summary>
+        public List<ComboItem> GetComboItems(string columnName)
+        {
+            return comboColumns[(DataGridViewComboBoxColumn)this.Columns[columnName]].Items;
         }
 
         /// <summary>
@@ -195,11 +224,49 @@ namespace PatternGenerator.PatternGeneratorEditor
         public void SetRows(DataTable table, int cellID)
         {
             this.DataSource = new DataView(table, "CellID = " + cellID.ToString(CultureInfo.InvariantCulture), "StationID", DataViewRowState.CurrentRows);
+            ShowComboTexts();
+        }
+
+        /// <summary>
+        /// Shows the rows' values again, the chosen entries included
+        /// </summary>
+        public override void Refresh()
+        {
+            ShowComboTexts();
+            base.Refresh();
+        }
+
+        /// <summary>
+        /// Each combo box cell shows the entry of its row's value; a value no entry holds (for
+        /// example a deleted package) is shown empty.
+        /// </summary>
+        private void ShowComboTexts()
+        {
+            showingComboTexts = true;
+            foreach (KeyValuePair<DataGridViewComboBoxColumn, ComboColumn> combo in comboColumns)
+            {
+                foreach (DataGridViewRow row in this.Rows)
+                {
+                    object value = row.Cells[combo.Value.ValueColumn.Index].Value;
+                    ComboItem item = combo.Value.Items.FirstOrDefault(entry => entry.Value.Equals(value));
+                    row.Cells[combo.Key.Index].Value = item != null ? item.Text : null;
+                }
+            }
+            showingComboTexts = false;
         }
 
         public void ClearRows()
         {
             this.DataSource = null;
+        }
+
+        /// <summary>
+        /// Ends the edit in progress and writes the edited row, so the data set holds its values
+        /// </summary>
+        public void EndEdits()
+        {
+            this.EndEdit();
+            EndRowEdit();
         }
 
         /// <summary>
@@ -258,7 +325,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 {
                     return column.HeaderText + GetString("PatternGenerator_MustBeUnsignedInteger");
                 }
-                if (!double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out value))
+                if (!double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
                 {
                     return column.HeaderText + GetString("PatternFileManager_MustBeNumber");
                 }
@@ -275,9 +342,10 @@ namespace PatternGenerator.PatternGeneratorEditor
 
         private void StationGridView_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            // Only a value the user has typed is checked: a cell left unchanged (for example an
+            // Only a value the user has changed is checked: a cell left unchanged (for example an
             // empty robot position of an older project) is not refused.
-            if (!Populated || !this.IsCurrentCellDirty || e.ColumnIndex < 0)
+            if (!Populated || e.ColumnIndex < 0 || e.RowIndex < 0
+                || Convert.ToString(e.FormattedValue) == Convert.ToString(this[e.ColumnIndex, e.RowIndex].FormattedValue))
             {
                 return;
             }
@@ -308,20 +376,67 @@ namespace PatternGenerator.PatternGeneratorEditor
         }
 
         /// <summary>
-        /// A typed number is stored in the column's type; a length typed in inches is stored in
-        /// millimetres.
+        /// A length typed in inches is stored in millimetres. The value is converted once it is
+        /// in the cell, as the package grid does, because Mono raises no CellParsing.
         /// </summary>
-        private void StationGridView_CellParsing(object sender, DataGridViewCellParsingEventArgs e)
+        private void StationGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
+            DataGridViewComboBoxColumn comboColumn = e.ColumnIndex >= 0 ? this.Columns[e.ColumnIndex] as DataGridViewComboBoxColumn : null;
+            if (comboColumn != null && comboColumns.ContainsKey(comboColumn))
+            {
+                WriteComboValue(comboColumn, e.RowIndex);
+                return;
+            }
             NumberRange range;
-            double value;
-            if (e.ColumnIndex < 0 || !numberRanges.TryGetValue(this.Columns[e.ColumnIndex], out range)
-                || !double.TryParse(Convert.ToString(e.Value), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out value))
+            if (!Populated || convertingLength || e.ColumnIndex < 0 || e.RowIndex < 0
+                || !numberRanges.TryGetValue(this.Columns[e.ColumnIndex], out range) || LengthFactor(range) == 1.0)
             {
                 return;
             }
-            e.Value = Convert.ChangeType(value / LengthFactor(range), e.DesiredType ?? typeof(double), CultureInfo.InvariantCulture);
-            e.ParsingApplied = true;
+            object value = this[e.ColumnIndex, e.RowIndex].Value;
+            if (value is double)
+            {
+                // Writing the cell raises CellValueChanged again; the flag keeps that call from
+                // converting the value a second time.
+                convertingLength = true;
+                this[e.ColumnIndex, e.RowIndex].Value = (double)value / LengthFactor(range);
+                convertingLength = false;
+            }
+        }
+
+        /// <summary>
+        /// The value of the chosen entry goes to the row
+        /// </summary>
+        private void WriteComboValue(DataGridViewComboBoxColumn column, int rowIndex)
+        {
+            if (showingComboTexts || rowIndex < 0)
+            {
+                return;
+            }
+            ComboColumn combo = comboColumns[column];
+            string text = this[column.Index, rowIndex].Value as string;
+            ComboItem item = combo.Items.FirstOrDefault(entry => entry.Text == text);
+            if (item != null && !item.Value.Equals(this[combo.ValueColumn.Index, rowIndex].Value))
+            {
+                this[combo.ValueColumn.Index, rowIndex].Value = item.Value;
+            }
+        }
+
+        /// <summary>
+        /// Each edited value is written to the row at once: a row left in edit holds it only as a
+        /// proposed value, which the project file does not get.
+        /// </summary>
+        private void StationGridView_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            EndRowEdit();
+        }
+
+        private void EndRowEdit()
+        {
+            if (this.DataSource != null)
+            {
+                this.BindingContext[this.DataSource].EndCurrentEdit();
+            }
         }
 
         /// <summary>

@@ -905,8 +905,9 @@ namespace PatternGenerator
                 string warnMsg = resourceManager.GetString("OptionsForm_InvalidSecurityCheckPasswordMatch", culture);
                 MessageBox.Show(warnMsg);
             }
-            else
+            else if (SecurityCheckCheckBox.Checked)
             {
+                // The check is switched on only from a checked box; an unchecked one leaves it off.
                 projectConfig.SecurityCheck = true;
             }
         }

@@ -2568,8 +2568,8 @@ namespace PatternGenerator
                         }
                         else if (result == DialogResult.No)
                         {
-                            // Close raises FormClosing, which prompts again because the project is
-                            // still unsaved.
+                            // The changes are given up, so FormClosing must not ask again.
+                            this.projectIsSaved = true;
                             this.Close();
                         }
                     }
@@ -2613,11 +2613,14 @@ namespace PatternGenerator
                             if (result == DialogResult.Yes)
                             {                                
                                 // Yes saves and then calls Close again while already closing. If
-                                // the save fails, the close still goes on, because Cancel is not
-                                // set.
+                                // the save fails, the form stays open, as Close Project and Exit do.
                                 if (SaveProject(this.projectConfig.OpenedProjectFile))
                                 {
                                     this.Close();
+                                }
+                                else
+                                {
+                                    e.Cancel = true;
                                 }
                             }
                             else if (result == DialogResult.Cancel)

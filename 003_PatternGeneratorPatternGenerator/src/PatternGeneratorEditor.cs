@@ -1862,10 +1862,13 @@ namespace PatternGenerator.PatternGeneratorEditor
         public void Clear()
         {
             // The editors are dropped without being disposed, and the tab controls are cleared
-            // directly. The unsaved helpers and the delete list are kept.
+            // directly. The unsaved helpers and the delete list belong to the closed project, so
+            // they go too.
             this.packageEditor = null;
             this.gripperEditor = null;
             (this.patternEditors as Dictionary<int, PatternEditor>).Clear();
+            this.unsavedPatternFileHelpers.Clear();
+            this.patternsToDelete.Clear();
             this.tabControl.Controls.Clear();
         }
 

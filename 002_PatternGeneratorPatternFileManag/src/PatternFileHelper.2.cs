@@ -336,8 +336,7 @@ namespace PatternGenerator.PatternFileManager
                 if (patternInfo.ApproachVectorMagnitude != magnitude)
                 {
                     patternInfo.ApproachVectorMagnitude = magnitude;
-                    // This sends the stopper-offset notice, not a separate approach-vector notice.
-                    NotifyInfeedStopperOffsetChanged();
+                    NotifyApproachVectorMagnitudeChanged();
                     NotifyPatternChanged();
                     return true;
                 }
@@ -426,7 +425,7 @@ namespace PatternGenerator.PatternFileManager
             return true;
         }
 
-        public bool CommandAddNewBoxLayerStyleFromCanvas(ref int newLayerStyleId, string name, PatternFileManager.LayerStyleCanvas layerStyleCanva)
+        public bool CommandAddNewBoxLayerStyleFromCanvas(ref int newLayerStyleId, string name, LayerStyleCanvas layerStyleCanva)
         {
             if (patternInfo == null)
                 return false;

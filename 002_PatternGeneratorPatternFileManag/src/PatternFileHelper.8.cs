@@ -8,6 +8,8 @@ using System.Resources;
 
 namespace PatternGenerator.PatternFileManager
 {
+    using static PatternGenerator.PatternFileManager.Globals;
+
     #region PatternFileHelper
 
     public partial class PatternFileHelper

@@ -46,7 +46,8 @@ namespace PatternGenerator
 
         private void UpdateTexts()
         {
-            this.Text = GetString("PatternGenerator_AboutPalletSolver", "About");
+            // The menu item's text is reused, without its access-key marker.
+            this.Text = GetString("PatternGenerator_AboutPalletSolver", "About").Replace("&", "");
             productNameLabel.Text = GetString("PatternGenerator_PalletSolver", Application.ProductName);
             versionLabel.Text = GetString("AboutForm_Version", "Version: ") + Application.ProductVersion;
             hardwareKeyLabel.Text = GetString("AboutForm_HardwareKeyID", "Hardware key: ") + hardwareKeyID;

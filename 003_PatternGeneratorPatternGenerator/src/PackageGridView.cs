@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Resources;
 using System.Globalization;
 using PatternGenerator.PatternFileManager;
-using PatternGenerator.PatternFileManager.Globals;
+using static PatternGenerator.PatternFileManager.Globals;
 using PatternGenerator.WinformExtensions;
 
 namespace PatternGenerator.PatternGeneratorEditor

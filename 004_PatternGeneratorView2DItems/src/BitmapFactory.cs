@@ -52,6 +52,8 @@ namespace PatternGenerator.View2DItems
         /// </summary>
         private static Dictionary<byte, ExtendedBitmap> ListOfBox;
 
+        private static Dictionary<byte, ExtendedBitmap> ListOfTransparentBox;
+
         private static Dictionary<byte, ExtendedBitmap> ListOfBoxA192;
 
         private static Dictionary<byte, ExtendedBitmap> ListOfBoxRedA96;
@@ -235,19 +237,18 @@ namespace PatternGenerator.View2DItems
 
         /// <summary>
         /// Clones the box, applies the given alpha, then draws the labels. The result is stored in
-        /// the same cache as GetBox, keyed only by label position, so TransparentValue is not part
-        /// of the key.
+        /// its own cache, keyed only by label position, so TransparentValue is not part of the key.
         /// </summary>
         public static ExtendedBitmap GetTransparentBox(byte labelPosition, byte TransparentValue)
         {
             ExtendedBitmap bmp = null;
 
-            if (!ListOfBox.TryGetValue(labelPosition, out bmp))
+            if (!ListOfTransparentBox.TryGetValue(labelPosition, out bmp))
             {
                 bmp = Box.Clone();
                 bmp.FillA(TransparentValue);
                 DrawLabelsOnBoxBitmap(bmp, labelPosition);
-                ListOfBox.Add(labelPosition, bmp);
+                ListOfTransparentBox.Add(labelPosition, bmp);
             }
 
             return bmp;
@@ -622,6 +623,8 @@ namespace PatternGenerator.View2DItems
 
                 // The caches start empty and are filled lazily by the Get* methods.
                 ListOfBox = new Dictionary<byte, ExtendedBitmap>();
+
+                ListOfTransparentBox = new Dictionary<byte, ExtendedBitmap>();
 
                 ListOfBoxA192 = new Dictionary<byte, ExtendedBitmap>();
 

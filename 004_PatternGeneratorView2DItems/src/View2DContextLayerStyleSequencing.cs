@@ -51,7 +51,7 @@ namespace PatternGenerator.View2DItems
             robotView2DItem = new View2DItemStaticImage(100, 100, 0, 0, 99999, 0);
             robotView2DItem.ShowBounds = View2DItemShowOption.Always;
             robotView2DItem.BoundsPen = Pens.Black;
-            robotView2DItem.Bitmap = BitmapFactory.RobotIcon.Clone() as Bitmap;
+            robotView2DItem.Bitmap = BitmapFactory.RobotIcon.Clone();
             }
 
         /// <summary>
@@ -702,7 +702,7 @@ namespace PatternGenerator.View2DItems
                             // The placement is validated for both the normal and the flipped
                             // gripper. A pallet collision then frames every obstacle of both
                             // variants in red.
-                            ValidationResult vrColide = patternFileHelper.ValidatePlacement(layerStyle, cycle, placement, ref prNormal, ref prFlipped);
+                            ValidationResult vrColide = patternFileHelper.ValidatePlacement(layerStyle, cycle, placement, out prNormal, out prFlipped);
 
                             if (vrColide.Code == ValidationCode.ColideOnPallet)
                                 {

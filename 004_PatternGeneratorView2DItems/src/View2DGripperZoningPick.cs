@@ -695,11 +695,11 @@ namespace PatternGenerator.View2DItems
                                     this.view2DContextGripperZoningPick.robotView2DItem.CenterPositionY = (this.context.CenterPositionY - lengthWorld / 2)
                                         + (this.view2DContextGripperZoningPick.robotView2DItem.LY / 2);
                                 }
-                                else if (this.patternFileHelper.infeedStationInDataSet.RobotPositionY >= this.context.CenterPositionY - lengthWorld / 2)
+                                else if (this.patternFileHelper.infeedStationInDataSet.RobotPositionY >= this.context.CenterPositionY + lengthWorld / 2)
                                 {
                                     hoseSideY = 1;
-                                    this.view2DContextGripperZoningPick.robotView2DItem.CenterPositionY = (this.context.CenterPositionY -  lengthWorld / 2)
-                                    + (this.view2DContextGripperZoningPick.robotView2DItem.LY / 2);
+                                    this.view2DContextGripperZoningPick.robotView2DItem.CenterPositionY = (this.context.CenterPositionY +  lengthWorld / 2)
+                                    - (this.view2DContextGripperZoningPick.robotView2DItem.LY / 2);
                                 }
                             }
                         
@@ -717,7 +717,6 @@ namespace PatternGenerator.View2DItems
                             this.view2DContextGripperZoningPick.robotView2DItem.Length = 200;
                             this.view2DContextGripperZoningPick.robotView2DItem.Width = 200;
                             this.view2DContextGripperZoningPick.robotView2DItem.UpdateLXLY();
-                            this.view2DContextGripperZoningPick.robotView2DItem.Bitmap = BitmapFactory.RobotIcon;
                            
                         }
                     }

@@ -311,7 +311,7 @@ namespace PatternGenerator.View2DItems
                 // A label change only matters while labels are shown; a change in the display flag
                 // itself always forces a reload.
                 reloadImage = displayLabelsChange || (DisplayLabels & packageLabelChange);
-                if (reloadImage || topOverlapChange || topOverlapChange || sidesOverlapChange)
+                if (reloadImage || topOverlapChange || bottomOverlapChange || sidesOverlapChange)
                     InitializeImages();
             }
             base.PaintWorldOriented(graphics);

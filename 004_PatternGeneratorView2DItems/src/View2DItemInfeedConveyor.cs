@@ -5,7 +5,6 @@ using System.Drawing;
 using PatternGenerator.WinformExtensions;
 using PatternGenerator.PatternFileManager;
 using System.Windows.Media.Media3D;
-using System.Windows.Media.Imaging;
 
 namespace PatternGenerator.View2DItems
 {

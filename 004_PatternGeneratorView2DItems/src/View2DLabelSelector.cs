@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Media.Media3D;
 using PatternGenerator.PatternFileManager;
-using PatternGenerator.PatternFileManager.Globals;
+using static PatternGenerator.PatternFileManager.Globals;
 using PatternGenerator.WinformExtensions;
 namespace PatternGenerator.View2DItems
 {
@@ -153,6 +153,8 @@ namespace PatternGenerator.View2DItems
             context.listOfItems.Add(labelSelectorImage);
 
             LabelOrientation = new Dictionary<int, string>();
+            foreach (Borders_t border in Enum.GetValues(typeof(Borders_t)))
+                LabelOrientation.Add((int)border, border.ToString());
         }
 
         /// <summary>

@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Forms;
 using PatternGenerator.WinformExtensions;
 
-using ft  = System.Windows.Media.FormattedText;
-using fft = System.Windows.Media.FontFamily;
 using sd  = System.Drawing;                              ///<summary>Pour utilisation de View2D et View2DItem</summary>
 using pfmgr = PatternGenerator.PatternFileManager;       ///<summary>Pour utilisation des méthodes relatives au fichier de pattern</summary>
 
@@ -300,7 +298,7 @@ namespace PatternGenerator.View2DItems
 
     protected override void OnItemsOverlapChanged(IEnumerable<View2DItem> listOfItems)
     {
-      base.OnItemsGapChanged(listOfItems);
+      base.OnItemsOverlapChanged(listOfItems);
       if (patternFileHelper != null && view2DContextLayerStyleDesign != null)
       {
         bool bUpdate = false;

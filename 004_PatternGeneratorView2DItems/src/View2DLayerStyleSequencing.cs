@@ -664,10 +664,10 @@ namespace PatternGenerator.View2DItems
 									pressureZoneAngular_Y = -1;
 									this.view2DContextLayerStyleSequencing.robotView2DItem.CenterPositionY = context.CenterPositionY - maxPixelsToWorld / 2 + (this.view2DContextLayerStyleSequencing.robotView2DItem.LY / 2);
 								}
-								else if (this.patternFileHelper.buildStationInDataSet.RobotPositionY >= context.CenterPositionY - maxPixelsToWorld / 2)
+								else if (this.patternFileHelper.buildStationInDataSet.RobotPositionY >= context.CenterPositionY + maxPixelsToWorld / 2)
 								{
 									pressureZoneAngular_Y = 1;
-									this.view2DContextLayerStyleSequencing.robotView2DItem.CenterPositionY = context.CenterPositionY - maxPixelsToWorld / 2 + (this.view2DContextLayerStyleSequencing.robotView2DItem.LY / 2);
+									this.view2DContextLayerStyleSequencing.robotView2DItem.CenterPositionY = context.CenterPositionY + maxPixelsToWorld / 2 - (this.view2DContextLayerStyleSequencing.robotView2DItem.LY / 2);
 								}
 							}
 						
@@ -683,7 +683,6 @@ namespace PatternGenerator.View2DItems
 							this.view2DContextLayerStyleSequencing.robotView2DItem.Length = 200;
 							this.view2DContextLayerStyleSequencing.robotView2DItem.Width = 200;
 							this.view2DContextLayerStyleSequencing.robotView2DItem.UpdateLXLY();
-							this.view2DContextLayerStyleSequencing.robotView2DItem.Bitmap = BitmapFactory.RobotIcon;
 						}
 					}
 					else

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using PatternGenerator.WinformExtensions.CanvasFigures;
-using PatternGenerator.WinformExtensions.CanvasView;
-using PatternGenerator.WinformExtensions.UoM;
 
 namespace PatternGenerator.View2DItems
 {

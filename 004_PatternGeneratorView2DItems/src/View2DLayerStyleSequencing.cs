@@ -126,7 +126,7 @@ namespace PatternGenerator.View2DItems
 					double worldY = 0;
 					bool bHitGripper = false;
 					
-					this.ScreenToWorldCoordinates(e.X, e.Y, out worldX, out worldY);
+					this.ScreenToWorldCoordinates(e.X, e.Y, ref worldX, ref worldY);
 					View2DItem hitItemGripper = this.GetCursorHitItem(worldX, worldY);
 					View2DItem hitItemSqueleton = null;
 					
@@ -408,7 +408,7 @@ namespace PatternGenerator.View2DItems
 				PatternFileManager.LayerBuildCycle nextCycle = this.patternFileHelper.FindCycle(this.view2DContextLayerStyleSequencing.layerStyleId, this.view2DContextLayerStyleSequencing.cycleId);
 				
 				// The new cycle reuses the virtual gripper index of the cycle that just finished.
-				this.patternFileHelper.CommandAddNewCycle(this.view2DContextLayerStyleSequencing.layerStyleId, nextCycle.VirtualGripperIndex, out newCycleId);
+				this.patternFileHelper.CommandAddNewCycle(this.view2DContextLayerStyleSequencing.layerStyleId, nextCycle.VirtualGripperIndex, ref newCycleId);
 				
 				// The stored click is cleared so that PerFormClickOnLastHitSkeleton cannot replay
 				// it into the new cycle.

@@ -277,7 +277,23 @@ namespace PatternGenerator.PatternFileManager
             /// <summary>
             /// Both side is forkable
             /// </summary>
-            Both
+            Both,
+
+            /// <summary>
+            /// The names the 2D infeed view gives to the sides above (top of the view is the left side)
+            /// </summary>
+            Top = Left, Bottom = Right
+        }
+
+        /// <summary>
+        /// Build station orientation enumeration: the value 2 turns the pallet by 90 degrees
+        /// </summary>
+        public enum BuildStationOrientation : byte
+        {
+            /// <summary>
+            /// Pallet length along X
+            /// </summary>
+            Tunnel = 0
         }
 
         /// <summary>
@@ -479,7 +495,12 @@ namespace PatternGenerator.PatternFileManager
             /// <summary>
             /// The names the main form, the editors and the pattern helper give to the types above
             /// </summary>
-            None = All, BoxExtra = Bag, CustomPallet = Pallet
+            None = All, BoxExtra = Bag, CustomPallet = Pallet,
+
+            /// <summary>
+            /// The names the layer style images give to the package type of a layer style
+            /// </summary>
+            BoxLayer = Box, BagLayer = Bag, SlipSheetLayer = Slipsheet
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using PatternGenerator.PatternFileManager;
+using LayerType = PatternGenerator.PatternFileManager.Globals.PackageType;
 using PatternGenerator.WinformExtensions;
 
 namespace PatternGenerator.View2DItems

@@ -7,6 +7,7 @@ using System.Drawing;
 using PatternGenerator.WinformExtensions;
 
 using PatternGenerator.PatternFileManager;
+using static PatternGenerator.PatternFileManager.Globals;
 
 namespace PatternGenerator.View2DItems
 {

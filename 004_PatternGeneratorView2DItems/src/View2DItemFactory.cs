@@ -1,6 +1,7 @@
 namespace PatternGenerator.View2DItems
 {
     using PatternGenerator.PatternFileManager;
+    using static PatternGenerator.PatternFileManager.Globals;
     using PatternGenerator.WinformExtensions;
     using System.Collections.Generic;
 

@@ -70,10 +70,10 @@ namespace PatternGenerator.PatternGeneratorEditor {
 
         private void SetGridViewData()
         {
-            // DataSource is cleared first so that the DataMember change does not try to resolve
-            // "Cell" against the previous source.
+            // DataSource is cleared first, then DataMember: the new source is the Cell table
+            // itself, so the grid binds to it with no member.
             dataGridView.DataSource = null;
-            dataGridView.DataMember = "Cell";
+            dataGridView.DataMember = "";
             dataGridView.DataSource = patternFileManager.DataSet.Cell;
         }
 

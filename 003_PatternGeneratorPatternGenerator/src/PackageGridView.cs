@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using System.Text.RegularExpressions;
@@ -18,6 +19,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         byte labelPosition ;
 
         bool dataGridViewPopulated = false;
+        int packageTypeFilter = (int)PackageType.All;
         bool bCellValueChanged = false;
 
         // Cell selection / unselection is enabled by default
@@ -89,6 +91,16 @@ namespace PatternGenerator.PatternGeneratorEditor
             packageTypes[PackageType.Slipsheet] = resources.GetString("PatternGenerator_Slipsheet", culture);
             SetPackageTypeComboBox();
         }
+        /// <summary>
+        /// The package type (a PackageType value) that FilterPackageType last applied.
+        /// </summary>
+        public int PackageTypeFilter
+        {
+            get
+            {
+                return packageTypeFilter;
+            }
+        }
         public bool DataGridViewPopulated
         {
             set
@@ -157,10 +169,10 @@ namespace PatternGenerator.PatternGeneratorEditor
         /// </summary>
         public void SetGridViewData()
         {
-            // The source is reset to null before DataMember is set, so the grid does not try to
-            // resolve "Package" against the old source.
+            // The source is reset to null before DataMember is cleared: the new source is the
+            // Package table itself, so the grid binds to it with no member.
             packageDataGridView.DataSource = null;
-            packageDataGridView.DataMember = "Package";
+            packageDataGridView.DataMember = "";
             packageDataGridView.DataSource = patternFileManager.DataSet.Package;
         }
 
@@ -206,11 +218,39 @@ namespace PatternGenerator.PatternGeneratorEditor
                         dgvDataSource.DefaultView.RowFilter = string.Format("Type = '{0}'", (int)PackageType.Slipsheet);
                         break;
                 }
+                if (Enum.IsDefined(typeof(PackageType), index))
+                {
+                    packageTypeFilter = index;
+                }
             }
         }
 
+        /// <summary>
+        /// Makes the ProductID cell of the package's row the current cell. Package IDs count from
+        /// 1, so an ID that no row holds (0 after a package is added) selects the newest package.
+        /// </summary>
         public void SetSelectedProductIdCell(int PackageID)
         {
+            DataGridViewRow selectedRow = null;
+            foreach (DataGridViewRow row in packageDataGridView.Rows)
+            {
+                int rowPackageID = Convert.ToInt32(row.Cells[0].Value);
+                if (rowPackageID == PackageID)
+                {
+                    selectedRow = row;
+                    break;
+                }
+                if (selectedRow == null || rowPackageID > Convert.ToInt32(selectedRow.Cells[0].Value))
+                {
+                    selectedRow = row;
+                }
+            }
+            if (selectedRow != null)
+            {
+                packageDataGridView.CurrentCell = null;
+                packageDataGridView.CurrentCell = selectedRow.Cells["productIDDataGridViewTextBoxColumn"];
+                packageDataGridView.Focus();
+            }
         }
 
         private void PackageDataGridView_SelectionChanged(object sender, EventArgs e)
@@ -624,6 +664,96 @@ namespace PatternGenerator.PatternGeneratorEditor
             }
         }
         #endregion labelPosition
+        /// <summary>
+        /// The label selector's LabelPostionChangedEvent reaches the selected row through this
+        /// aggregator.
+        /// </summary>
+        public override void SetEventAggregator(ControlsEventAggregator eventAggregator)
+        {
+            base.SetEventAggregator(eventAggregator);
+            eventAggregator.Subscribe<LabelPostionChangedEvent>(LabelPostionChangedEvent);
+        }
+        #region Edit commands
+        /// <summary>
+        /// First line of the clipboard text of copied packages; each further line holds one
+        /// package, its fields separated by tabs in the order of the package import.
+        /// </summary>
+        private const string PackagesClipboardHeader = Globals.ClipboardGuidHeader + "Package";
+
+        public override bool CanCopy()
+        {
+            return packageDataGridView.SelectedRows.Count > 0;
+        }
+        public override bool CanDelete()
+        {
+            return packageDataGridView.SelectedRows.Count > 0;
+        }
+        public override bool CanPaste()
+        {
+            return Clipboard.GetText().StartsWith(PackagesClipboardHeader);
+        }
+        public override bool CanSelectAll()
+        {
+            return packageDataGridView.Rows.Count > 0;
+        }
+        public override void OnCommandCopy()
+        {
+            if (CanCopy())
+            {
+                StringBuilder text = new StringBuilder(PackagesClipboardHeader);
+                // Rows are copied top to bottom, whatever order they were selected in.
+                foreach (PalletizationDataSet.PackageRow package in GetPackagesID(true))
+                {
+                    object[] fields = { package.ProductID, package.Type, package.Name, package.LengthX, package.WidthY, package.HeightZ, package.Weight,
+                                        package.Acceleration, package.Velocity, package.LabelPosition, package.OverlapSides, package.OverlapTop, package.OverlapBottom };
+                    text.AppendLine();
+                    text.Append(string.Join("\t", fields.Select(field => Convert.ToString(field, CultureInfo.InvariantCulture))));
+                }
+                Clipboard.SetText(text.ToString());
+            }
+        }
+        /// <summary>
+        /// Adds each copied package as a new package of its type, with a new product ID.
+        /// </summary>
+        public override void OnCommandPaste()
+        {
+            if (CanPaste())
+            {
+                string[] lines = Clipboard.GetText().Split(new string[] { Environment.NewLine, "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                foreach (string line in lines.Skip(1))
+                {
+                    string[] fields = line.Split('\t');
+                    patternFileManager.AddNewPackage((PackageType)int.Parse(fields[1], CultureInfo.InvariantCulture));
+                    PalletizationDataSet.PackageRow package = (PalletizationDataSet.PackageRow)patternFileManager.DataSet.Package.Rows[patternFileManager.DataSet.Package.Rows.Count - 1];
+                    package.Name = fields[2];
+                    package.LengthX = double.Parse(fields[3], CultureInfo.InvariantCulture);
+                    package.WidthY = double.Parse(fields[4], CultureInfo.InvariantCulture);
+                    package.HeightZ = double.Parse(fields[5], CultureInfo.InvariantCulture);
+                    package.Weight = double.Parse(fields[6], CultureInfo.InvariantCulture);
+                    package.Acceleration = double.Parse(fields[7], CultureInfo.InvariantCulture);
+                    package.Velocity = double.Parse(fields[8], CultureInfo.InvariantCulture);
+                    package.LabelPosition = byte.Parse(fields[9], CultureInfo.InvariantCulture);
+                    package.OverlapSides = byte.Parse(fields[10], CultureInfo.InvariantCulture);
+                    package.OverlapTop = byte.Parse(fields[11], CultureInfo.InvariantCulture);
+                    package.OverlapBottom = byte.Parse(fields[12], CultureInfo.InvariantCulture);
+                }
+            }
+        }
+        public override void OnCommandDelete()
+        {
+            foreach (PalletizationDataSet.PackageRow package in GetPackagesID(true))
+            {
+                package.Delete();
+            }
+        }
+        public override void OnCommandSelectAll()
+        {
+            // Whole rows are selected, as after a click on a row header.
+            packageDataGridView.MultiSelect = true;
+            packageDataGridView.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            packageDataGridView.SelectAll();
+        }
+        #endregion Edit commands
         public void SetGridViewReadOnly()
         {
             foreach (DataGridViewColumn Column in packageDataGridView.Columns)

@@ -22,7 +22,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         /// </summary>
         private const string HaspVendorCode = "<HASP_VENDOR_CODE>";
 
-        PackageEditor packageEditor = null;
+        PackageGridView packageEditor = null;
         GripperEditor gripperEditor = null;
         Dictionary<int, CellEditor> cellEditors = null;
         Dictionary<int, PatternEditor> patternEditors = null;
@@ -410,11 +410,12 @@ namespace PatternGenerator.PatternGeneratorEditor
             CommandHandlerControl searchControl = this.FindControlByName(strPackages);
             if (searchControl == null)
             {
-                packageEditor = new PackageEditor();
+                packageEditor = new PackageGridView();
                 packageEditor.Name = strPackages;
                 packageEditor.Dock = DockStyle.Fill;
                 packageEditor.SetPatternFileManager(patternFileManager);
                 packageEditor.SetGUIStrings(this.resourceManager, this.culture);
+                packageEditor.SetEventAggregator(this.eventAggregator);
                 // The editor is registered with the tab control before DataGridViewPopulated is
                 // set, so population happens once the control is hosted.
                 AddControl(packageEditor);
@@ -705,7 +706,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 // Only these four editor types set controlType. A pattern editor whose selected
                 // control has another type is left untouched.
                 Globals.EditorControlType controlType;
-                if (editor is PackageEditor)
+                if (editor is PackageGridView)
                     controlType = Globals.EditorControlType.Table;
                 else if (editor is GripperEditor)
                     controlType = Globals.EditorControlType.GripperTable;
@@ -850,7 +851,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 // The tag decides the cleanup. Package and gripper editors are disposed and their
                 // fields cleared, so the next Show call creates them again.
                 CommandHandlerControl tabControl = (CommandHandlerControl)TabControl.TabPages[tabIndex].Tag;
-                if(tabControl is PackageEditor)
+                if(tabControl is PackageGridView)
                 {
                     packageEditor.Dispose();
                     packageEditor = null;

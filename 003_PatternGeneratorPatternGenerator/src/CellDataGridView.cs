@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
@@ -64,8 +65,9 @@ namespace PatternGenerator.PatternGeneratorEditor {
         public void ResizeDataGridView()
         {
             // Width is the visible column widths plus the row header plus 2 pixels of border, e.g.
-            // 700 + 41 + 2 = 743.
-            this.dataGridView.Width =  this.dataGridView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + this.dataGridView.RowHeadersWidth + 2; 
+            // 700 + 41 + 2 = 743. The widths are summed here because Mono's
+            // DataGridViewColumnCollection.GetColumnsWidth always returns 0.
+            this.dataGridView.Width =  this.dataGridView.Columns.Cast<DataGridViewColumn>().Where(column => column.Visible).Sum(column => column.Width) + this.dataGridView.RowHeadersWidth + 2; 
         }
 
         private void SetGridViewData()

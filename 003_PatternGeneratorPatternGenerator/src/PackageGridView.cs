@@ -182,8 +182,9 @@ namespace PatternGenerator.PatternGeneratorEditor
         public void ResizeDataGridView()
         {
             // The 2 pixels cover the grid border, so the width exactly fits the visible columns
-            // plus the row header.
-            packageDataGridView.Width = packageDataGridView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + packageDataGridView.RowHeadersWidth + 2;
+            // plus the row header. The widths are summed here because Mono's
+            // DataGridViewColumnCollection.GetColumnsWidth always returns 0.
+            packageDataGridView.Width = packageDataGridView.Columns.Cast<DataGridViewColumn>().Where(column => column.Visible).Sum(column => column.Width) + packageDataGridView.RowHeadersWidth + 2;
         }
 
         /// <summary>

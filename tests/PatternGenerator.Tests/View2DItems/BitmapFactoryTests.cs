@@ -24,5 +24,18 @@ namespace PatternGenerator.Tests.View2DItems
                 fields.Where(f => f.FieldType == typeof(Image) && f.GetValue(null) == null).Select(f => f.Name));
             Assert.Equal(16, BitmapFactory.GetBox(5).Bitmap.Width);
         }
+
+        [Fact]
+        public void TransparentAndPlainBoxesAreCachedApart()
+        {
+            BitmapFactory.Initialize(new Bitmap(16, 16, PixelFormat.Format32bppArgb), "en");
+
+            // The sequencing view asks for the transparent box, the design view for the plain one.
+            ExtendedBitmap transparent = BitmapFactory.GetTransparentBox(0, 240);
+            ExtendedBitmap plain = BitmapFactory.GetBox(0);
+            Assert.NotSame(transparent, plain);
+            Assert.Equal(240, transparent.Bitmap.GetPixel(8, 8).A);
+            Assert.NotEqual(240, plain.Bitmap.GetPixel(8, 8).A);
+        }
     }
 }

@@ -408,7 +408,7 @@ namespace PatternGenerator.View2DItems
 				PatternFileManager.LayerBuildCycle nextCycle = this.patternFileHelper.FindCycle(this.view2DContextLayerStyleSequencing.layerStyleId, this.view2DContextLayerStyleSequencing.cycleId);
 				
 				// The new cycle reuses the virtual gripper index of the cycle that just finished.
-				this.patternFileHelper.CommandAddNewCycle(this.view2DContextLayerStyleSequencing.layerStyleId, nextCycle.VirtualGripperIndex, out newCycleId);
+				this.patternFileHelper.CommandAddNewCycle(this.view2DContextLayerStyleSequencing.layerStyleId, nextCycle.VirtualGripperIndex, ref newCycleId);
 				
 				// The stored click is cleared so that PerFormClickOnLastHitSkeleton cannot replay
 				// it into the new cycle.
@@ -664,10 +664,10 @@ namespace PatternGenerator.View2DItems
 									pressureZoneAngular_Y = -1;
 									this.view2DContextLayerStyleSequencing.robotView2DItem.CenterPositionY = context.CenterPositionY - maxPixelsToWorld / 2 + (this.view2DContextLayerStyleSequencing.robotView2DItem.LY / 2);
 								}
-								else if (this.patternFileHelper.buildStationInDataSet.RobotPositionY >= context.CenterPositionY - maxPixelsToWorld / 2)
+								else if (this.patternFileHelper.buildStationInDataSet.RobotPositionY >= context.CenterPositionY + maxPixelsToWorld / 2)
 								{
 									pressureZoneAngular_Y = 1;
-									this.view2DContextLayerStyleSequencing.robotView2DItem.CenterPositionY = context.CenterPositionY - maxPixelsToWorld / 2 + (this.view2DContextLayerStyleSequencing.robotView2DItem.LY / 2);
+									this.view2DContextLayerStyleSequencing.robotView2DItem.CenterPositionY = context.CenterPositionY + maxPixelsToWorld / 2 - (this.view2DContextLayerStyleSequencing.robotView2DItem.LY / 2);
 								}
 							}
 						
@@ -683,7 +683,6 @@ namespace PatternGenerator.View2DItems
 							this.view2DContextLayerStyleSequencing.robotView2DItem.Length = 200;
 							this.view2DContextLayerStyleSequencing.robotView2DItem.Width = 200;
 							this.view2DContextLayerStyleSequencing.robotView2DItem.UpdateLXLY();
-							this.view2DContextLayerStyleSequencing.robotView2DItem.Bitmap = BitmapFactory.RobotIcon;
 						}
 					}
 					else

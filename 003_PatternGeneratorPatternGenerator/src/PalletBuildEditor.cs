@@ -65,7 +65,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         {
             if (this.patternFileHelper != null)
             {
-                this.patternFileHelper.LayerAdded -= new LayerEventHandler(PatternFileHelper_LayersChanged);
+                this.patternFileHelper.LayerAdded -= new LayerEventHandler(PatternFileHelper_LayerAdded);
                 this.patternFileHelper.LayerRemoved -= new LayerEventHandler(PatternFileHelper_LayersChanged);
                 this.patternFileHelper.LayerStyleAdded -= new LayerStyleEventHandler(PatternFileHelper_LayerStylesChanged);
                 this.patternFileHelper.LayerStyleRemoved -= new LayerStyleEventHandler(PatternFileHelper_LayerStylesChanged);
@@ -78,7 +78,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 return;
             }
 
-            patternFileHelper.LayerAdded += new LayerEventHandler(PatternFileHelper_LayersChanged);
+            patternFileHelper.LayerAdded += new LayerEventHandler(PatternFileHelper_LayerAdded);
             patternFileHelper.LayerRemoved += new LayerEventHandler(PatternFileHelper_LayersChanged);
             patternFileHelper.LayerStyleAdded += new LayerStyleEventHandler(PatternFileHelper_LayerStylesChanged);
             patternFileHelper.LayerStyleRemoved += new LayerStyleEventHandler(PatternFileHelper_LayerStylesChanged);
@@ -211,6 +211,18 @@ namespace PatternGenerator.PatternGeneratorEditor
             {
                 previous.Dispose();
             }
+        }
+
+        /// <summary>
+        /// The new layer becomes the selected one.
+        /// </summary>
+        private void PatternFileHelper_LayerAdded(object sender, LayerEventArgs e)
+        {
+            if (!initilizing)
+            {
+                hasChanged = true;
+            }
+            FillLayers(e.layerId);
         }
 
         private void PatternFileHelper_LayersChanged(object sender, LayerEventArgs e)

@@ -1854,6 +1854,8 @@ namespace PatternGenerator.PatternGeneratorEditor
 
             if (this.patternEditors.ContainsKey(patternFileID))
             {
+                // A deleted pattern is not offered for saving when its tab is closed.
+                this.patternEditors[patternFileID].IsSaved = true;
                 this.patternEditors.Remove(patternFileID);
             }
         }

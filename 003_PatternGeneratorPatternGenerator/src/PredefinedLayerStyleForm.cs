@@ -13,7 +13,6 @@ using System.Xml.Serialization;
 using System.IO;
 using System.Diagnostics;
 using System.Windows;
-using System.Windows.Threading;
 
 using PatternGenerator.PatternFileManager;
 using PatternGenerator.WinformExtensions;

@@ -20,10 +20,10 @@ namespace PatternGenerator.PatternGeneratorEditor
     public partial class LayerDesignEditor : CommandHandlerControl, IPatternEditorComponent
     {
         /// <summary>
-        /// Folder of the predefined layer styles: *.xml with a *.png of the same name, and the
-        /// schema PalletPatternDefinition.xsd.
+        /// Folder of the predefined layer styles beside the program: *.xml with a *.png of the same
+        /// name, and the schema PalletPatternDefinition.xsd.
         /// </summary>
-        public static readonly string PredefinedLayerStylesFolder = Path.Combine(Application.StartupPath, "LayerStyles");
+        public static readonly string PredefinedLayerStylesFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LayerStyles");
 
         private PatternFileHelper patternFileHelper = null;
         private ResourceManager resourceManager = null;

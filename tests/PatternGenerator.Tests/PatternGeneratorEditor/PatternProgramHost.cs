@@ -33,6 +33,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             Precision.SetCurrentUnit(Precision.DisplayUnits.Metric);
             BitmapFactory.Initialize(new Bitmap(16, 16, PixelFormat.Format32bppArgb), "en");
             KeyNameResourceManager strings = new KeyNameResourceManager();
+            View2DStrings.SetActiveCulture(strings, CultureInfo.InvariantCulture);
             Manager.SetGUIStrings(strings, CultureInfo.InvariantCulture);
             Manager.SetEventAggregator(Aggregator);
             Manager.SetProjectConfig(new ProjectConfiguration());

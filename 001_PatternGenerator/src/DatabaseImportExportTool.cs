@@ -642,7 +642,10 @@ namespace PatternGenerator
                             var packageCount = this.targetDataManager.DataSet.Package.Where(e => e.ProductID == package.ProductID);
                             if (packageCount.Count() <= 0)
                             {
-                                this.targetDataManager.DataSet.Package.ImportRow(package);
+                                // A new package takes the next free PackageID: its own may belong
+                                // to another product in the target.
+                                this.targetDataManager.DataSet.Package.AddPackageRow(package.ProductID, package.Type, package.Name, package.LengthX, package.WidthY, package.HeightZ,
+                                    package.LabelPosition, package.Weight, package.Acceleration, package.Velocity, package.OverlapSides, package.OverlapTop, package.OverlapBottom);
                             }
                             else
                             {

@@ -1479,7 +1479,8 @@ namespace PatternGenerator.PatternGeneratorEditor
             bool palletAlreadyExists = false;
 
             // Package matching uses name, dimensions and weight. Each match is assigned to the new
-            // pattern straight away, so a later BoxExtra match replaces a Box match.
+            // pattern straight away, so a later BoxExtra match replaces a Box match. A match of
+            // either kind gives the pattern its box, so it sets both flags.
             PalletizationDataSet.PackageRow boxPackage = this.patternFileManager.FindPackageByProperties(
                                                             PatternFileManager.Globals.PackageType.Box,
                                                             capeFile.SpInfo.SPName,
@@ -1490,7 +1491,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (boxPackage != null)
             {
                 patternFileHelper.CommandSetBoxPackage(boxPackage.PackageID);
-                boxPacketAlreadyExists = true;
+                boxPacketAlreadyExists = boxExtraPackageAlreadyExists = true;
             }
 
             PalletizationDataSet.PackageRow boxExtraPackage = this.patternFileManager.FindPackageByProperties(
@@ -1503,7 +1504,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (boxExtraPackage != null)
             {
                 patternFileHelper.CommandSetBoxPackage(boxExtraPackage.PackageID);
-                boxExtraPackageAlreadyExists = true;
+                boxExtraPackageAlreadyExists = boxPacketAlreadyExists = true;
             }
 
             // check if cape's pallet information already exists on packages
@@ -1520,10 +1521,10 @@ namespace PatternGenerator.PatternGeneratorEditor
                 patternFileHelper.CommandSetPalletPackage(palletPackage.PackageID);
                 palletAlreadyExists = true;
             }
-            // The user is asked to import whenever any of the three lookups missed. Declining
-            // either prompt returns null, leaving the new helper unregistered. Packages created
-            // before a cancel would stay in the dataset, but here creation happens only after both
-            // confirmations.
+            // The user is asked to import when the box or the pallet is missing. Declining
+            // either prompt returns null, leaving the new helper unregistered and taking its
+            // pattern row out of the data set again. Packages created before a cancel would stay
+            // in the dataset, but here creation happens only after both confirmations.
             if (!boxPacketAlreadyExists || !boxExtraPackageAlreadyExists || !palletAlreadyExists)
             {
                 // let's ask if the user wants to import those packsges
@@ -1545,9 +1546,9 @@ namespace PatternGenerator.PatternGeneratorEditor
 
                      if (!boxPacketAlreadyExists)
                      {
-                        // The Box package is created only when no Box match exists. The BoxExtra
-                        // package is created only when a Box match exists but no BoxExtra match
-                        // does. The two are never both created.
+                        // The Box package is created only when neither a Box nor a BoxExtra
+                        // matched. The two flags are set together above, so the BoxExtra branch
+                        // below is not reached.
                         int boxID = this.patternFileManager.AddNewPackage(packagesImportForm.BoxIDText,
                                                                                 PatternFileManager.Globals.PackageType.Box,
                                                                                 capeFile.SpInfo.SPName,
@@ -1583,11 +1584,13 @@ namespace PatternGenerator.PatternGeneratorEditor
                   }
                   else
                   {
+                     this.patternFileManager.DataSet.Pattern.FindByPatternFileID(patternFileHelper.patternInfo.PatternFileID).Delete();
                      return null;
                   }
                }
                else
                {
+                  this.patternFileManager.DataSet.Pattern.FindByPatternFileID(patternFileHelper.patternInfo.PatternFileID).Delete();
                   return null;
                }
             }
@@ -1627,7 +1630,8 @@ namespace PatternGenerator.PatternGeneratorEditor
 
             TopsPackageInfo caseInfo = topsFile.GetCaseInfo();
             // The Tops lookup matches only name and dimensions, with no weight. New Tops packages
-            // are created with zero for the remaining numeric fields.
+            // are created with zero for the remaining numeric fields. As for Cape, a match of
+            // either kind gives the pattern its box.
             PalletizationDataSet.PackageRow boxPackage = this.patternFileManager.FindPackageByProperties(PatternFileManager.Globals.PackageType.Box,
                                                                                                          caseInfo.Name,
                                                                                                          caseInfo.Length,
@@ -1636,7 +1640,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (boxPackage != null)
             {
                 patternFileHelper.CommandSetBoxPackage(boxPackage.PackageID);
-                boxPacketAlreadyExists = true;
+                boxPacketAlreadyExists = boxExtraPackageAlreadyExists = true;
             }
             PalletizationDataSet.PackageRow boxExtraPackage = this.patternFileManager.FindPackageByProperties(PatternFileManager.Globals.PackageType.BoxExtra,
                                                                                                          caseInfo.Name,
@@ -1646,7 +1650,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (boxExtraPackage != null)
             {
                 patternFileHelper.CommandSetBoxPackage(boxExtraPackage.PackageID);
-                boxExtraPackageAlreadyExists = true;
+                boxExtraPackageAlreadyExists = boxPacketAlreadyExists = true;
             }
 
             // check if tops's pallet information already exists on packages
@@ -1662,8 +1666,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 patternFileHelper.CommandSetPalletPackage(palletPackage.PackageID);
                 palletAlreadyExists = true;
             }
-            // Unlike the Cape import, a missing BoxExtra match alone does not prompt the user
-            // here.
+            // The user is asked to import when the box or the pallet is missing.
             if (!boxPacketAlreadyExists || !palletAlreadyExists)
             {
                 // let's ask if the user wants to import those packsges
@@ -1726,11 +1729,13 @@ namespace PatternGenerator.PatternGeneratorEditor
                     }
                     else
                     {
+                        this.patternFileManager.DataSet.Pattern.FindByPatternFileID(patternFileHelper.patternInfo.PatternFileID).Delete();
                         return null;
                     }
                 }
                 else
                 {
+                    this.patternFileManager.DataSet.Pattern.FindByPatternFileID(patternFileHelper.patternInfo.PatternFileID).Delete();
                     return null;
                 }
             }

@@ -1,0 +1,143 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PatternGenerator.PatternFileManager;
+using PatternGenerator.Tests.PatternFileManager;
+using PatternGenerator.Tests.PatternGeneratorEditor;
+using Xunit;
+using Manager = PatternGenerator.PatternFileManager.PatternFileManager;
+
+namespace PatternGenerator.Tests.ImportExport
+{
+    /// <summary>
+    /// Project > Export > XML Database and Project > Import > XML Database, as a user works the tool.
+    /// </summary>
+    [Collection("WinForms")]
+    public class DatabaseImportExportTests
+    {
+        static Manager Project(PalletizationDataSet dataSet)
+        {
+            var manager = new Manager();
+            manager.SetGUIStrings(new KeyNameResourceManager(), CultureInfo.InvariantCulture);
+            manager.DataSet = dataSet;
+            return manager;
+        }
+
+        static Manager ReadFile(string file)
+        {
+            Manager manager = Project(new PalletizationDataSet());
+            manager.InitializeDataset(file, false);
+            return manager;
+        }
+
+        [Fact]
+        public void ExportWritesTheChosenRowsAndACellBringsItsGripper()
+        {
+            Manager project = Project(PatternFixture.CreateDataSet());
+            string file = ImportExportTool.TempFile(".xml");
+            using (DatabaseImportExportTool tool = ImportExportTool.Create())
+            {
+                tool.ExportXmlDatabase(project);
+                tool.Show();
+                Assert.Equal(new[] { "Packages", "Grippers", "Cells" }, ImportExportTool.Tabs(tool).TabPages.Cast<TabPage>().Select(p => p.Name));
+
+                ImportExportTool.Find<CheckBox>(tool, "grippersCheckBox").Checked = false;
+                ImportExportTool.Find<CheckBox>(tool, "onlySelectedCheckBox").Checked = true;
+                ImportExportTool.Choose(tool, "Packages", row => (string)row["ProductID"] == "B1");
+                ImportExportTool.Choose(tool, "Cells", row => (int)row["CellID"] == PatternFixture.OtherCellId);
+                PatternProgramHost.Answer(DialogResult.OK, () => ImportExportTool.Click(tool), dialog => ImportExportTool.ChooseFile(dialog, file));
+            }
+
+            PalletizationDataSet exported = ReadFile(file).DataSet;
+            Assert.Equal(new[] { "B1" }, exported.Package.Select(p => p.ProductID));
+            Assert.Equal(new[] { PatternFixture.OtherCellId }, exported.Cell.Select(c => c.CellID));
+            Assert.Equal(new[] { PatternFixture.OtherCellId, PatternFixture.OtherCellId }, exported.InfeedStation.Select(s => s.CellID).Concat(exported.BuildStation.Select(s => s.CellID)));
+            Assert.Equal(new[] { PatternFixture.GripperId }, exported.Gripper.Select(g => g.GripperID));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ExportOfAnEmptyProjectSaysThereIsNothingToExport()
+        {
+            using (DatabaseImportExportTool tool = ImportExportTool.Create())
+            {
+                tool.ExportXmlDatabase(Project(new PalletizationDataSet()));
+                tool.Show();
+                Assert.Equal(0, ImportExportTool.Tabs(tool).TabCount);
+
+                string message = PatternProgramHost.Answer(DialogResult.OK, () => ImportExportTool.Click(tool));
+                Assert.Contains("DatabaseImportExportTool_NoDataToExport", message);
+                Assert.False(tool.Visible);
+            }
+        }
+
+        /// <summary>
+        /// Another project's file: the fixture's project, its box renamed, with a third package
+        /// and a sensor in the gripper's first zone.
+        /// </summary>
+        static string OtherProjectFile()
+        {
+            Manager other = Project(PatternFixture.CreateDataSet());
+            other.DataSet.Package.Single(p => p.ProductID == "B1").Name = "New box";
+            other.AddNewPackage("B9", Globals.PackageType.Box, "Third box", 500, 400, 300, 12);
+            other.AddNewSensor(PatternFixture.GripperId);
+            other.DataSet.ZoneSensor.AddZoneSensorRow(PatternFixture.GripperId, PatternFixture.VirtualGripperId, 1, other.DataSet.Sensor.Single().SensorID);
+            string file = ImportExportTool.TempFile(".xml");
+            other.DataSet.WriteXml(file);
+            return file;
+        }
+
+        [Fact]
+        public void ImportMergesTheChosenPackagesGrippersAndCells()
+        {
+            Manager open = Project(new PalletizationDataSet());
+            open.DataSet.GenerateGUID();
+            open.AddNewPackage("X1", Globals.PackageType.Box, "Own box", 100, 100, 100, 1);
+            open.AddNewPackage("B1", Globals.PackageType.Box, "Old box", 400, 300, 200, 10);
+            open.AddNewPackage("X3", Globals.PackageType.Pallet, "Own pallet", 1000, 1000, 100, 20);
+            string file = OtherProjectFile();
+            using (var host = new PatternProgramHost(open.DataSet))
+            using (DatabaseImportExportTool tool = ImportExportTool.Create())
+            {
+                bool read = false;
+                PatternProgramHost.Answer(DialogResult.OK, () => read = tool.ImportXmlDatabase(host.Manager, host.Tree), dialog => ImportExportTool.ChooseFile(dialog, file));
+                Assert.True(read);
+                tool.Show();
+                Assert.Equal(new[] { "Packages", "Grippers", "Cells" }, ImportExportTool.Tabs(tool).TabPages.Cast<TabPage>().Select(p => p.Name));
+
+                ImportExportTool.Find<CheckBox>(tool, "onlySelectedCheckBox").Checked = true;
+                ImportExportTool.Find<ComboBox>(tool, "existingDataComboBox").SelectedIndex = 1;
+                ImportExportTool.Choose(tool, "Packages", row => (string)row["ProductID"] != "P1");
+                ImportExportTool.Choose(tool, "Grippers", row => true);
+                ImportExportTool.Choose(tool, "Cells", row => (int)row["CellID"] == PatternFixture.OtherCellId);
+                string messages = PatternProgramHost.Answer(DialogResult.OK, () => ImportExportTool.Click(tool));
+                Assert.Equal(string.Empty, messages);
+
+                PalletizationDataSet merged = host.Manager.DataSet;
+                Assert.Equal(new[] { "X1 Own box", "B1 New box", "X3 Own pallet", "B9 Third box" }, merged.Package.Select(p => p.ProductID + " " + p.Name));
+                Assert.Equal(new[] { 2, 1, 1, 2, 2, 1 }, new[] { merged.GripArea.Count, merged.Sensor.Count, merged.VirtualGripper.Count, merged.GripperZone.Count, merged.ZoneGripArea.Count, merged.ZoneSensor.Count });
+                Assert.Equal(new[] { PatternFixture.OtherCellId }, merged.Cell.Select(c => c.CellID));
+                Assert.Equal(2, merged.InfeedStation.Count + merged.BuildStation.Count);
+                Assert.Equal(2, host.Tree.Nodes[0].Nodes.Cast<TreeNode>().Count(group => group.Nodes.Cast<TreeNode>().Any(n => n.Text.Contains("Cell 2"))));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ImportOfAFileThatIsNotAProjectGivesItsMessage()
+        {
+            using (var host = new PatternProgramHost())
+            using (DatabaseImportExportTool tool = ImportExportTool.Create())
+            {
+                bool read = true;
+                string dialogs = PatternProgramHost.Answer(DialogResult.OK, () => read = tool.ImportXmlDatabase(host.Manager, host.Tree),
+                                                           dialog => ImportExportTool.ChooseFile(dialog, PatternFixture.DataFile("TwoLayers.crf")));
+
+                Assert.False(read);
+                Assert.Matches(@"\n:.+\n$", dialogs);
+                Assert.Equal(2, host.Manager.DataSet.Package.Count);
+            }
+        }
+    }
+}

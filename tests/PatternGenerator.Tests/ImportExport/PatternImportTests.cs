@@ -1,0 +1,149 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PatternGenerator.PatternFileManager;
+using PatternGenerator.PatternGeneratorEditor;
+using PatternGenerator.Tests.PatternFileManager;
+using PatternGenerator.Tests.PatternGeneratorEditor;
+using Xunit;
+
+namespace PatternGenerator.Tests.ImportExport
+{
+    /// <summary>
+    /// Project > Import > Pattern > Cape (CRF) / Tops, and "Import pattern" on a cell's group under
+    /// Patterns: after the file dialog the main form parses the file, has the editor import it
+    /// and adds the pattern's node, which opens its editor. The fixture's project has the box
+    /// "Box" 400 x 300 x 200, 10 kg and the pallet "Pallet" 1200 x 800 x 150, 25 kg.
+    /// </summary>
+    [Collection("WinForms")]
+    public class PatternImportTests : IDisposable
+    {
+        readonly PatternProgramHost host = new PatternProgramHost();
+        readonly KeyNameResourceManager strings = new KeyNameResourceManager();
+        string file;
+
+        public PatternImportTests()
+        {
+            host.Aggregator.Subscribe<ImportCapePatternEvent>(e => ImportCape(e.CellID));
+        }
+
+        public void Dispose()
+        {
+            host.Dispose();
+        }
+
+        /// <summary>What the main form's ImportCapePattern does once the file is chosen.</summary>
+        PatternFileHelper ImportCape(int cellId)
+        {
+            var parser = new CapeParser();
+            parser.SetGUIStrings(strings, CultureInfo.InvariantCulture);
+            return AddNode(host.Editor.ImportCapePattern(cellId, parser.ParseCapeCrfFile(file)));
+        }
+
+        /// <summary>What the main form's ImportTopsPattern does once the file is chosen.</summary>
+        PatternFileHelper ImportTops(int cellId)
+        {
+            var parser = new TopsParser();
+            parser.SetGUIStrings(strings, CultureInfo.InvariantCulture);
+            return AddNode(host.Editor.ImportTopsPattern(cellId, parser.ParseTopsFile(file)));
+        }
+
+        PatternFileHelper AddNode(PatternFileHelper pattern)
+        {
+            if (pattern != null)
+            {
+                host.Tree.AddNewPatternNode(pattern.patternInfo.PatternFileID, pattern.patternInfo.PatternName, pattern.patternInfo.CellID);
+            }
+            return pattern;
+        }
+
+        /// <summary>Answers the question to import packages with OK, then types the product IDs.</summary>
+        static string AddPackages(Action import, string boxId, string palletId)
+        {
+            return PatternProgramHost.Answer(DialogResult.OK, import, dialog =>
+            {
+                if (dialog is PackagesImport)
+                {
+                    PatternProgramHost.Find<TextBox>(dialog, "boxIDTextBox").Text = boxId;
+                    PatternProgramHost.Find<TextBox>(dialog, "palletIDTextBox").Text = palletId;
+                }
+            });
+        }
+
+        /// <summary>The pattern's box layer styles, each as its packages' X, Y and orientation.</summary>
+        static double[][][] Layers(PatternFileHelper pattern)
+        {
+            return pattern.listOfLayerStyles.Where(pattern.IsBoxOrBagLayerStyle)
+                          .Select(ls => pattern.GetLayerStyleCanvas(ls.LayerStyleIndex).Select(p => new[] { p.X, p.Y, p.Orientation }).ToArray()).ToArray();
+        }
+
+        static readonly double[][][] TwoLayers =
+        {
+            new[] { new[] { 200.0, 150, 0 }, new[] { 600.0, 150, 0 } },
+            new[] { new[] { 150.0, 200, 90 }, new[] { 450.0, 200, 90 } }
+        };
+
+        void AssertOpened(PatternFileHelper pattern, int cellId)
+        {
+            Assert.Equal(cellId, pattern.CellId);
+            TreeNode node = host.CellGroup(cellId).Nodes.Cast<TreeNode>().Single(n => ((ProjectExplorerNodeInfo)n.Tag).ID == pattern.patternInfo.PatternFileID);
+            Assert.Same(node, host.Tree.SelectedNode);
+            Assert.Same(pattern, host.Editor.FindPatternEditorControlByID(pattern.patternInfo.PatternFileID).PatternFileHelper);
+            Assert.Equal(TwoLayers, Layers(pattern));
+        }
+
+        [Fact]
+        public void CapeImportMatchesTheBoxAddsTheMissingPalletAndOpensThePattern()
+        {
+            file = PatternFixture.DataFile("TwoLayers.crf");
+            string dialogs = AddPackages(() => host.TreeMenu(host.CellGroup(PatternFixture.OtherCellId), "TreeNodeContextMenu_ImportCapePatternClick"), "", "P2");
+
+            Assert.Contains("PatternGenerator_ImportPackagesQuestion", dialogs);
+            PalletizationDataSet.PackageRow pallet = host.Manager.DataSet.Package.Single(p => p.ProductID == "P2");
+            Assert.Equal(new object[] { "Pallet A", 1200.0, 800.0, 150.0, 25.0 }, new object[] { pallet.Name, pallet.LengthX, pallet.WidthY, pallet.HeightZ, pallet.Weight });
+            Assert.Equal(3, host.Manager.DataSet.Package.Count);
+            PatternFileHelper pattern = host.Editor.GetPatternFileHelper(host.Manager.DataSet.Pattern.Single().PatternFileID);
+            Assert.Equal(new[] { PatternFixture.BoxId, pallet.PackageID }, new[] { pattern.BoxId, pattern.PalletId });
+            Assert.Equal(new[] { 1500.0, 400 }, new[] { pattern.patternInfo.MaxBuildHeight, pattern.patternInfo.MaxBuildWeight });
+            AssertOpened(pattern, PatternFixture.OtherCellId);
+        }
+
+        [Fact]
+        public void CapeImportOfAFileThatIsNotCapeGivesItsMessage()
+        {
+            file = PatternFixture.DataFile("TwoLayers.txt");
+            InvalidDataException refused = Assert.Throws<InvalidDataException>(() => ImportCape(0));
+            Assert.Equal("PatternGenerator_InvalidFileFormat", refused.Message);
+            Assert.Empty(host.Manager.DataSet.Pattern);
+        }
+
+        [Fact]
+        public void TopsImportFromTheMenuAddsTheMissingPackagesAndEveryLayer()
+        {
+            file = PatternFixture.DataFile("TwoLayers.txt");
+            PatternFileHelper pattern = null;
+            AddPackages(() => pattern = ImportTops(0), "B2", "P2");
+
+            PalletizationDataSet.PackageRow box = host.Manager.DataSet.Package.Single(p => p.ProductID == "B2");
+            PalletizationDataSet.PackageRow pallet = host.Manager.DataSet.Package.Single(p => p.ProductID == "P2");
+            Assert.Equal(new object[] { "BOX1", 400.0, 300.0, 200.0, "PAL1", 1200.0, 800.0, 150.0 },
+                         new object[] { box.Name, box.LengthX, box.WidthY, box.HeightZ, pallet.Name, pallet.LengthX, pallet.WidthY, pallet.HeightZ });
+            Assert.Equal(new[] { box.PackageID, pallet.PackageID }, new[] { pattern.BoxId, pattern.PalletId });
+            AssertOpened(pattern, PatternFixture.CellId);
+        }
+
+        [Fact]
+        public void DecliningToImportThePackagesAddsNoPattern()
+        {
+            file = PatternFixture.DataFile("TwoLayers.txt");
+            PatternFileHelper pattern = null;
+            PatternProgramHost.Answer(DialogResult.Cancel, () => pattern = ImportTops(0));
+
+            Assert.Null(pattern);
+            Assert.Empty(host.Manager.DataSet.Pattern);
+            Assert.Empty(host.CellGroup(PatternFixture.CellId).Nodes);
+        }
+    }
+}

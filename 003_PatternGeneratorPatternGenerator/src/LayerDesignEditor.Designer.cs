@@ -80,7 +80,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.splitContainer.Panel1.Controls.Add(this.toolStrip);
             this.splitContainer.Panel2.Controls.Add(this.view2DControl);
             this.splitContainer.Size = new System.Drawing.Size(800, 560);
-            this.splitContainer.SplitterDistance = 200;
+            this.splitContainer.SplitterDistance = 240;
             // 
             // toolStrip
             // 

@@ -335,6 +335,22 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (!tryingPredefinedLayerStyles)
             {
                 FillLayerStyleList(e.layerStyleEventType == LayerStyleEventType.Added ? e.layerStyleId : SelectedLayerStyleId());
+                // The linked page fills its own list after this one, keeping its choice, which
+                // this list then follows: the choice made here is made again once it has.
+                int layerStyleId = SelectedLayerStyleId();
+                if (IsHandleCreated)
+                {
+                    BeginInvoke((Action)(() => SelectLayerStyle(layerStyleId)));
+                }
+            }
+        }
+
+        private void SelectLayerStyle(int layerStyleId)
+        {
+            LayerStyle layerStyle = listBoxLayerStyles.Items.Cast<LayerStyle>().FirstOrDefault(ls => ls.LayerStyleIndex == layerStyleId);
+            if (layerStyle != null && listBoxLayerStyles.SelectedItem != layerStyle)
+            {
+                listBoxLayerStyles.SelectedItem = layerStyle;
             }
         }
 

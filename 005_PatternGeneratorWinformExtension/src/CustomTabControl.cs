@@ -424,6 +424,9 @@ namespace PatternGenerator.WinformExtensions
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			// The base raises MouseDown, on which a tab control that is not native (Mono's)
+			// selects the tab clicked.
+			base.OnMouseDown(e);
 			if(!this.DesignMode)
 			{
 				// SelectedIndex is -1 when there are no pages.

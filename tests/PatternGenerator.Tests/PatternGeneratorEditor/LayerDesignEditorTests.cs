@@ -48,6 +48,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         void Button(string name)
         {
             PatternProgramHost.Find<ToolStrip>(design, "toolStrip").Items[name].PerformClick();
+            Application.DoEvents();
         }
 
         static void Raise(Control target, string method, EventArgs args)
@@ -110,6 +111,14 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             Key(Keys.Delete);
             Assert.Single(layerStyle.Canvas.ListOfPackages);
             Assert.True(design.ValidatePatternFileData().Valid);
+
+            // A second layer style is the one shown, here and on the place sequencing page.
+            Button("toolStripButtonAddLayerStyle");
+            LayerStyle second = Pattern.listOfLayerStyles.Where(Pattern.IsBoxOrBagLayerStyle).Last();
+            Assert.Same(second, design.ListBoxLayerStyles.SelectedItem);
+            Assert.Same(second, editor.placeSequencingEditor.ToolStripComboBoxLayerStyle.SelectedItem);
+            Button("toolStripButtonRemoveLayerStyle");
+            Assert.Same(layerStyle, design.ListBoxLayerStyles.SelectedItem);
 
             Button("toolStripButtonRemoveLayerStyle");
             Assert.Empty(Pattern.listOfLayerStyles.Where(Pattern.IsBoxOrBagLayerStyle));

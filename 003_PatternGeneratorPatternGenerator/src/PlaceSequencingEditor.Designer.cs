@@ -81,6 +81,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.toolStripComboBoxVirtualGripper,
             this.toolStripButtonPickSelection,
             this.toolStripButtonAutoSequencing});
+            this.toolStripCycle.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.toolStripCycle.Name = "toolStripCycle";
             this.toolStripCycle.TabIndex = 0;
             //
@@ -139,6 +140,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.toolStripButtonAddPlacement,
             this.toolStripButtonHighDrop,
             this.toolStripButtonApproachVector});
+            this.toolStripPick.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.toolStripPick.Name = "toolStripPick";
             this.toolStripPick.TabIndex = 1;
             //

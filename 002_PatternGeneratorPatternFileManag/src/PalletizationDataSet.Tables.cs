@@ -22,6 +22,10 @@ namespace PatternGenerator.PatternFileManager
                 AddColumns(typeof(byte), "OverlapSides", "OverlapTop", "OverlapBottom");
                 SetAutoIncrement("PackageID");
                 SetPrimaryKey("PackageID");
+                // A product ID names one package: the main form reports a ConstraintException on
+                // adding as "not defined or already used", and the package grid shows it for a
+                // duplicate.
+                Columns["ProductID"].Unique = true;
             }
 
             public DataColumn ProductIDColumn => Columns["ProductID"];

@@ -278,7 +278,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                     // Setting Cancel keeps the user in the cell until the value is valid.
                     if (string.IsNullOrEmpty(e.FormattedValue.ToString()))
                     {
-                        MessageBox.Show("Product ID cannot not be empty.");
+                        MessageBox.Show("Product ID cannot be empty.");
                         packageDataGridView.CurrentCell = packageDataGridView.Rows[e.RowIndex].Cells["productIDDataGridViewTextBoxColumn"];
                         e.Cancel = true;
                     }
@@ -322,7 +322,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 {
                     if (string.IsNullOrEmpty(e.FormattedValue.ToString()))
                     {
-                        MessageBox.Show(packageDataGridView.Columns[e.ColumnIndex].HeaderText + " cannot not be empty.");
+                        MessageBox.Show(packageDataGridView.Columns[e.ColumnIndex].HeaderText + " cannot be empty.");
                         e.Cancel = true;
                     }
                     else
@@ -363,7 +363,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 {
                     if (string.IsNullOrEmpty(e.FormattedValue.ToString()))
                     {
-                        MessageBox.Show(packageDataGridView.Columns[e.ColumnIndex].HeaderText + " cannot not be empty.");
+                        MessageBox.Show(packageDataGridView.Columns[e.ColumnIndex].HeaderText + " cannot be empty.");
                         e.Cancel = true;
                     }
                     else
@@ -389,7 +389,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 {
                     if (string.IsNullOrEmpty(e.FormattedValue.ToString()))
                     {
-                        MessageBox.Show(packageDataGridView.Columns[e.ColumnIndex].HeaderText + " cannot not be empty.");
+                        MessageBox.Show(packageDataGridView.Columns[e.ColumnIndex].HeaderText + " cannot be empty.");
                         e.Cancel = true;
                     }
                     else

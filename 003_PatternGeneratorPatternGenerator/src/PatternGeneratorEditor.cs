@@ -156,7 +156,9 @@ namespace PatternGenerator.PatternGeneratorEditor
 
         private void CellNameChangedEvent(CellNameChangedEvent e)
         {
-            SetSelectedControlName(e.CellName, true);
+            // The tab keeps the name of the cell's explorer node, "Cell <ID> - <name>", by which
+            // ShowSelectedCellEditor finds it again.
+            SetSelectedControlName(resourceManager.GetString("PatternGenerator_Cell", culture) + " " + e.CellID + " - " + e.CellName, true);
         }
 
         private void PatternNameChangedEvent(PatternNameChangedEvent e)
@@ -1855,6 +1857,8 @@ namespace PatternGenerator.PatternGeneratorEditor
 
             if (this.patternEditors.ContainsKey(patternFileID))
             {
+                // A deleted pattern is not offered for saving when its tab is closed.
+                this.patternEditors[patternFileID].IsSaved = true;
                 this.patternEditors.Remove(patternFileID);
             }
         }
@@ -1863,10 +1867,13 @@ namespace PatternGenerator.PatternGeneratorEditor
         public void Clear()
         {
             // The editors are dropped without being disposed, and the tab controls are cleared
-            // directly. The unsaved helpers and the delete list are kept.
+            // directly. The unsaved helpers and the delete list belong to the closed project, so
+            // they go too.
             this.packageEditor = null;
             this.gripperEditor = null;
             (this.patternEditors as Dictionary<int, PatternEditor>).Clear();
+            this.unsavedPatternFileHelpers.Clear();
+            this.patternsToDelete.Clear();
             this.tabControl.Controls.Clear();
         }
 

@@ -424,6 +424,9 @@ namespace PatternGenerator.WinformExtensions
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			// The base selects the clicked tab first (Mono's TabControl does it in its MouseDown
+			// handler), so the close box below is that of the tab now selected.
+			base.OnMouseDown(e);
 			if(!this.DesignMode)
 			{
 				// SelectedIndex is -1 when there are no pages.

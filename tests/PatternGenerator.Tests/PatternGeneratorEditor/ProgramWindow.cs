@@ -12,7 +12,8 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
     /// <summary>
     /// The program's main window with a new, empty project, for tests that go through its menus.
     /// The modal dialogs it opens are answered from a timer: each message box is closed (its text
-    /// kept in Messages), and each other dialog goes to the next answer queued with Answer.
+    /// kept in Messages), and each other dialog goes to the next answer queued with Answer, or is
+    /// cancelled when none is left.
     /// Needs a display: run under xvfb-run, with MONO_IOMAP=all.
     /// </summary>
     internal sealed class ProgramWindow : IDisposable
@@ -23,6 +24,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         private readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
         private readonly HashSet<Form> answered = new HashSet<Form>();
         private readonly Timer timer = new Timer { Interval = 50 };
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         public ProgramWindow()
         {
@@ -122,6 +124,11 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 {
                     answers.Dequeue()(dialog);
                 }
+                else
+                {
+                    // An unexpected dialog is cancelled rather than left to block the test.
+                    dialog.Close();
+                }
             }
         }
 
@@ -129,6 +136,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             timer.Dispose();
             Form.Dispose();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
             Directory.Delete(Folder, true);
         }
     }

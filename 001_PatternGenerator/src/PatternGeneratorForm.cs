@@ -1219,7 +1219,7 @@ namespace PatternGenerator
             this.clampMovingEdgeToolStripMenuItem.Name = "clampMovingEdgeToolStripMenuItem";
             this.clampMovingEdgeToolStripMenuItem.Size = new System.Drawing.Size(182, 22);
             this.clampMovingEdgeToolStripMenuItem.Text = "Clamp Moving Edge";
-            this.clampMovingEdgeToolStripMenuItem.Click += new System.EventHandler(this.clampFixedEdgeToolStripMenuItem_Click);
+            this.clampMovingEdgeToolStripMenuItem.Click += new System.EventHandler(this.clampMovingEdgeToolStripMenuItem_Click);
             // 
             // fixedForkToolStripMenuItem
             // 
@@ -2771,15 +2771,13 @@ namespace PatternGenerator
 
         //*********************************************************************
         /// <summary>
-        /// clampFixedEdgeToolStripMenuItem_Click.
+        /// clampMovingEdgeToolStripMenuItem_Click.
         /// </summary>
         //*********************************************************************
-        private void clampFixedEdgeToolStripMenuItem_Click(object sender, EventArgs e)
+        private void clampMovingEdgeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
             {
-                // This handler creates a moving edge clamp despite its name. The menu item "Clamp
-                // Moving Edge" uses it.
                 AddNewGripperEvent addNewGripperEvent = new AddNewGripperEvent(Globals.GripperType.ClampMovingEdge);
                 this.AddNewGripper(addNewGripperEvent);
             }

@@ -70,10 +70,11 @@ namespace PatternGenerator.PatternGeneratorEditor
         public override void SetPatternFileManager(PatternFileManager.PatternFileManager patternFileManager)
         {
             base.SetPatternFileManager(patternFileManager);
-            gripperGridView.SetPatternFileManager(patternFileManager);
             virtualGripperTreeView.SetDataManager(patternFileManager);
             gripperDefinitionView.SetDataSetManager(patternFileManager);
             gripperDefinitionContext.Initialize(patternFileManager.DataSet);
+            // Last, since binding the table selects a gripper, which the other parts then show
+            gripperGridView.SetPatternFileManager(patternFileManager);
         }
 
         public override void SetGUIStrings(ResourceManager resources, CultureInfo culture)
@@ -376,12 +377,12 @@ namespace PatternGenerator.PatternGeneratorEditor
         #region Commands
 
         /// <summary>
-        /// The edit commands act on the gripper table, unless the keyboard is in one of the
-        /// other parts of the editor
+        /// The edit commands act on the gripper table, unless a cell of it is being edited or the
+        /// keyboard is in one of the other parts of the editor
         /// </summary>
         private bool CommandsGoToGripperTable()
         {
-            return !(gripperPropertyGrid.ContainsFocus || virtualGripperTreeView.ContainsFocus || view2DControl.ContainsFocus || filterToolStrip.ContainsFocus);
+            return !(gripperGridView.IsEditing || gripperPropertyGrid.ContainsFocus || virtualGripperTreeView.ContainsFocus || view2DControl.ContainsFocus || filterToolStrip.ContainsFocus);
         }
 
         public override bool CanDelete()

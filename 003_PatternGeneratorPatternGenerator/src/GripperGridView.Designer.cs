@@ -30,7 +30,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         {
             this.gripperDataGridView = new System.Windows.Forms.DataGridView();
             this.gripperIDDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.typeDataGridViewComboBoxColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
+            this.typeDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.nameDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.negativeConstraintXDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.positiveConstraintXDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -48,7 +48,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.gripperDataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.gripperDataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.gripperIDDataGridViewTextBoxColumn,
-            this.typeDataGridViewComboBoxColumn,
+            this.typeDataGridViewTextBoxColumn,
             this.nameDataGridViewTextBoxColumn,
             this.negativeConstraintXDataGridViewTextBoxColumn,
             this.positiveConstraintXDataGridViewTextBoxColumn,
@@ -76,15 +76,14 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.gripperIDDataGridViewTextBoxColumn.ReadOnly = true;
             this.gripperIDDataGridViewTextBoxColumn.Width = 80;
             // 
-            // typeDataGridViewComboBoxColumn
+            // typeDataGridViewTextBoxColumn
             // 
-            this.typeDataGridViewComboBoxColumn.DataPropertyName = "Type";
-            this.typeDataGridViewComboBoxColumn.DisplayStyle = System.Windows.Forms.DataGridViewComboBoxDisplayStyle.Nothing;
-            this.typeDataGridViewComboBoxColumn.HeaderText = "Type";
-            this.typeDataGridViewComboBoxColumn.Name = "typeDataGridViewComboBoxColumn";
-            this.typeDataGridViewComboBoxColumn.ReadOnly = true;
-            this.typeDataGridViewComboBoxColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
-            this.typeDataGridViewComboBoxColumn.Width = 140;
+            this.typeDataGridViewTextBoxColumn.DataPropertyName = "Type";
+            this.typeDataGridViewTextBoxColumn.HeaderText = "Type";
+            this.typeDataGridViewTextBoxColumn.Name = "typeDataGridViewTextBoxColumn";
+            this.typeDataGridViewTextBoxColumn.ReadOnly = true;
+            this.typeDataGridViewTextBoxColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
+            this.typeDataGridViewTextBoxColumn.Width = 140;
             // 
             // nameDataGridViewTextBoxColumn
             // 
@@ -138,7 +137,7 @@ namespace PatternGenerator.PatternGeneratorEditor
 
         private System.Windows.Forms.DataGridView gripperDataGridView;
         private System.Windows.Forms.DataGridViewTextBoxColumn gripperIDDataGridViewTextBoxColumn;
-        private System.Windows.Forms.DataGridViewComboBoxColumn typeDataGridViewComboBoxColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn typeDataGridViewTextBoxColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn nameDataGridViewTextBoxColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn negativeConstraintXDataGridViewTextBoxColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn positiveConstraintXDataGridViewTextBoxColumn;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
-using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using PatternGenerator.PatternFileManager;
@@ -69,6 +68,14 @@ namespace PatternGenerator.PatternGeneratorEditor
             }
         }
 
+        /// <summary>
+        /// True while a cell is being edited
+        /// </summary>
+        public bool IsEditing
+        {
+            get { return gripperDataGridView.IsCurrentCellInEditMode; }
+        }
+
         public override void SetPatternFileManager(PatternFileManager.PatternFileManager patternFileManager)
         {
             base.SetPatternFileManager(patternFileManager);
@@ -81,7 +88,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.culture = culture;
             string lengthUnit = resources.GetString(IsImperial() ? "PatternGenerator_Inch" : "PatternGenerator_Millimeter", culture);
             gripperIDDataGridViewTextBoxColumn.HeaderText = resources.GetString("GripperEditor_GripperID", culture);
-            typeDataGridViewComboBoxColumn.HeaderText = resources.GetString("PatternGenerator_Type", culture);
+            typeDataGridViewTextBoxColumn.HeaderText = resources.GetString("PatternGenerator_Type", culture);
             nameDataGridViewTextBoxColumn.HeaderText = resources.GetString("PatternGenerator_Name", culture);
             negativeConstraintXDataGridViewTextBoxColumn.HeaderText = resources.GetString("InfeedStationEditor_NegXInterference", culture) + lengthUnit;
             positiveConstraintXDataGridViewTextBoxColumn.HeaderText = resources.GetString("InfeedStationEditor_PosXInterference", culture) + lengthUnit;
@@ -96,13 +103,6 @@ namespace PatternGenerator.PatternGeneratorEditor
             gripperTypeNames[Globals.GripperType.RetractableFork] = resources.GetString("PatternGenerator_RetractableFork", culture);
             gripperTypeNames[Globals.GripperType.VariableStrokeFork] = resources.GetString("PatternGenerator_VariableStrokeFork", culture);
             gripperTypeNames[Globals.GripperType.BagGripper] = resources.GetString("PatternGenerator_BagGripper", culture);
-
-            // The combo box column is rebound with the names; "All" is only a filter choice.
-            typeDataGridViewComboBoxColumn.DataSource = null;
-            typeDataGridViewComboBoxColumn.Items.Clear();
-            typeDataGridViewComboBoxColumn.DataSource = new BindingSource(gripperTypeNames.Where(i => i.Key != Globals.GripperType.All).ToDictionary(k => (int)k.Key, v => v.Value), null);
-            typeDataGridViewComboBoxColumn.ValueMember = "Key";
-            typeDataGridViewComboBoxColumn.DisplayMember = "Value";
         }
 
         private void GripperGridView_Load(object sender, EventArgs e)
@@ -217,11 +217,18 @@ namespace PatternGenerator.PatternGeneratorEditor
         }
 
         /// <summary>
-        /// Lengths are kept in millimetres and only shown in inches
+        /// The type is shown by its name. Lengths are kept in millimetres and only shown in
+        /// inches.
         /// </summary>
         private void gripperDataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (IsLengthColumn(e.ColumnIndex) && e.Value is double && IsImperial())
+            string typeName;
+            if (e.ColumnIndex == typeDataGridViewTextBoxColumn.Index && e.Value is int && gripperTypeNames.TryGetValue((Globals.GripperType)(int)e.Value, out typeName))
+            {
+                e.Value = typeName;
+                e.FormattingApplied = true;
+            }
+            else if (IsLengthColumn(e.ColumnIndex) && e.Value is double && IsImperial())
             {
                 e.Value = (double)e.Value * Globals.MillimeterToInch;
             }

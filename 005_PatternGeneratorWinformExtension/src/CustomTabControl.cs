@@ -424,8 +424,8 @@ namespace PatternGenerator.WinformExtensions
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			// The base raises MouseDown, on which a tab control that is not native (Mono's)
-			// selects the tab clicked.
+			// The base selects the clicked tab first (Mono's TabControl does it in its MouseDown
+			// handler), so the close box below is that of the tab now selected.
 			base.OnMouseDown(e);
 			if(!this.DesignMode)
 			{

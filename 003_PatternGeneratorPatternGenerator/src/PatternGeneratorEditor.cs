@@ -1538,7 +1538,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                   PackagesImport packagesImportForm = new PackagesImport(patternFileManager);
                   packagesImportForm.SetGUIStrings(this.resourceManager, this.culture);
                   packagesImportForm.PackagesExist(boxPacketAlreadyExists, palletAlreadyExists);
-                  packagesImportForm.SetPackagesNames(capeFile.PalRest.sLBFILE, capeFile.SpInfo.SPName);
+                  packagesImportForm.SetPackagesNames(capeFile.SpInfo.SPName, capeFile.PalRest.sLBFILE);
                   if (packagesImportForm.ShowDialog() == DialogResult.OK)
                   {
                      // add only the packages that are not finded in package datatable

@@ -60,11 +60,25 @@ namespace PatternGenerator.Tests.ImportExport
         [Fact]
         public void ExportOfAnEmptyProjectSaysThereIsNothingToExport()
         {
+            using (var program = new ProgramWindow())
+            {
+                program.Click("exportXmlDatabaseToolStripMenuItem");
+
+                Assert.Equal(new[] { "The database is empty: there is no data to export." }, program.Messages);
+            }
+        }
+
+        [Fact]
+        public void ExportWithNoTableTickedSaysThereIsNothingToExport()
+        {
             using (DatabaseImportExportTool tool = ImportExportTool.Create())
             {
-                tool.ExportXmlDatabase(Project(new PalletizationDataSet()));
+                tool.ExportXmlDatabase(Project(PatternFixture.CreateDataSet()));
                 tool.Show();
-                Assert.Equal(0, ImportExportTool.Tabs(tool).TabCount);
+                foreach (string table in new[] { "packagesCheckBox", "grippersCheckBox", "cellsCheckBox" })
+                {
+                    ImportExportTool.Find<CheckBox>(tool, table).Checked = false;
+                }
 
                 string message = PatternProgramHost.Answer(DialogResult.OK, () => ImportExportTool.Click(tool));
                 Assert.Contains("DatabaseImportExportTool_NoDataToExport", message);

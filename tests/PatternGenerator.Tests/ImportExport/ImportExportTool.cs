@@ -3,16 +3,15 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using PatternGenerator.Tests.PatternFileManager;
+using PatternGenerator.Tests.PatternGeneratorEditor;
 
 namespace PatternGenerator.Tests.ImportExport
 {
     /// <summary>
     /// Drives the database import/export tool as the main form opens it and a user works it: the
-    /// tables' tabs, the rows chosen in their grids, and the file chosen in the program's file
-    /// dialogs (Mono's file dialog, filled in and confirmed).
+    /// tables' tabs, the rows chosen in their grids, and the file typed into the file dialogs.
     /// </summary>
     internal static class ImportExportTool
     {
@@ -63,15 +62,12 @@ namespace PatternGenerator.Tests.ImportExport
         /// </summary>
         public static void ChooseFile(Form dialog, string path)
         {
-            const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
-            FieldInfo owner = dialog.GetType().GetField("owner", field);
-            FileDialog fileDialog = owner == null ? null : owner.GetValue(dialog) as FileDialog;
-            if (fileDialog == null)
+            ComboBox fileName = ProgramWindow.All(dialog).OfType<ComboBox>().FirstOrDefault(box => box.DropDownStyle == ComboBoxStyle.DropDown);
+            if (fileName != null)
             {
-                return;
+                fileName.Text = path;
+                ProgramWindow.All(dialog).OfType<Button>().First(button => button.Text.Contains("Open") || button.Text.Contains("Save")).PerformClick();
             }
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", field).GetValue(fileDialog)).Text = path;
-            ((Button)typeof(FileDialog).GetField("openSaveButton", field).GetValue(fileDialog)).PerformClick();
         }
 
         public static string TempFile(string extension)

@@ -59,17 +59,22 @@ namespace PatternGenerator.Tests.ImportExport
             return pattern;
         }
 
-        /// <summary>Answers the question to import packages with OK, then types the product IDs.</summary>
+        /// <summary>
+        /// Answers the question to import packages with OK, then types the product IDs; returns
+        /// the dialogs' texts and the package names shown.
+        /// </summary>
         static string AddPackages(Action import, string boxId, string palletId)
         {
+            string names = string.Empty;
             return PatternProgramHost.Answer(DialogResult.OK, import, dialog =>
             {
                 if (dialog is PackagesImport)
                 {
+                    names = PatternProgramHost.Find<TextBox>(dialog, "boxNameTextBox").Text + "/" + PatternProgramHost.Find<TextBox>(dialog, "palletNameTextBox").Text;
                     PatternProgramHost.Find<TextBox>(dialog, "boxIDTextBox").Text = boxId;
                     PatternProgramHost.Find<TextBox>(dialog, "palletIDTextBox").Text = palletId;
                 }
-            });
+            }) + names;
         }
 
         /// <summary>The pattern's box layer styles, each as its packages' X, Y and orientation.</summary>
@@ -101,6 +106,7 @@ namespace PatternGenerator.Tests.ImportExport
             string dialogs = AddPackages(() => host.TreeMenu(host.CellGroup(PatternFixture.OtherCellId), "TreeNodeContextMenu_ImportCapePatternClick"), "", "P2");
 
             Assert.Contains("PatternGenerator_ImportPackagesQuestion", dialogs);
+            Assert.EndsWith("\nBox/Pallet A", dialogs);
             PalletizationDataSet.PackageRow pallet = host.Manager.DataSet.Package.Single(p => p.ProductID == "P2");
             Assert.Equal(new object[] { "Pallet A", 1200.0, 800.0, 150.0, 25.0 }, new object[] { pallet.Name, pallet.LengthX, pallet.WidthY, pallet.HeightZ, pallet.Weight });
             Assert.Equal(3, host.Manager.DataSet.Package.Count);

@@ -545,15 +545,18 @@ namespace PatternGenerator
         {
             foreach (PalletizationDataSet.InfeedStationRow infeed in this.sourceDataManager.DataSet.InfeedStation.Where(e => e.CellID == cellID))
             {
-                if (infeed.IsRobotPositionXNull())
-                {
-                    infeed.RobotPositionX = 0;
-                }
-                if (infeed.IsRobotPositionYNull())
-                {
-                    infeed.RobotPositionY = 0;
-                }
+                // The copy, not the source row, gets the robot position that older files lack: on
+                // export the source is the open project.
                 this.targetDataManager.DataSet.InfeedStation.ImportRow(infeed);
+                PalletizationDataSet.InfeedStationRow copy = this.targetDataManager.DataSet.InfeedStation.FindByCellIDStationID(infeed.CellID, infeed.StationID);
+                if (copy.IsRobotPositionXNull())
+                {
+                    copy.RobotPositionX = 0;
+                }
+                if (copy.IsRobotPositionYNull())
+                {
+                    copy.RobotPositionY = 0;
+                }
             }
             foreach (PalletizationDataSet.BuildStationRow build in this.sourceDataManager.DataSet.BuildStation.Where(e => e.CellID == cellID))
             {

@@ -35,6 +35,9 @@ namespace PatternGenerator.Tests.ImportExport
         public void ExportWritesTheChosenRowsAndACellBringsItsGripper()
         {
             Manager project = Project(PatternFixture.CreateDataSet());
+            // As in projects written before stations had a robot position.
+            PalletizationDataSet.InfeedStationRow infeed = project.DataSet.InfeedStation.FindByCellIDStationID(PatternFixture.OtherCellId, 1);
+            infeed["RobotPositionX"] = System.DBNull.Value;
             string file = ImportExportTool.TempFile(".xml");
             using (DatabaseImportExportTool tool = ImportExportTool.Create())
             {
@@ -54,6 +57,8 @@ namespace PatternGenerator.Tests.ImportExport
             Assert.Equal(new[] { PatternFixture.OtherCellId }, exported.Cell.Select(c => c.CellID));
             Assert.Equal(new[] { PatternFixture.OtherCellId, PatternFixture.OtherCellId }, exported.InfeedStation.Select(s => s.CellID).Concat(exported.BuildStation.Select(s => s.CellID)));
             Assert.Equal(new[] { PatternFixture.GripperId }, exported.Gripper.Select(g => g.GripperID));
+            Assert.Equal(0, exported.InfeedStation.Single().RobotPositionX);
+            Assert.True(infeed.IsRobotPositionXNull());
             File.Delete(file);
         }
 

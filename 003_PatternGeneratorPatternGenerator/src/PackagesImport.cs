@@ -106,6 +106,12 @@ namespace PatternGenerator.PatternGeneratorEditor
                     this.boxIDTextBox.Visible = false;
                     this.boxNameLabel.Visible = false;
                     this.boxNameTextBox.Visible = false;
+                    // The pallet's fields take the places of the hidden box fields, above the
+                    // buttons moved up below.
+                    this.palletIDLabel.Location = this.boxIDLabel.Location;
+                    this.palletIDTextBox.Location = this.boxIDTextBox.Location;
+                    this.palletNameLabel.Location = this.boxNameLabel.Location;
+                    this.palletNameTextBox.Location = this.boxNameTextBox.Location;
                 }
 
                 // This moves the buttons up from y=223 to y=120. Size is the outer window size,

@@ -70,7 +70,11 @@ namespace PatternGenerator.Tests.ImportExport
             {
                 if (dialog is PackagesImport)
                 {
-                    names = PatternProgramHost.Find<TextBox>(dialog, "boxNameTextBox").Text + "/" + PatternProgramHost.Find<TextBox>(dialog, "palletNameTextBox").Text;
+                    TextBox palletName = PatternProgramHost.Find<TextBox>(dialog, "palletNameTextBox");
+                    names = PatternProgramHost.Find<TextBox>(dialog, "boxNameTextBox").Text + "/" + palletName.Text;
+                    // The fields shown lie above the buttons, inside the dialog.
+                    Control ok = PatternProgramHost.Find<Button>(dialog, "okButton");
+                    names += palletName.Bottom < ok.Top && ok.Bottom < dialog.ClientSize.Height ? string.Empty : " overlapped";
                     PatternProgramHost.Find<TextBox>(dialog, "boxIDTextBox").Text = boxId;
                     PatternProgramHost.Find<TextBox>(dialog, "palletIDTextBox").Text = palletId;
                 }

@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PatternGenerator.PatternFileManager;
+using PatternGenerator.PatternGeneratorEditor;
+using PatternGenerator.Tests.PatternGeneratorEditor;
+using Xunit;
+
+namespace PatternGenerator.Tests.SaveAndGenerate
+{
+    /// <summary>
+    /// Saving, closing and leaving the program from its menus, with a project opened through File,
+    /// Open and changed. The hardware key is missing, so each save ends in the key message.
+    /// </summary>
+    public sealed class CloseAndExitTests : IDisposable
+    {
+        readonly ProgramFormHost host = new ProgramFormHost();
+        readonly string projectFile;
+        readonly int patternId;
+        readonly DateTime written;
+        readonly string question = ProgramFormHost.Strings.GetString("PatternGenerator_SaveProjectQuestion");
+        readonly string keyMessage = ProgramFormHost.Strings.GetString("PatternGenerator_HardKeyError");
+
+        public CloseAndExitTests()
+        {
+            PatternFileHelper pattern;
+            projectFile = host.WriteProject("Demo", out pattern);
+            patternId = pattern.patternInfo.PatternFileID;
+            written = File.GetLastWriteTimeUtc(projectFile);
+            host.Open(projectFile);
+            Assert.Equal(projectFile, host.OpenedProjectFile);
+            // A box added through Project, Add New.
+            host.Click("boxToolStripMenuItem", DialogResult.OK);
+            Assert.EndsWith("*", host.Form.Text);
+        }
+
+        public void Dispose()
+        {
+            host.Dispose();
+        }
+
+        int Questions(string texts)
+        {
+            return texts.Split('\n').Count(t => t.Contains(question));
+        }
+
+        [Fact]
+        public void SavingWithoutTheKeyShowsTheKeyMessageAndWritesNothing()
+        {
+            Assert.Contains(keyMessage, host.Click("saveProjectToolStripMenuItem", DialogResult.OK));
+            Assert.Equal(written, File.GetLastWriteTimeUtc(projectFile));
+            Assert.EndsWith("*", host.Form.Text);
+        }
+
+        [Fact]
+        public void SavingAsWithoutTheKeyShowsTheKeyMessageAndMakesNoCopy()
+        {
+            string copy = Path.Combine(host.Folder, "Copy.xml");
+            Assert.Contains(keyMessage, host.Click("saveProjectAsToolStripMenuItem", DialogResult.OK, ProgramFormHost.FileName(copy)));
+            Assert.False(File.Exists(copy));
+            Assert.False(Directory.Exists(Path.Combine(host.Folder, "Copy")));
+            Assert.Equal(projectFile, host.OpenedProjectFile);
+        }
+
+        [Fact]
+        public void ClosingTheProjectAsksAndOnlyNoClosesIt()
+        {
+            string texts = host.Click("closeProjectToolStripMenuItem", DialogResult.Yes);
+            Assert.Equal(1, Questions(texts));
+            Assert.Contains(keyMessage, texts);
+            Assert.Equal(projectFile, host.OpenedProjectFile);
+
+            Assert.Equal(1, Questions(host.Click("closeProjectToolStripMenuItem", DialogResult.Cancel)));
+            Assert.Equal(projectFile, host.OpenedProjectFile);
+
+            Assert.Equal(1, Questions(host.Click("closeProjectToolStripMenuItem", DialogResult.No)));
+            Assert.Equal(string.Empty, host.OpenedProjectFile);
+            Assert.Empty(host.Field<ProjectExplorerTreeView>("projectExplorerTreeView").Nodes);
+            Assert.Equal(written, File.GetLastWriteTimeUtc(projectFile));
+        }
+
+        [Fact]
+        public void ExitAsksOnceAndOnlyNoLeaves()
+        {
+            string texts = host.Click("exitToolStripMenuItem", DialogResult.Yes);
+            Assert.Equal(1, Questions(texts));
+            Assert.Contains(keyMessage, texts);
+            Assert.False(host.Form.IsDisposed);
+
+            host.Click("exitToolStripMenuItem", DialogResult.Cancel);
+            Assert.False(host.Form.IsDisposed);
+
+            Assert.Equal(1, Questions(host.Click("exitToolStripMenuItem", DialogResult.No)));
+            Assert.True(host.Form.IsDisposed);
+            Assert.Equal(written, File.GetLastWriteTimeUtc(projectFile));
+        }
+
+        [Fact]
+        public void ClosingTheWindowAsksAndStaysOpenWhenTheSaveFails()
+        {
+            string texts = PatternProgramHost.Answer(DialogResult.Yes, host.Form.Close);
+            Assert.Contains(keyMessage, texts);
+            Assert.False(host.Form.IsDisposed);
+
+            PatternProgramHost.Answer(DialogResult.Cancel, host.Form.Close);
+            Assert.False(host.Form.IsDisposed);
+
+            PatternProgramHost.Answer(DialogResult.No, host.Form.Close);
+            Assert.True(host.Form.IsDisposed);
+        }
+    
+        [Fact]
+        public void ClosingAChangedPatternTabAsksAndOnlyNoClosesIt()
+        {
+            PatternGenerator.PatternGeneratorEditor.PatternGeneratorEditor editors = host.Editor;
+            PatternEditor editor = editors.ShowSelectedPatternEditor(patternId);
+            PatternProgramHost.Find<TextBox>(editor.patternComponentsEditor, "textBoxPalletOverhang").Text = "25";
+            editor.UpdateData(true);
+            Assert.False(editor.IsSaved);
+            string file = Path.Combine(host.Folder, "Demo", patternId + ".xml");
+            DateTime patternWritten = File.GetLastWriteTimeUtc(file);
+            string patternQuestion = ProgramFormHost.Strings.GetString("PatternGenerator_SavePatternConfirmation");
+
+            string texts = PatternProgramHost.Answer(DialogResult.Yes, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
+            Assert.Contains(patternQuestion, texts);
+            Assert.Contains(keyMessage, texts);
+            Assert.Same(editor, editors.FindPatternEditorControlByID(patternId));
+
+            PatternProgramHost.Answer(DialogResult.Cancel, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
+            Assert.Same(editor, editors.FindPatternEditorControlByID(patternId));
+
+            PatternProgramHost.Answer(DialogResult.No, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
+            Assert.Null(editors.FindPatternEditorControlByID(patternId));
+            Assert.Equal(patternWritten, File.GetLastWriteTimeUtc(file));
+        }
+
+        [Fact]
+        public void AClosedProjectsUnsavedAndDeletedPatternsStayOutOfTheNextProject()
+        {
+            // A new pattern, never saved, and the saved one deleted, before closing with No.
+            host.Click("addPatternToolStripMenuItem", DialogResult.OK);
+            ProjectExplorerTreeView tree = host.Field<ProjectExplorerTreeView>("projectExplorerTreeView");
+            tree.SelectedNode = All(tree.Nodes).First(n => n.Tag is ProjectExplorerNodeInfo info && info.Type == Globals.ProjectExplorerNodeType.PatternFile && info.ID == patternId);
+            PatternProgramHost.Answer(DialogResult.Yes, () => host.TreeMenu("TreeNodeContextMenu_RemovePatternClick"));
+            Assert.Null(host.Manager.DataSet.Pattern.FindByPatternFileID(patternId));
+            host.Click("closeProjectToolStripMenuItem", DialogResult.No);
+
+            PatternFileHelper other;
+            host.Open(host.WriteProject("Other", out other));
+            // What SaveProject does with the pattern files once the key is found.
+            host.Editor.UpdatePatternsData();
+            host.Editor.SaveAllPatternFiles();
+            Assert.Equal(new[] { patternId + ".xml" }, Directory.GetFiles(Path.Combine(host.Folder, "Other")).Select(Path.GetFileName));
+        }
+
+        internal static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in All(node.Nodes))
+                    yield return child;
+            }
+        }
+    }
+}

@@ -3308,11 +3308,9 @@ namespace PatternGenerator
                     throw new InvalidOperationException(message);
                 }
 
-                // The returned string is not used further here.
+                // The returned string is not used further here. Generating writes no project file,
+                // so the project keeps its unsaved state.
                 csvg = this.patternGeneratorEditor.GeneratePatternFile(e.PatternFileID);
-
-                // Generating marks the project as saved, so no save prompt appears afterwards.
-                this.projectIsSaved = true;
             }
             catch (Exception ex)
             {

@@ -240,12 +240,17 @@ namespace PatternGenerator.PatternGeneratorEditor
                 }
 
                 string tempString = this.patternFileManager.ProjectConfig.PatternsOutputDirectory;
-                // Up to the last two characters of the configured path are compared with a single
-                // backslash. Only when they differ is a backslash appended to outputPath.
-                if (tempString.Substring(tempString.Length - Math.Min(2, tempString.Length)) != "\\")
+                // The last character of the configured path is compared with a backslash. Only when
+                // it differs is a backslash appended to outputPath.
+                if (tempString.Substring(tempString.Length - Math.Min(1, tempString.Length)) != "\\")
                 {
                     outputPath = this.patternFileManager.ProjectConfig.PatternsOutputDirectory + "\\";
                 }
+
+                // An open editor's values on screen go into its helper and its file first, before
+                // showing the editor refreshes it from the helper, so the output is made from what
+                // the user sees.
+                this.SavePatternFile(patternFileID);
 
                 // Generating opens, or focuses, the pattern's editor tab. This is needed because
                 // the 2D and 3D images are rendered from that editor's pallet build view. A null
@@ -254,7 +259,6 @@ namespace PatternGenerator.PatternGeneratorEditor
                 PatternEditor patternEditor = this.ShowSelectedPatternEditor(patternFileID);
                 if (patternEditor != null)
                 {
-
                     // This is fetched after ShowSelectedPatternEditor, so it resolves to the open
                     // editor's helper through the first branch of GetPatternFileHelper.
                     PatternFileHelper patternFileHelper = this.GetPatternFileHelper(patternFileID);
@@ -897,6 +901,8 @@ namespace PatternGenerator.PatternGeneratorEditor
                                 Directory.CreateDirectory(this.patternsDir);
                             }
                             string path = this.patternsDir + ((PatternEditor)tabControl).PatternFileID.ToString() + ".xml";
+                            // The values on screen go into the helper before it is written.
+                            ((PatternEditor)tabControl).UpdateData(true);
                             ((PatternEditor)tabControl).PatternFileHelper.Save(path);
                         }
                         else if(result == DialogResult.Cancel)

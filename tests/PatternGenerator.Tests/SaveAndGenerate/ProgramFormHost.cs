@@ -1,9 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows.Forms;
 using PatternGenerator.PatternFileManager;
 using PatternGenerator.PatternGeneratorEditor;
@@ -37,10 +39,11 @@ namespace PatternGenerator.Tests.SaveAndGenerate
 
         public void Dispose()
         {
-            Field<ProjectConfiguration>("projectConfig").OpenedProjectFile = string.Empty;
+            Config.OpenedProjectFile = string.Empty;
             Form.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-            Directory.Delete(Folder, true);
+            // rm, as Mono would follow the link that a test may leave.
+            Run("rm", "-rf " + Folder);
         }
 
         public T Field<T>(string name)
@@ -50,7 +53,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
 
         public Manager Manager => Field<Manager>("patternFileManager");
         public PatternGenerator.PatternGeneratorEditor.PatternGeneratorEditor Editor => Field<PatternGenerator.PatternGeneratorEditor.PatternGeneratorEditor>("patternGeneratorEditor");
-        public string OpenedProjectFile => Field<ProjectConfiguration>("projectConfig").OpenedProjectFile;
+        public string OpenedProjectFile => Config.OpenedProjectFile;
 
         /// <summary>Clicks the menu item; each dialog it opens gets the answer. Returns their texts.</summary>
         public string Click(string menuItem, DialogResult answer, Action<Form> prepare = null)
@@ -83,6 +86,41 @@ namespace PatternGenerator.Tests.SaveAndGenerate
         public void Open(string projectFile)
         {
             Click("openProjectToolStripMenuItem", DialogResult.OK, FileName(projectFile));
+        }
+
+        public ProjectConfiguration Config => Field<ProjectConfiguration>("projectConfig");
+
+        /// <summary>
+        /// Writes a program in the folder, bin/&lt;name&gt;, that keeps the argument it is started
+        /// with in bin/&lt;name&gt;.out.
+        /// </summary>
+        public string Recorder(string name)
+        {
+            string program = Path.Combine(Folder, "bin", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(program));
+            File.WriteAllText(program, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.out\"\n");
+            Run("chmod", "+x " + program);
+            return program;
+        }
+
+        /// <summary>Runs the command in the folder and waits for it.</summary>
+        public void Run(string command, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(command, arguments) { UseShellExecute = false, WorkingDirectory = Folder }))
+            {
+                process.WaitForExit();
+            }
+        }
+
+        /// <summary>The argument the recorder was started with, once it has run.</summary>
+        public static string Recorded(string program)
+        {
+            Stopwatch stopwatch = Stopwatch.StartNew();
+            while (!File.Exists(program + ".out") && stopwatch.Elapsed < TimeSpan.FromSeconds(20))
+            {
+                Thread.Sleep(50);
+            }
+            return File.ReadAllText(program + ".out");
         }
 
         /// <summary>

@@ -1,0 +1,162 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PatternGenerator.PatternFileManager;
+using PatternGenerator.PatternGeneratorEditor;
+using PatternGenerator.Tests.PatternFileManager;
+using PatternGenerator.Tests.PatternGeneratorEditor;
+using Xunit;
+
+namespace PatternGenerator.Tests.SaveAndGenerate
+{
+    /// <summary>
+    /// Generating the robot's file of a finished pattern of a project opened in the program, and
+    /// opening its folder. From the explorer the key check refuses it; behind the check the
+    /// editor's GeneratePatternFile does the work, as the main form calls it.
+    /// </summary>
+    public sealed class GenerateTests : IDisposable
+    {
+        readonly ProgramFormHost host = new ProgramFormHost();
+        readonly PatternFileHelper written;
+        readonly int patternId;
+        readonly string output;
+        readonly string outputName;
+
+        public GenerateTests()
+        {
+            host.Open(host.WriteProject("Demo", out written));
+            patternId = written.patternInfo.PatternFileID;
+            outputName = "B1," + written.patternInfo.PatternID + "," + PatternFixture.CellId + ",1";
+            output = Path.Combine(host.Folder, "out");
+            Directory.CreateDirectory(output);
+            host.Config.PatternsOutputDirectory = output;
+        }
+
+        public void Dispose()
+        {
+            host.Dispose();
+        }
+
+        string Generate(DialogResult answer, int id, out string texts)
+        {
+            string file = null;
+            texts = PatternProgramHost.Answer(answer, () => file = host.Editor.GeneratePatternFile(id));
+            return file;
+        }
+
+        void SelectPatternNode()
+        {
+            ProjectExplorerTreeView tree = host.Field<ProjectExplorerTreeView>("projectExplorerTreeView");
+            tree.SelectedNode = CloseAndExitTests.All(tree.Nodes).First(n => n.Tag is ProjectExplorerNodeInfo info && info.Type == Globals.ProjectExplorerNodeType.PatternFile && info.ID == patternId);
+        }
+
+        [Fact]
+        public void GeneratingFromTheExplorerWithoutTheKeyShowsTheKeyMessageAndWritesNothing()
+        {
+            SelectPatternNode();
+            string texts = PatternProgramHost.Answer(DialogResult.OK, () => host.TreeMenu("TreeNodeContextMenu_GeneratePatternClick"));
+            Assert.Contains(ProgramFormHost.Strings.GetString("PatternGenerator_HardKeyError"), texts);
+            Assert.Empty(Directory.GetFileSystemEntries(output));
+        }
+
+        [Fact]
+        public void GeneratingWritesThePatternsFileAndImagesAndRunsThePostProcessor()
+        {
+            // The setting as written on Windows, ending in a separator.
+            host.Config.PatternsOutputDirectory = output + "\\";
+            // The images are written by libgdiplus, which takes that separator literally (MONO_IOMAP
+            // maps only the managed file access), so the project's output folder is linked under
+            // that name as well.
+            host.Run("ln", "-s out/Demo 'out\\Demo'");
+            host.Config.Output2DViewFiles = true;
+            host.Config.Output3DViewFile = true;
+            host.Config.RunPostProcessorAfterPatternGeneration = true;
+            host.Config.PostProcessorFilePath = host.Recorder("post");
+            // A value typed on the components page, not yet taken by the pattern.
+            PatternEditor editor = host.Editor.ShowSelectedPatternEditor(patternId);
+            PatternProgramHost.Find<TextBox>(editor.patternComponentsEditor, "textBoxPalletOverhang").Text = "25";
+
+            string texts;
+            string file = Generate(DialogResult.OK, patternId, out texts);
+
+            Assert.Equal(Path.Combine(output + "\\", "Demo", "Cell" + PatternFixture.CellId, outputName + ".xml"), file);
+            Assert.Contains(string.Format(ProgramFormHost.Strings.GetString("PatternGenerator_PatternGeneratedSuccessfully"), outputName), texts);
+            object read = new XmlPatternFile();
+            XmlSerializerTool.DeserializeXmlFileToObject(file, ref read);
+            XmlPatternFile pattern = (XmlPatternFile)read;
+            Assert.Equal(new object[] { "B1", PatternFixture.CellId, 1, 25.0 }, new object[] { pattern.PatternInfo.ProductID, pattern.PatternInfo.CellID, pattern.PatternInfo.BuildStationID, pattern.PatternInfo.PalletOverhang });
+            Assert.Equal(new[] { "B1", "P1" }, pattern.PackagesInfo.Packages.Select(p => p.ProductID));
+            LayerStyle boxes = pattern.LayerStylesInfo.LayerStyles.Single(ls => ls.PackageIndex == 1);
+            Assert.Equal(new[] { 2 }, boxes.Cycles.Single().PlacementInformation.Placements.Select(p => p.Packages.Count));
+            Assert.Equal(new[] { boxes.LayerStyleIndex }, pattern.BuildInfo.Layers.Select(l => l.LayerStyleIndex));
+
+            string folder = Path.GetDirectoryName(file);
+            Assert.Equal(new[] { outputName + ".png", outputName + ".xml", outputName + "_LS" + (pattern.LayerStylesInfo.LayerStyles.IndexOf(boxes) + 1) + ".png" },
+                         Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+            Assert.Equal(file, ProgramFormHost.Recorded(host.Config.PostProcessorFilePath));
+            // The pattern carries the name of its output and is saved with the value typed.
+            Assert.Equal(written.patternInfo.PatternName + " (" + outputName + ")", host.Manager.DataSet.Pattern.FindByPatternFileID(patternId).Name);
+            Assert.True(editor.IsSaved);
+            Assert.Contains("<PalletOverhang>25</PalletOverhang>", File.ReadAllText(Path.Combine(host.Folder, "Demo", patternId + ".xml")));
+        }
+
+        [Fact]
+        public void GeneratingAgainAsksBeforeOverwriting()
+        {
+            string texts;
+            string file = Generate(DialogResult.OK, patternId, out texts);
+            File.WriteAllText(file, "before");
+
+            Assert.Equal(string.Empty, Generate(DialogResult.No, patternId, out texts));
+            Assert.Contains(string.Format(ProgramFormHost.Strings.GetString("PatternGenerator_PatternAlreadyExistsWarning"), outputName), texts);
+            Assert.Equal("before", File.ReadAllText(file));
+
+            Assert.Equal(file, Generate(DialogResult.Yes, patternId, out texts));
+            Assert.StartsWith("<?xml", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void AWarningAsksAndAnInvalidPatternIsReportedAndNeitherWrites()
+        {
+            // The cell gets a pallet dispenser, and the pattern another pallet, chosen on its
+            // components page, that no dispenser of the pattern holds.
+            host.Manager.UpdateCellStations(PatternFixture.CellId, 1, 1, 1, 0);
+            host.Manager.AddNewPackage("P2", Globals.PackageType.Pallet, "Other pallet", 1200, 800, 150, 25);
+            PatternEditor editor = host.Editor.ShowSelectedPatternEditor(patternId);
+            ComboBox pallets = PatternProgramHost.Find<ComboBox>(editor.patternComponentsEditor, "comboBoxPallet");
+            pallets.SelectedItem = pallets.Items.Cast<object>().Single(i => i.ToString() == "P2 - Other pallet");
+            string texts;
+            Assert.Equal(string.Empty, Generate(DialogResult.No, patternId, out texts));
+            Assert.Contains(ProgramFormHost.Strings.GetString("PatternFileHelper_PalletDispenserNotDefinedWarning"), texts);
+
+            // A new pattern has no box yet.
+            host.Click("addPatternToolStripMenuItem", DialogResult.OK);
+            Assert.Equal(string.Empty, Generate(DialogResult.OK, host.Manager.DataSet.Pattern.Max(p => p.PatternFileID), out texts));
+            Assert.Contains(ProgramFormHost.Strings.GetString("PatternFileHelper_BoxNotDefined"), texts);
+            Assert.Empty(Directory.GetFiles(output, "*", SearchOption.AllDirectories));
+        }
+
+        [Fact]
+        public void OpeningTheOutputFolderStartsExplorerOnTheFolderOfTheFiles()
+        {
+            host.Config.CreateProjectAndCellSubdirectories = false;
+            string texts;
+            string file = Generate(DialogResult.OK, patternId, out texts);
+            // Explorer is the Windows file browser; here a program of that name keeps its argument.
+            string explorer = host.Recorder("Explorer");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(explorer) + Path.PathSeparator + path);
+            try
+            {
+                SelectPatternNode();
+                host.TreeMenu("TreeNodeContextMenu_OpenPatternFileLocationClick");
+                Assert.Equal(Path.GetDirectoryName(file), ProgramFormHost.Recorded(explorer));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+    }
+}

@@ -114,6 +114,7 @@ namespace PatternGenerator.Tests.ImportExport
             open.DataSet.GenerateGUID();
             open.AddNewPackage("X1", Globals.PackageType.Box, "Own box", 100, 100, 100, 1);
             open.AddNewPackage("B1", Globals.PackageType.Box, "Old box", 400, 300, 200, 10);
+            // X3 has the PackageID (3) that B9 has in the other project.
             open.AddNewPackage("X3", Globals.PackageType.Pallet, "Own pallet", 1000, 1000, 100, 20);
             string file = OtherProjectFile();
             using (var host = new PatternProgramHost(open.DataSet))

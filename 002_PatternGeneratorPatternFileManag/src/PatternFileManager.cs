@@ -134,9 +134,18 @@ namespace PatternGenerator.PatternFileManager
         /// <param name="projectFile">true for a project: one that lacks its GUID or its settings
         /// (older files, or an export file opened as a project) gets a new GUID and the default
         /// settings</param>
+        /// <exception cref="InvalidDataException">the file is XML, but not a data set file</exception>
         public void InitializeDataset(string filePath, bool projectFile)
         {
             PalletizationDataSet newDataSet = new PalletizationDataSet();
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(filePath))
+            {
+                if (reader.MoveToContent() != System.Xml.XmlNodeType.Element || reader.LocalName != newDataSet.DataSetName)
+                {
+                    throw new InvalidDataException(this.GetString("PatternGenerator_InvalidFileFormat"));
+                }
+            }
+
             newDataSet.ReadXml(filePath);
             if (projectFile)
             {

@@ -1638,6 +1638,8 @@ namespace PatternGenerator.PatternGeneratorEditor
         /// <param name="e"></param>
         private void ProjectExplorerTreeView_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
+            // The main menu enables Delete for the clicked node's kind.
+            this.eventAggregator.Publish<ProjectExplorerSingleClickEvent>(new ProjectExplorerSingleClickEvent((ProjectExplorerNodeInfo)e.Node.Tag));
         }
     }
 }

@@ -85,6 +85,14 @@ namespace PatternGenerator.Tests.Program
             return Nodes.First(n => ((ProjectExplorerNodeInfo)n.Tag).Type == type);
         }
 
+        /// <summary>The user clicks the node in the explorer.</summary>
+        public void Click(TreeNode node)
+        {
+            Tree.Focus();
+            Tree.SelectedNode = node;
+            typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
+        }
+
         /// <summary>The user double-clicks the node in the explorer.</summary>
         public void DoubleClick(TreeNode node)
         {

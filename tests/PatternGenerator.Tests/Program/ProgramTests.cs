@@ -263,8 +263,13 @@ namespace PatternGenerator.Tests.Program
                 TreeNode pattern = program.Node(NodeType.PatternFile);
                 Assert.Equal(((ProjectExplorerNodeInfo)pattern.Tag).ID, ((PatternEditor)open(NodeType.PatternFile)).PatternFileID);
 
-                program.Tree.SelectedNode = pattern;
-                string asked = PatternProgramHost.Answer(DialogResult.Yes, () => typeof(ProjectExplorerTreeView).GetMethod("TreeNodeContextMenu_RemovePatternClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(program.Tree, new object[] { null, EventArgs.Empty }));
+                // Clicking a pattern enables the toolbar's Delete, which deletes it.
+                ToolStripButton delete = program.Field<ToolStripButton>("deleteToolStripButton");
+                program.Click(program.Node(NodeType.Cells));
+                Assert.False(delete.Enabled);
+                program.Click(pattern);
+                Assert.True(delete.Enabled);
+                string asked = PatternProgramHost.Answer(DialogResult.Yes, delete.PerformClick);
                 Assert.Contains(ProgramHost.Text("PatternGenerator_DeleteItemConfirmation") + pattern.Text + " ?", asked);
                 Assert.DoesNotContain(pattern, program.Nodes);
                 Assert.Empty(program.Field<Manager>("patternFileManager").DataSet.Pattern.Where(p => p.RowState != DataRowState.Deleted));

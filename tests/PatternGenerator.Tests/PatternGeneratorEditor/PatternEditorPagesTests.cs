@@ -205,6 +205,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         public void TheAutoSequencingDialogListsTheLayerStylesFound()
         {
             int listed = -1, afterReset = -1;
+            bool searchEnded = false;
             WithDialog<AutoSequencingForm>(() => Click(patternEditor.placeSequencingEditor, "toolStripButtonAutoSequencing"), dialog =>
             {
                 PatternFileHelper.LayerStyleResearchInfo searchInfo = helper.GetLayerStyleSearchInfo(layerStyleId);
@@ -216,6 +217,13 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 }
                 if (searchInfo.bThreadRunning)
                     return false;
+                if (!searchEnded)
+                {
+                    // The last solutions reach the list through the form's message queue: count
+                    // them on the next tick.
+                    searchEnded = true;
+                    return false;
+                }
                 listed = picks.Items.Count;
                 Field<Button>(dialog, "buttonStopSearch").PerformClick();
                 Field<Button>(dialog, "buttonResetSearch").PerformClick();

@@ -1219,7 +1219,7 @@ namespace PatternGenerator
             this.clampMovingEdgeToolStripMenuItem.Name = "clampMovingEdgeToolStripMenuItem";
             this.clampMovingEdgeToolStripMenuItem.Size = new System.Drawing.Size(182, 22);
             this.clampMovingEdgeToolStripMenuItem.Text = "Clamp Moving Edge";
-            this.clampMovingEdgeToolStripMenuItem.Click += new System.EventHandler(this.clampFixedEdgeToolStripMenuItem_Click);
+            this.clampMovingEdgeToolStripMenuItem.Click += new System.EventHandler(this.clampMovingEdgeToolStripMenuItem_Click);
             // 
             // fixedForkToolStripMenuItem
             // 
@@ -2568,8 +2568,8 @@ namespace PatternGenerator
                         }
                         else if (result == DialogResult.No)
                         {
-                            // Close raises FormClosing, which prompts again because the project is
-                            // still unsaved.
+                            // The changes are given up, so FormClosing must not ask again.
+                            this.projectIsSaved = true;
                             this.Close();
                         }
                     }
@@ -2613,11 +2613,14 @@ namespace PatternGenerator
                             if (result == DialogResult.Yes)
                             {                                
                                 // Yes saves and then calls Close again while already closing. If
-                                // the save fails, the close still goes on, because Cancel is not
-                                // set.
+                                // the save fails, the form stays open, as Close Project and Exit do.
                                 if (SaveProject(this.projectConfig.OpenedProjectFile))
                                 {
                                     this.Close();
+                                }
+                                else
+                                {
+                                    e.Cancel = true;
                                 }
                             }
                             else if (result == DialogResult.Cancel)
@@ -2768,15 +2771,13 @@ namespace PatternGenerator
 
         //*********************************************************************
         /// <summary>
-        /// clampFixedEdgeToolStripMenuItem_Click.
+        /// clampMovingEdgeToolStripMenuItem_Click.
         /// </summary>
         //*********************************************************************
-        private void clampFixedEdgeToolStripMenuItem_Click(object sender, EventArgs e)
+        private void clampMovingEdgeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
             {
-                // This handler creates a moving edge clamp despite its name. The menu item "Clamp
-                // Moving Edge" uses it.
                 AddNewGripperEvent addNewGripperEvent = new AddNewGripperEvent(Globals.GripperType.ClampMovingEdge);
                 this.AddNewGripper(addNewGripperEvent);
             }
@@ -3305,11 +3306,9 @@ namespace PatternGenerator
                     throw new InvalidOperationException(message);
                 }
 
-                // The returned string is not used further here.
+                // The returned string is not used further here. Generating writes no project file,
+                // so the project keeps its unsaved state.
                 csvg = this.patternGeneratorEditor.GeneratePatternFile(e.PatternFileID);
-
-                // Generating marks the project as saved, so no save prompt appears afterwards.
-                this.projectIsSaved = true;
             }
             catch (Exception ex)
             {

@@ -22,7 +22,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         /// </summary>
         private const string HaspVendorCode = "<HASP_VENDOR_CODE>";
 
-        PackageEditor packageEditor = null;
+        PackageGridView packageEditor = null;
         GripperEditor gripperEditor = null;
         Dictionary<int, CellEditor> cellEditors = null;
         Dictionary<int, PatternEditor> patternEditors = null;
@@ -240,12 +240,17 @@ namespace PatternGenerator.PatternGeneratorEditor
                 }
 
                 string tempString = this.patternFileManager.ProjectConfig.PatternsOutputDirectory;
-                // Up to the last two characters of the configured path are compared with a single
-                // backslash. Only when they differ is a backslash appended to outputPath.
-                if (tempString.Substring(tempString.Length - Math.Min(2, tempString.Length)) != "\\")
+                // The last character of the configured path is compared with a backslash. Only when
+                // it differs is a backslash appended to outputPath.
+                if (tempString.Substring(tempString.Length - Math.Min(1, tempString.Length)) != "\\")
                 {
                     outputPath = this.patternFileManager.ProjectConfig.PatternsOutputDirectory + "\\";
                 }
+
+                // An open editor's values on screen go into its helper and its file first, before
+                // showing the editor refreshes it from the helper, so the output is made from what
+                // the user sees.
+                this.SavePatternFile(patternFileID);
 
                 // Generating opens, or focuses, the pattern's editor tab. This is needed because
                 // the 2D and 3D images are rendered from that editor's pallet build view. A null
@@ -254,7 +259,6 @@ namespace PatternGenerator.PatternGeneratorEditor
                 PatternEditor patternEditor = this.ShowSelectedPatternEditor(patternFileID);
                 if (patternEditor != null)
                 {
-
                     // This is fetched after ShowSelectedPatternEditor, so it resolves to the open
                     // editor's helper through the first branch of GetPatternFileHelper.
                     PatternFileHelper patternFileHelper = this.GetPatternFileHelper(patternFileID);
@@ -412,11 +416,12 @@ namespace PatternGenerator.PatternGeneratorEditor
             CommandHandlerControl searchControl = this.FindControlByName(strPackages);
             if (searchControl == null)
             {
-                packageEditor = new PackageEditor();
+                packageEditor = new PackageGridView();
                 packageEditor.Name = strPackages;
                 packageEditor.Dock = DockStyle.Fill;
                 packageEditor.SetPatternFileManager(patternFileManager);
                 packageEditor.SetGUIStrings(this.resourceManager, this.culture);
+                packageEditor.SetEventAggregator(this.eventAggregator);
                 // The editor is registered with the tab control before DataGridViewPopulated is
                 // set, so population happens once the control is hosted.
                 AddControl(packageEditor);
@@ -707,7 +712,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 // Only these four editor types set controlType. A pattern editor whose selected
                 // control has another type is left untouched.
                 Globals.EditorControlType controlType;
-                if (editor is PackageEditor)
+                if (editor is PackageGridView)
                     controlType = Globals.EditorControlType.Table;
                 else if (editor is GripperEditor)
                     controlType = Globals.EditorControlType.GripperTable;
@@ -852,7 +857,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 // The tag decides the cleanup. Package and gripper editors are disposed and their
                 // fields cleared, so the next Show call creates them again.
                 CommandHandlerControl tabControl = (CommandHandlerControl)TabControl.TabPages[tabIndex].Tag;
-                if(tabControl is PackageEditor)
+                if(tabControl is PackageGridView)
                 {
                     packageEditor.Dispose();
                     packageEditor = null;
@@ -896,6 +901,8 @@ namespace PatternGenerator.PatternGeneratorEditor
                                 Directory.CreateDirectory(this.patternsDir);
                             }
                             string path = this.patternsDir + ((PatternEditor)tabControl).PatternFileID.ToString() + ".xml";
+                            // The values on screen go into the helper before it is written.
+                            ((PatternEditor)tabControl).UpdateData(true);
                             ((PatternEditor)tabControl).PatternFileHelper.Save(path);
                         }
                         else if(result == DialogResult.Cancel)
@@ -1478,7 +1485,8 @@ namespace PatternGenerator.PatternGeneratorEditor
             bool palletAlreadyExists = false;
 
             // Package matching uses name, dimensions and weight. Each match is assigned to the new
-            // pattern straight away, so a later BoxExtra match replaces a Box match.
+            // pattern straight away, so a later BoxExtra match replaces a Box match. A match of
+            // either kind gives the pattern its box, so it sets both flags.
             PalletizationDataSet.PackageRow boxPackage = this.patternFileManager.FindPackageByProperties(
                                                             PatternFileManager.Globals.PackageType.Box,
                                                             capeFile.SpInfo.SPName,
@@ -1489,7 +1497,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (boxPackage != null)
             {
                 patternFileHelper.CommandSetBoxPackage(boxPackage.PackageID);
-                boxPacketAlreadyExists = true;
+                boxPacketAlreadyExists = boxExtraPackageAlreadyExists = true;
             }
 
             PalletizationDataSet.PackageRow boxExtraPackage = this.patternFileManager.FindPackageByProperties(
@@ -1502,7 +1510,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (boxExtraPackage != null)
             {
                 patternFileHelper.CommandSetBoxPackage(boxExtraPackage.PackageID);
-                boxExtraPackageAlreadyExists = true;
+                boxExtraPackageAlreadyExists = boxPacketAlreadyExists = true;
             }
 
             // check if cape's pallet information already exists on packages
@@ -1519,10 +1527,10 @@ namespace PatternGenerator.PatternGeneratorEditor
                 patternFileHelper.CommandSetPalletPackage(palletPackage.PackageID);
                 palletAlreadyExists = true;
             }
-            // The user is asked to import whenever any of the three lookups missed. Declining
-            // either prompt returns null, leaving the new helper unregistered. Packages created
-            // before a cancel would stay in the dataset, but here creation happens only after both
-            // confirmations.
+            // The user is asked to import when the box or the pallet is missing. Declining
+            // either prompt returns null, leaving the new helper unregistered and taking its
+            // pattern row out of the data set again. Packages created before a cancel would stay
+            // in the dataset, but here creation happens only after both confirmations.
             if (!boxPacketAlreadyExists || !boxExtraPackageAlreadyExists || !palletAlreadyExists)
             {
                 // let's ask if the user wants to import those packsges
@@ -1536,7 +1544,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                   PackagesImport packagesImportForm = new PackagesImport(patternFileManager);
                   packagesImportForm.SetGUIStrings(this.resourceManager, this.culture);
                   packagesImportForm.PackagesExist(boxPacketAlreadyExists, palletAlreadyExists);
-                  packagesImportForm.SetPackagesNames(capeFile.PalRest.sLBFILE, capeFile.SpInfo.SPName);
+                  packagesImportForm.SetPackagesNames(capeFile.SpInfo.SPName, capeFile.PalRest.sLBFILE);
                   if (packagesImportForm.ShowDialog() == DialogResult.OK)
                   {
                      // add only the packages that are not finded in package datatable
@@ -1544,9 +1552,9 @@ namespace PatternGenerator.PatternGeneratorEditor
 
                      if (!boxPacketAlreadyExists)
                      {
-                        // The Box package is created only when no Box match exists. The BoxExtra
-                        // package is created only when a Box match exists but no BoxExtra match
-                        // does. The two are never both created.
+                        // The Box package is created only when neither a Box nor a BoxExtra
+                        // matched. The two flags are set together above, so the BoxExtra branch
+                        // below is not reached.
                         int boxID = this.patternFileManager.AddNewPackage(packagesImportForm.BoxIDText,
                                                                                 PatternFileManager.Globals.PackageType.Box,
                                                                                 capeFile.SpInfo.SPName,
@@ -1582,11 +1590,13 @@ namespace PatternGenerator.PatternGeneratorEditor
                   }
                   else
                   {
+                     this.patternFileManager.DataSet.Pattern.FindByPatternFileID(patternFileHelper.patternInfo.PatternFileID).Delete();
                      return null;
                   }
                }
                else
                {
+                  this.patternFileManager.DataSet.Pattern.FindByPatternFileID(patternFileHelper.patternInfo.PatternFileID).Delete();
                   return null;
                }
             }
@@ -1626,7 +1636,8 @@ namespace PatternGenerator.PatternGeneratorEditor
 
             TopsPackageInfo caseInfo = topsFile.GetCaseInfo();
             // The Tops lookup matches only name and dimensions, with no weight. New Tops packages
-            // are created with zero for the remaining numeric fields.
+            // are created with zero for the remaining numeric fields. As for Cape, a match of
+            // either kind gives the pattern its box.
             PalletizationDataSet.PackageRow boxPackage = this.patternFileManager.FindPackageByProperties(PatternFileManager.Globals.PackageType.Box,
                                                                                                          caseInfo.Name,
                                                                                                          caseInfo.Length,
@@ -1635,7 +1646,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (boxPackage != null)
             {
                 patternFileHelper.CommandSetBoxPackage(boxPackage.PackageID);
-                boxPacketAlreadyExists = true;
+                boxPacketAlreadyExists = boxExtraPackageAlreadyExists = true;
             }
             PalletizationDataSet.PackageRow boxExtraPackage = this.patternFileManager.FindPackageByProperties(PatternFileManager.Globals.PackageType.BoxExtra,
                                                                                                          caseInfo.Name,
@@ -1645,7 +1656,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (boxExtraPackage != null)
             {
                 patternFileHelper.CommandSetBoxPackage(boxExtraPackage.PackageID);
-                boxExtraPackageAlreadyExists = true;
+                boxExtraPackageAlreadyExists = boxPacketAlreadyExists = true;
             }
 
             // check if tops's pallet information already exists on packages
@@ -1661,8 +1672,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 patternFileHelper.CommandSetPalletPackage(palletPackage.PackageID);
                 palletAlreadyExists = true;
             }
-            // Unlike the Cape import, a missing BoxExtra match alone does not prompt the user
-            // here.
+            // The user is asked to import when the box or the pallet is missing.
             if (!boxPacketAlreadyExists || !palletAlreadyExists)
             {
                 // let's ask if the user wants to import those packsges
@@ -1725,11 +1735,13 @@ namespace PatternGenerator.PatternGeneratorEditor
                     }
                     else
                     {
+                        this.patternFileManager.DataSet.Pattern.FindByPatternFileID(patternFileHelper.patternInfo.PatternFileID).Delete();
                         return null;
                     }
                 }
                 else
                 {
+                    this.patternFileManager.DataSet.Pattern.FindByPatternFileID(patternFileHelper.patternInfo.PatternFileID).Delete();
                     return null;
                 }
             }
@@ -1856,6 +1868,8 @@ namespace PatternGenerator.PatternGeneratorEditor
 
             if (this.patternEditors.ContainsKey(patternFileID))
             {
+                // A deleted pattern is not offered for saving when its tab is closed.
+                this.patternEditors[patternFileID].IsSaved = true;
                 this.patternEditors.Remove(patternFileID);
             }
         }
@@ -1864,10 +1878,13 @@ namespace PatternGenerator.PatternGeneratorEditor
         public void Clear()
         {
             // The editors are dropped without being disposed, and the tab controls are cleared
-            // directly. The unsaved helpers and the delete list are kept.
+            // directly. The unsaved helpers and the delete list belong to the closed project, so
+            // they go too.
             this.packageEditor = null;
             this.gripperEditor = null;
             (this.patternEditors as Dictionary<int, PatternEditor>).Clear();
+            this.unsavedPatternFileHelpers.Clear();
+            this.patternsToDelete.Clear();
             this.tabControl.Controls.Clear();
         }
 

@@ -1,0 +1,122 @@
+using System.Linq;
+using System.Windows.Forms;
+using PatternGenerator.PatternFileManager;
+using PatternGenerator.PatternGeneratorEditor;
+using PatternGenerator.Tests.PatternFileManager;
+using Xunit;
+using Manager = PatternGenerator.PatternFileManager.PatternFileManager;
+
+namespace PatternGenerator.Tests.CellEditors
+{
+    // Needs a display: run under xvfb-run. Each test opens the program's window with a project.
+    public class SecurityCheckTests
+    {
+        /// <summary>
+        /// The fixture's project, kept with a security check whose password is "secret"
+        /// </summary>
+        static PalletizationDataSet LockedProject()
+        {
+            Manager manager = new Manager();
+            manager.DataSet = PatternFixture.CreateDataSet();
+            manager.ProjectConfig.SecurityCheck = true;
+            manager.ProjectConfig.SecurityCheckPassword = "secret";
+            manager.SetProjectConfigToDataSet();
+            return manager.DataSet;
+        }
+
+        /// <summary>
+        /// The Options dialog, answered on its security page
+        /// </summary>
+        static void Options(CellTestWindow window, System.Action<Form> answer)
+        {
+            window.Dialogs.Expect(form =>
+            {
+                TreeView pages = DialogAnswerer.Field<TreeView>(form, "optionsTreeView");
+                pages.SelectedNode = pages.Nodes["ProjectNode"].Nodes["SecurityCheckNode"];
+                answer(form);
+            });
+            window.Field<ToolStripMenuItem>("optionsToolStripMenuItem").PerformClick();
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void SwitchedOnInOptionsTheCheckAsksForThePasswordUntilItIsRight()
+        {
+            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            {
+                Options(window, form =>
+                {
+                    DialogAnswerer.Field<CheckBox>(form, "SecurityCheckCheckBox").Checked = true;
+                    DialogAnswerer.Field<TextBox>(form, "SecurityCheckPasswordTextBox").Text = "secret";
+                    DialogAnswerer.Field<TextBox>(form, "SecurityCheckPasswordReconfirmationTextBox").Text = "secret";
+                    DialogAnswerer.Click(form, "OK");
+                });
+                Assert.True(window.Manager.ProjectConfig.SecurityCheck);
+                Assert.False(window.Manager.ProjectConfig.Authenticated);
+
+                window.Dialogs.Expect(CellTestWindow.Password("wrong"));
+                window.Dialogs.ExpectMessage();
+                window.Dialogs.Expect(CellTestWindow.Password("secret"));
+                window.DoubleClick(window.CellNode(PatternFixture.CellId));
+
+                Assert.Equal("The password is not valid.", window.Dialogs.Messages.Last());
+                Assert.True(window.Manager.ProjectConfig.Authenticated);
+                CellEditor editor = window.CellEditor(PatternFixture.CellId);
+                Assert.False(DialogAnswerer.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
+            }
+        }
+
+        [Fact]
+        public void CancelLeavesTheCellNodeLocked()
+        {
+            using (CellTestWindow window = new CellTestWindow(LockedProject()))
+            {
+                window.Dialogs.Expect(form => DialogAnswerer.Click(form, "Cancel"));
+                window.DoubleClick(window.CellNode(PatternFixture.CellId).Nodes[1]);
+
+                Assert.Equal(0, window.Dialogs.Pending);
+                Assert.False(window.Manager.ProjectConfig.Authenticated);
+                Assert.Null(window.CellEditor(PatternFixture.CellId));
+            }
+        }
+
+        [Fact]
+        public void WhileLockedTheCellEditorsFieldsAreReadOnly()
+        {
+            using (CellTestWindow window = new CellTestWindow(LockedProject()))
+            {
+                window.Dialogs.Expect(CellTestWindow.NewCell("9", "Locked", 1, 1, 1, 0));
+                window.Field<ToolStripMenuItem>("cellToolStripMenuItem").PerformClick();
+
+                CellEditor editor = window.CellEditor(9);
+                Assert.True(DialogAnswerer.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
+                Assert.False(editor.cellComponentsEditor.ChangeStationsNumbersButton.Enabled);
+                StationGridView infeed = CellTestWindow.All<StationGridView>(editor.infeedStationEditor).Single();
+                Assert.True(infeed.Columns["Width"].ReadOnly);
+                Assert.True(CellTestWindow.All<StationGridView>(editor.dispensingStationsEditor).First().Columns["PalletPackageID"].ReadOnly);
+            }
+        }
+
+        [Fact]
+        public void OptionsCancelledAfterARefusedValueLeaveTheCheckOff()
+        {
+            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            {
+                Options(window, form =>
+                {
+                    DialogAnswerer.Field<TextBox>(form, "patternsOutputTextBox").Text = "/no/such/folder";
+                    window.Dialogs.Expect(message =>
+                    {
+                        window.Dialogs.Messages.Add(DialogAnswerer.MessageText(message));
+                        DialogAnswerer.Click(message, "OK");
+                        DialogAnswerer.Click(form, "Cancel");
+                    });
+                    DialogAnswerer.Click(form, "OK");
+                });
+
+                Assert.Equal("The pattern files output directory does not exist.", window.Dialogs.Messages.Last());
+                Assert.False(window.Manager.ProjectConfig.SecurityCheck);
+            }
+        }
+    }
+}

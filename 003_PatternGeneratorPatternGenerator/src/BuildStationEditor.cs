@@ -109,7 +109,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         private void CreateColumns()
         {
             dataGridView.AddStationIDColumn();
-            dataGridView.AddTextColumn("Name", true);
+            dataGridView.AddTextColumn("Name", true).Width = 150;
             dataGridView.AddComboColumn("Orientation");
             dataGridView.AddIntegerColumn("GripperOrientationRestriction", 0, StationGridView.MaximumGripperOrientationRestriction);
             dataGridView.AddNumberColumn("NegativeConstraintX", 0, StationGridView.MaximumDimension, true);

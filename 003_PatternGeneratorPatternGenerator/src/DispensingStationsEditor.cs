@@ -136,8 +136,10 @@ namespace PatternGenerator.PatternGeneratorEditor
         /// </summary>
         public void RelocateGridViews()
         {
+            // The numbers tell which grids are shown: Visible reads false for both while the tab
+            // of this editor is not the selected one.
             int top = palletDispensersLabel.Top;
-            if (palletDispensersGridView.Visible)
+            if (palletDispensersNumber > 0)
             {
                 palletDispensersGridView.Top = palletDispensersLabel.Bottom + 3;
                 top = palletDispensersGridView.Bottom + 15;
@@ -211,11 +213,11 @@ namespace PatternGenerator.PatternGeneratorEditor
         private void CreateColumns()
         {
             palletDispensersGridView.AddStationIDColumn();
-            palletDispensersGridView.AddTextColumn("Name", true);
+            palletDispensersGridView.AddTextColumn("Name", true).Width = 150;
             palletDispensersGridView.AddComboColumn("PalletPackageID").Width = 200;
             palletDispensersGridView.AddComboColumn("PalletOrientation");
             slipsheetDispensersGridView.AddStationIDColumn();
-            slipsheetDispensersGridView.AddTextColumn("Name", true);
+            slipsheetDispensersGridView.AddTextColumn("Name", true).Width = 150;
             slipsheetDispensersGridView.AddComboColumn("SlipsheetPackageID").Width = 200;
             slipsheetDispensersGridView.AddComboColumn("SlipsheetOrientation");
         }

@@ -129,7 +129,7 @@ namespace PatternGenerator.PatternGeneratorEditor
         private void CreateColumns()
         {
             dataGridView.AddStationIDColumn();
-            dataGridView.AddTextColumn("Name", true);
+            dataGridView.AddTextColumn("Name", true).Width = 150;
             dataGridView.AddNumberColumn("Width", 0, StationGridView.MaximumDimension, true);
             dataGridView.AddComboColumn("Alignment");
             dataGridView.AddComboColumn("FeedType");

@@ -17,7 +17,7 @@ namespace PatternGenerator.Tests.CellEditors
             {
                 window.DoubleClick(window.CellNode(PatternFixture.CellId));
                 CellEditor editor = window.CellEditor(PatternFixture.CellId);
-                window.Dialogs.Expect(CellTestWindow.Stations(3, 2, 1, 0));
+                window.Dialogs.Expect(CellTestWindow.Stations(3, 2, 1, 2));
                 editor.cellComponentsEditor.ChangeStationsNumbersButton.PerformClick();
                 Application.DoEvents();
 
@@ -28,7 +28,8 @@ namespace PatternGenerator.Tests.CellEditors
                 Assert.Equal(2, CellTestWindow.All<StationGridView>(editor.BuildStationEditor).Single().Rows.Count);
                 StationGridView[] dispensers = CellTestWindow.All<StationGridView>(editor.dispensingStationsEditor).ToArray();
                 Assert.Equal(1, dispensers[0].Rows.Count);
-                Assert.False(dispensers[1].Visible);
+                Assert.Equal(2, dispensers[1].Rows.Count);
+                Assert.True(dispensers[1].Top > dispensers[0].Bottom);
                 Assert.Equal("3", CellTestWindow.All<NumericUpDown>(editor.cellComponentsEditor).First().Text);
             }
         }

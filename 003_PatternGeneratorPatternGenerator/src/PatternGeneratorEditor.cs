@@ -482,6 +482,9 @@ namespace PatternGenerator.PatternGeneratorEditor
             }
             SetSelectedControlByName(cellName);
             ((CellEditor)searchControl).SetSelectedControlByIndex(tabIndex);
+            // An editor opened while the project was locked becomes editable once the node is
+            // opened again with the password.
+            ((CellEditor)searchControl).ValidateSecurityCheck(false);
         }
 
         public PatternEditor ShowSelectedPatternEditor(int patternFileID)

@@ -81,7 +81,7 @@ namespace PatternGenerator.Tests.CellEditors
         }
 
         [Fact]
-        public void WhileLockedTheCellEditorsFieldsAreReadOnly()
+        public void WhileLockedTheCellEditorsFieldsAreReadOnlyUntilThePasswordIsGiven()
         {
             using (CellTestWindow window = new CellTestWindow(LockedProject()))
             {
@@ -94,6 +94,11 @@ namespace PatternGenerator.Tests.CellEditors
                 StationGridView infeed = CellTestWindow.All<StationGridView>(editor.infeedStationEditor).Single();
                 Assert.True(infeed.Columns["Width"].ReadOnly);
                 Assert.True(CellTestWindow.All<StationGridView>(editor.dispensingStationsEditor).First().Columns["PalletPackageID"].ReadOnly);
+
+                window.Dialogs.Expect(CellTestWindow.Password("secret"));
+                window.DoubleClick(window.CellNode(9));
+                Assert.False(DialogAnswerer.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
+                Assert.False(infeed.Columns["Width"].ReadOnly);
             }
         }
 

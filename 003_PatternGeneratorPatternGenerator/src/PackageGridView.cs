@@ -745,6 +745,12 @@ namespace PatternGenerator.PatternGeneratorEditor
             foreach (PalletizationDataSet.PackageRow package in GetPackagesID(true))
             {
                 package.Delete();
+                // Committed at once, as the manager's deletes are, so no deleted row is left for
+                // the table's readers to trip on.
+                if (package.RowState == DataRowState.Deleted)
+                {
+                    package.AcceptChanges();
+                }
             }
         }
         public override void OnCommandSelectAll()

@@ -145,10 +145,12 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 PalletizationDataSet.PackageRow copy = program.DataSet.Package.FindByPackageID(3);
                 Assert.Equal(new object[] { "Pallet 1", (int)Globals.PackageType.Pallet, 1200.0 }, new object[] { copy.Name, copy.Type, copy.LengthX });
 
+                program.DataSet.Package.AcceptChanges(); // as the rows of a project read from its file
                 program.PackageGrid.ClearSelection();
                 program.PackageGrid.Rows[1].Selected = true;
                 program.Click("deleteToolStripMenuItem");
                 Assert.Equal(new object[] { "1", "3", "4" }, ProductIDs(program.PackageGrid));
+                Assert.Equal(new[] { "1", "3", "4" }, program.DataSet.Package.Select(p => p.ProductID).ToArray());
                 Assert.Empty(program.Messages);
             }
         }

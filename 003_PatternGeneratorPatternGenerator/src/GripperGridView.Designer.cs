@@ -63,7 +63,7 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.gripperDataGridView.Size = new System.Drawing.Size(760, 240);
             this.gripperDataGridView.TabIndex = 0;
             this.gripperDataGridView.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.gripperDataGridView_CellFormatting);
-            this.gripperDataGridView.CellParsing += new System.Windows.Forms.DataGridViewCellParsingEventHandler(this.gripperDataGridView_CellParsing);
+            this.gripperDataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.gripperDataGridView_CellValueChanged);
             this.gripperDataGridView.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.gripperDataGridView_CellValidating);
             this.gripperDataGridView.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.gripperDataGridView_DataError);
             this.gripperDataGridView.SelectionChanged += new System.EventHandler(this.gripperDataGridView_SelectionChanged);

@@ -32,6 +32,11 @@ namespace PatternGenerator.PatternGeneratorEditor
         /// </summary>
         private DataView gripperView;
 
+        /// <summary>
+        /// Set while a length typed in inches is written back in millimetres
+        /// </summary>
+        private bool convertingValue;
+
         private readonly Dictionary<Globals.GripperType, string> gripperTypeNames = new Dictionary<Globals.GripperType, string>();
 
         /// <summary>
@@ -235,15 +240,20 @@ namespace PatternGenerator.PatternGeneratorEditor
         }
 
         /// <summary>
-        /// A length typed in inches is stored in millimetres
+        /// A length typed in inches is stored in millimetres. Writing the converted value raises
+        /// this event again, which the flag lets through unconverted.
         /// </summary>
-        private void gripperDataGridView_CellParsing(object sender, DataGridViewCellParsingEventArgs e)
+        private void gripperDataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            double value;
-            if (IsLengthColumn(e.ColumnIndex) && e.Value != null && double.TryParse(e.Value.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, culture ?? CultureInfo.CurrentCulture, out value))
+            if (IsLengthColumn(e.ColumnIndex) && e.RowIndex >= 0 && IsImperial() && !convertingValue)
             {
-                e.Value = IsImperial() ? value / Globals.MillimeterToInch : value;
-                e.ParsingApplied = true;
+                DataGridViewCell cell = gripperDataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                if (cell.Value is double)
+                {
+                    convertingValue = true;
+                    cell.Value = (double)cell.Value / Globals.MillimeterToInch;
+                    convertingValue = false;
+                }
             }
         }
 

@@ -240,12 +240,23 @@ namespace PatternGenerator.PatternGeneratorEditor
         }
 
         /// <summary>
-        /// OK with an ID that is not an integer of at least 1 shows a message and keeps the dialog
-        /// open. Cancel, and a read-only ID, close without checks.
+        /// OK takes the numbers typed into the boxes. OK with an ID that is not an integer of at
+        /// least 1 shows a message and keeps the dialog open. Cancel, and a read-only ID, close
+        /// without checks.
         /// </summary>
         private void NewCellForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (DialogResult != DialogResult.OK || cellIDTextBox.ReadOnly)
+            if (DialogResult != DialogResult.OK)
+            {
+                return;
+            }
+            // Mono takes a typed number into Value only when its box loses the focus or gets the
+            // Enter key itself (Enter goes to the OK button first), and not always then.
+            foreach (NumericUpDown numericUpDown in new[] { infeedStationsNumericUpDown, buildStationsNumericUpDown, palletDispensersNumericUpDown, slipsheetDispensersNumericUpDown })
+            {
+                TakeTypedNumber(numericUpDown);
+            }
+            if (cellIDTextBox.ReadOnly)
             {
                 return;
             }
@@ -264,6 +275,19 @@ namespace PatternGenerator.PatternGeneratorEditor
                 MessageBox.Show(message);
                 cellIDTextBox.Focus();
                 e.Cancel = true;
+            }
+        }
+
+        /// <summary>
+        /// Sets the box's value to the number its text shows, within its limits, as the box does
+        /// when it is left; a text that is no number leaves the value.
+        /// </summary>
+        private static void TakeTypedNumber(NumericUpDown numericUpDown)
+        {
+            decimal typed;
+            if (decimal.TryParse(numericUpDown.Text, out typed))
+            {
+                numericUpDown.Value = Math.Min(Math.Max(typed, numericUpDown.Minimum), numericUpDown.Maximum);
             }
         }
 

@@ -27,15 +27,15 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void RenamingTheCellWritesItsNameAndTheTabAndNodeFollow()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 window.DoubleClick(window.CellNode(PatternFixture.CellId));
                 CellEditor editor = window.CellEditor(PatternFixture.CellId);
-                TextBox name = DialogAnswerer.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox");
+                TextBox name = ProgramWindow.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox");
                 window.Form.Activate();
                 name.Focus();
                 name.Text = "Palletizer";
-                DialogAnswerer.Field<ComboBox>(editor.cellComponentsEditor, "gripperComboBox").Focus();
+                ProgramWindow.Field<ComboBox>(editor.cellComponentsEditor, "gripperComboBox").Focus();
                 Application.DoEvents();
 
                 Assert.Equal("Palletizer", window.Manager.DataSet.Cell.FindByCellID(PatternFixture.CellId).Name);
@@ -50,11 +50,11 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void StationGridEditsWriteTheRowsAndOutOfRangeValuesAreRefused()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 window.DoubleClick(window.CellNode(PatternFixture.CellId).Nodes[0]);
                 CellEditor editor = window.CellEditor(PatternFixture.CellId);
-                StationGridView grid = CellTestWindow.All<StationGridView>(editor.infeedStationEditor).Single();
+                StationGridView grid = ProgramWindow.All<StationGridView>(editor.infeedStationEditor).Single();
 
                 Type(grid, "Width", 0, "650");
                 window.Dialogs.ExpectMessage();
@@ -71,11 +71,11 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void LengthsAreTypedAndShownInTheProjectsUnitAndKeptInMillimetres()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 window.Manager.ProjectConfig.Units[Globals.Quantity.Dimensions] = Globals.Unit.Inch;
                 window.DoubleClick(window.CellNode(PatternFixture.CellId).Nodes[1]);
-                StationGridView grid = CellTestWindow.All<StationGridView>(window.CellEditor(PatternFixture.CellId).BuildStationEditor).Single();
+                StationGridView grid = ProgramWindow.All<StationGridView>(window.CellEditor(PatternFixture.CellId).BuildStationEditor).Single();
 
                 Type(grid, "PositiveConstraintX", 0, "10");
 
@@ -88,12 +88,12 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void DispensersTakeTheirPackageFromTheListOfTheirType()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 window.Manager.UpdateCellStations(PatternFixture.CellId, 1, 1, 1, 1);
                 window.DoubleClick(window.CellNode(PatternFixture.CellId).Nodes[2]);
                 CellEditor editor = window.CellEditor(PatternFixture.CellId);
-                StationGridView[] grids = CellTestWindow.All<StationGridView>(editor.dispensingStationsEditor).ToArray();
+                StationGridView[] grids = ProgramWindow.All<StationGridView>(editor.dispensingStationsEditor).ToArray();
 
                 grids[0].CurrentCell = grids[0]["PalletPackageID", 0];
                 grids[0].BeginEdit(true);

@@ -15,10 +15,10 @@ namespace PatternGenerator.Tests.CellEditors
         {
             PalletizationDataSet project = new PalletizationDataSet();
             project.GenerateGUID();
-            using (CellTestWindow window = new CellTestWindow(project))
+            using (ProgramWindow window = new ProgramWindow(project))
             {
                 window.Dialogs.ExpectMessage();
-                window.Field<ToolStripMenuItem>("cellToolStripMenuItem").PerformClick();
+                window.Click("cellToolStripMenuItem");
 
                 Assert.Equal("The gripper is not defined.", window.Dialogs.Messages.Last());
                 Assert.Equal(0, window.Manager.DataSet.Cell.Count);
@@ -28,10 +28,10 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void AddCellFromTheMenuAddsItsStationsAndNodesAndOpensItsEditor()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
-                window.Dialogs.Expect(CellTestWindow.NewCell("7", "Line A", 2, 1, 1, 2));
-                window.Field<ToolStripMenuItem>("cellToolStripMenuItem").PerformClick();
+                window.Dialogs.Expect(ProgramWindow.NewCell("7", "Line A", 2, 1, 1, 2));
+                window.Click("cellToolStripMenuItem");
 
                 PalletizationDataSet data = window.Manager.DataSet;
                 PalletizationDataSet.CellRow cell = data.Cell.FindByCellID(7);
@@ -46,18 +46,18 @@ namespace PatternGenerator.Tests.CellEditors
                 Assert.Equal(new[] { "Infeed Stations", "Build Stations", "Dispensing Stations" }, node.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 CellEditor editor = window.CellEditor(7);
                 Assert.Same(editor, window.SelectedEditor);
-                Assert.Equal(2, CellTestWindow.All<StationGridView>(editor.infeedStationEditor).Single().Rows.Count);
+                Assert.Equal(2, ProgramWindow.All<StationGridView>(editor.infeedStationEditor).Single().Rows.Count);
             }
         }
 
         [Fact]
         public void AddCellFromTheExplorerRefusesADuplicateCellID()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
-                window.Dialogs.Expect(CellTestWindow.NewCell(PatternFixture.CellId.ToString(), "Again", 1, 1, 0, 0));
+                window.Dialogs.Expect(ProgramWindow.NewCell(PatternFixture.CellId.ToString(), "Again", 1, 1, 0, 0));
                 window.Dialogs.ExpectMessage();
-                window.ContextMenuClick(window.Tree.cellsTreeNode, "Add Cell");
+                window.TreeMenu(window.Tree.cellsTreeNode, "TreeNodeContextMenu_AddCellClick");
 
                 Assert.Equal("A cell with this ID already exists.", window.Dialogs.Messages.Last());
                 Assert.Equal("Cell 1", window.Manager.DataSet.Cell.FindByCellID(PatternFixture.CellId).Name);

@@ -13,36 +13,35 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void ChangingTheNumberOfStationsReplacesTheRowsShownByTheGrids()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 window.DoubleClick(window.CellNode(PatternFixture.CellId));
                 CellEditor editor = window.CellEditor(PatternFixture.CellId);
-                window.Dialogs.Expect(CellTestWindow.Stations(3, 2, 1, 2));
-                editor.cellComponentsEditor.ChangeStationsNumbersButton.PerformClick();
-                Application.DoEvents();
+                window.Dialogs.Expect(ProgramWindow.Stations(3, 2, 1, 2));
+                Dialogs.Run(editor.cellComponentsEditor.ChangeStationsNumbersButton.PerformClick);
 
                 PalletizationDataSet data = window.Manager.DataSet;
                 Assert.Equal(3, data.InfeedStation.Count(s => s.CellID == PatternFixture.CellId));
                 Assert.Equal(1, data.PalletDispensingStation.Count(s => s.CellID == PatternFixture.CellId));
-                Assert.Equal(3, CellTestWindow.All<StationGridView>(editor.infeedStationEditor).Single().Rows.Count);
-                Assert.Equal(2, CellTestWindow.All<StationGridView>(editor.BuildStationEditor).Single().Rows.Count);
-                StationGridView[] dispensers = CellTestWindow.All<StationGridView>(editor.dispensingStationsEditor).ToArray();
+                Assert.Equal(3, ProgramWindow.All<StationGridView>(editor.infeedStationEditor).Single().Rows.Count);
+                Assert.Equal(2, ProgramWindow.All<StationGridView>(editor.BuildStationEditor).Single().Rows.Count);
+                StationGridView[] dispensers = ProgramWindow.All<StationGridView>(editor.dispensingStationsEditor).ToArray();
                 Assert.Equal(1, dispensers[0].Rows.Count);
                 Assert.Equal(2, dispensers[1].Rows.Count);
                 Assert.True(dispensers[1].Top > dispensers[0].Bottom);
-                Assert.Equal("3", CellTestWindow.All<NumericUpDown>(editor.cellComponentsEditor).First().Text);
+                Assert.Equal("3", ProgramWindow.All<NumericUpDown>(editor.cellComponentsEditor).First().Text);
             }
         }
 
         [Fact]
         public void ChangingTheNumberOfStationsIsRefusedWhileAPatternOfTheCellIsOpen()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
-                window.Field<ToolStripMenuItem>("addPatternToolStripMenuItem").PerformClick();
+                window.Click("addPatternToolStripMenuItem");
                 window.DoubleClick(window.CellNode(PatternFixture.CellId));
                 window.Dialogs.ExpectMessage();
-                window.CellEditor(PatternFixture.CellId).cellComponentsEditor.ChangeStationsNumbersButton.PerformClick();
+                Dialogs.Run(window.CellEditor(PatternFixture.CellId).cellComponentsEditor.ChangeStationsNumbersButton.PerformClick);
 
                 Assert.Equal("Some opened patterns are using this cell. Please close these patterns before changing the number of stations.", window.Dialogs.Messages.Last());
                 Assert.Equal(1, window.Manager.DataSet.InfeedStation.Count(s => s.CellID == PatternFixture.CellId));
@@ -54,10 +53,10 @@ namespace PatternGenerator.Tests.CellEditors
         {
             PalletizationDataSet project = PatternFixture.CreateDataSet();
             project.Pattern.AddPatternRow(project.Cell.FindByCellID(PatternFixture.CellId), "Pattern", string.Empty);
-            using (CellTestWindow window = new CellTestWindow(project))
+            using (ProgramWindow window = new ProgramWindow(project))
             {
                 window.Dialogs.ExpectMessage();
-                window.ContextMenuClick(window.CellNode(PatternFixture.CellId), "Delete");
+                window.TreeMenu(window.CellNode(PatternFixture.CellId), "TreeNodeContextMenu_DeleteCellClick");
 
                 Assert.Equal("This cell is used by one or more patterns and cannot be deleted.", window.Dialogs.Messages.Last());
                 Assert.NotNull(window.Manager.DataSet.Cell.FindByCellID(PatternFixture.CellId));
@@ -68,11 +67,11 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void DeletingACellAfterConfirmationRemovesItsRowsNodeAndTab()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 window.DoubleClick(window.CellNode(PatternFixture.OtherCellId));
                 window.Dialogs.ExpectMessage("Yes");
-                window.ContextMenuClick(window.CellNode(PatternFixture.OtherCellId), "Delete");
+                window.TreeMenu(window.CellNode(PatternFixture.OtherCellId), "TreeNodeContextMenu_DeleteCellClick");
 
                 PalletizationDataSet data = window.Manager.DataSet;
                 Assert.Null(data.Cell.FindByCellID(PatternFixture.OtherCellId));

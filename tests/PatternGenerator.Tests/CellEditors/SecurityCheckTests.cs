@@ -27,51 +27,50 @@ namespace PatternGenerator.Tests.CellEditors
         /// <summary>
         /// The Options dialog, answered on its security page
         /// </summary>
-        static void Options(CellTestWindow window, System.Action<Form> answer)
+        static void Options(ProgramWindow window, System.Action<Form> answer)
         {
             window.Dialogs.Expect(form =>
             {
-                TreeView pages = DialogAnswerer.Field<TreeView>(form, "optionsTreeView");
+                TreeView pages = ProgramWindow.Field<TreeView>(form, "optionsTreeView");
                 pages.SelectedNode = pages.Nodes["ProjectNode"].Nodes["SecurityCheckNode"];
                 answer(form);
             });
-            window.Field<ToolStripMenuItem>("optionsToolStripMenuItem").PerformClick();
-            Application.DoEvents();
+            window.Click("optionsToolStripMenuItem");
         }
 
         [Fact]
         public void SwitchedOnInOptionsTheCheckAsksForThePasswordUntilItIsRight()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 Options(window, form =>
                 {
-                    DialogAnswerer.Field<CheckBox>(form, "SecurityCheckCheckBox").Checked = true;
-                    DialogAnswerer.Field<TextBox>(form, "SecurityCheckPasswordTextBox").Text = "secret";
-                    DialogAnswerer.Field<TextBox>(form, "SecurityCheckPasswordReconfirmationTextBox").Text = "secret";
-                    DialogAnswerer.Click(form, "OK");
+                    ProgramWindow.Field<CheckBox>(form, "SecurityCheckCheckBox").Checked = true;
+                    ProgramWindow.Field<TextBox>(form, "SecurityCheckPasswordTextBox").Text = "secret";
+                    ProgramWindow.Field<TextBox>(form, "SecurityCheckPasswordReconfirmationTextBox").Text = "secret";
+                    Dialogs.Click(form, "OK");
                 });
                 Assert.True(window.Manager.ProjectConfig.SecurityCheck);
                 Assert.False(window.Manager.ProjectConfig.Authenticated);
 
-                window.Dialogs.Expect(CellTestWindow.Password("wrong"));
+                window.Dialogs.Expect(ProgramWindow.Password("wrong"));
                 window.Dialogs.ExpectMessage();
-                window.Dialogs.Expect(CellTestWindow.Password("secret"));
+                window.Dialogs.Expect(ProgramWindow.Password("secret"));
                 window.DoubleClick(window.CellNode(PatternFixture.CellId));
 
                 Assert.Equal("The password is not valid.", window.Dialogs.Messages.Last());
                 Assert.True(window.Manager.ProjectConfig.Authenticated);
                 CellEditor editor = window.CellEditor(PatternFixture.CellId);
-                Assert.False(DialogAnswerer.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
+                Assert.False(ProgramWindow.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
             }
         }
 
         [Fact]
         public void CancelLeavesTheCellNodeLocked()
         {
-            using (CellTestWindow window = new CellTestWindow(LockedProject()))
+            using (ProgramWindow window = new ProgramWindow(LockedProject()))
             {
-                window.Dialogs.Expect(form => DialogAnswerer.Click(form, "Cancel"));
+                window.Dialogs.Expect(form => Dialogs.Click(form, "Cancel"));
                 window.DoubleClick(window.CellNode(PatternFixture.CellId).Nodes[1]);
 
                 Assert.Equal(0, window.Dialogs.Pending);
@@ -83,21 +82,21 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void WhileLockedTheCellEditorsFieldsAreReadOnlyUntilThePasswordIsGiven()
         {
-            using (CellTestWindow window = new CellTestWindow(LockedProject()))
+            using (ProgramWindow window = new ProgramWindow(LockedProject()))
             {
-                window.Dialogs.Expect(CellTestWindow.NewCell("9", "Locked", 1, 1, 1, 0));
-                window.Field<ToolStripMenuItem>("cellToolStripMenuItem").PerformClick();
+                window.Dialogs.Expect(ProgramWindow.NewCell("9", "Locked", 1, 1, 1, 0));
+                window.Click("cellToolStripMenuItem");
 
                 CellEditor editor = window.CellEditor(9);
-                Assert.True(DialogAnswerer.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
+                Assert.True(ProgramWindow.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
                 Assert.False(editor.cellComponentsEditor.ChangeStationsNumbersButton.Enabled);
-                StationGridView infeed = CellTestWindow.All<StationGridView>(editor.infeedStationEditor).Single();
+                StationGridView infeed = ProgramWindow.All<StationGridView>(editor.infeedStationEditor).Single();
                 Assert.True(infeed.Columns["Width"].ReadOnly);
-                Assert.True(CellTestWindow.All<StationGridView>(editor.dispensingStationsEditor).First().Columns["PalletPackageID"].ReadOnly);
+                Assert.True(ProgramWindow.All<StationGridView>(editor.dispensingStationsEditor).First().Columns["PalletPackageID"].ReadOnly);
 
-                window.Dialogs.Expect(CellTestWindow.Password("secret"));
+                window.Dialogs.Expect(ProgramWindow.Password("secret"));
                 window.DoubleClick(window.CellNode(9));
-                Assert.False(DialogAnswerer.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
+                Assert.False(ProgramWindow.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
                 Assert.False(infeed.Columns["Width"].ReadOnly);
             }
         }
@@ -105,18 +104,18 @@ namespace PatternGenerator.Tests.CellEditors
         [Fact]
         public void OptionsCancelledAfterARefusedValueLeaveTheCheckOff()
         {
-            using (CellTestWindow window = new CellTestWindow(PatternFixture.CreateDataSet()))
+            using (ProgramWindow window = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 Options(window, form =>
                 {
-                    DialogAnswerer.Field<TextBox>(form, "patternsOutputTextBox").Text = "/no/such/folder";
+                    ProgramWindow.Field<TextBox>(form, "patternsOutputTextBox").Text = "/no/such/folder";
                     window.Dialogs.Expect(message =>
                     {
-                        window.Dialogs.Messages.Add(DialogAnswerer.MessageText(message));
-                        DialogAnswerer.Click(message, "OK");
-                        DialogAnswerer.Click(form, "Cancel");
+                        window.Dialogs.Messages.Add(Dialogs.MessageText(message));
+                        Dialogs.Click(message, "OK");
+                        Dialogs.Click(form, "Cancel");
                     });
-                    DialogAnswerer.Click(form, "OK");
+                    Dialogs.Click(form, "OK");
                 });
 
                 Assert.Equal("The pattern files output directory does not exist.", window.Dialogs.Messages.Last());

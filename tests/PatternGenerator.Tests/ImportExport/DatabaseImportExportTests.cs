@@ -1,10 +1,11 @@
+using System;
+using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PatternGenerator.PatternFileManager;
 using PatternGenerator.Tests.PatternFileManager;
-using PatternGenerator.Tests.PatternGeneratorEditor;
 using Xunit;
 using Manager = PatternGenerator.PatternFileManager.PatternFileManager;
 
@@ -24,6 +25,40 @@ namespace PatternGenerator.Tests.ImportExport
             return manager;
         }
 
+        static DatabaseImportExportTool CreateTool()
+        {
+            var tool = new DatabaseImportExportTool();
+            tool.SetResourceManager(new KeyNameResourceManager(), CultureInfo.InvariantCulture);
+            return tool;
+        }
+
+        static TabControl Tabs(DatabaseImportExportTool tool)
+        {
+            return ProgramWindow.Find<TabControl>(tool, "dataTabControl");
+        }
+
+        /// <summary>Selects just the grid rows of the table's tab whose data row passes the test.</summary>
+        static void Choose(DatabaseImportExportTool tool, string table, Func<DataRow, bool> chosen)
+        {
+            DataGridView grid = ((Control)Tabs(tool).TabPages[table].Tag).Controls.OfType<DataGridView>().Single();
+            grid.ClearSelection();
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                row.Selected = chosen(((DataRowView)row.DataBoundItem).Row);
+            }
+        }
+
+        /// <summary>Clicks the tool's Import or Export button.</summary>
+        static void Click(DatabaseImportExportTool tool)
+        {
+            ProgramWindow.Find<Button>(tool, "button").PerformClick();
+        }
+
+        static string TempFile()
+        {
+            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+        }
+
         static Manager ReadFile(string file)
         {
             Manager manager = Project(new PalletizationDataSet());
@@ -38,18 +73,18 @@ namespace PatternGenerator.Tests.ImportExport
             // As in projects written before stations had a robot position.
             PalletizationDataSet.InfeedStationRow infeed = project.DataSet.InfeedStation.FindByCellIDStationID(PatternFixture.OtherCellId, 1);
             infeed["RobotPositionX"] = System.DBNull.Value;
-            string file = ImportExportTool.TempFile(".xml");
-            using (DatabaseImportExportTool tool = ImportExportTool.Create())
+            string file = TempFile();
+            using (DatabaseImportExportTool tool = CreateTool())
             {
                 tool.ExportXmlDatabase(project);
                 tool.Show();
-                Assert.Equal(new[] { "Packages", "Grippers", "Cells" }, ImportExportTool.Tabs(tool).TabPages.Cast<TabPage>().Select(p => p.Name));
+                Assert.Equal(new[] { "Packages", "Grippers", "Cells" }, Tabs(tool).TabPages.Cast<TabPage>().Select(p => p.Name));
 
-                ImportExportTool.Find<CheckBox>(tool, "grippersCheckBox").Checked = false;
-                ImportExportTool.Find<CheckBox>(tool, "onlySelectedCheckBox").Checked = true;
-                ImportExportTool.Choose(tool, "Packages", row => (string)row["ProductID"] == "B1");
-                ImportExportTool.Choose(tool, "Cells", row => (int)row["CellID"] == PatternFixture.OtherCellId);
-                PatternProgramHost.Answer(DialogResult.OK, () => ImportExportTool.Click(tool), dialog => ImportExportTool.ChooseFile(dialog, file));
+                ProgramWindow.Find<CheckBox>(tool, "grippersCheckBox").Checked = false;
+                ProgramWindow.Find<CheckBox>(tool, "onlySelectedCheckBox").Checked = true;
+                Choose(tool, "Packages", row => (string)row["ProductID"] == "B1");
+                Choose(tool, "Cells", row => (int)row["CellID"] == PatternFixture.OtherCellId);
+                Dialogs.Answer(DialogResult.OK, () => Click(tool), Dialogs.ChooseFile(file));
             }
 
             PalletizationDataSet exported = ReadFile(file).DataSet;
@@ -67,25 +102,27 @@ namespace PatternGenerator.Tests.ImportExport
         {
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
+                program.Dialogs.ExpectMessage();
                 program.Click("exportXmlDatabaseToolStripMenuItem");
 
-                Assert.Equal(new[] { "The database is empty: there is no data to export." }, program.Messages);
+                Assert.Equal(new[] { "The database is empty: there is no data to export." }, program.Dialogs.Messages);
             }
         }
 
         [Fact]
         public void ExportWithNoTableTickedSaysThereIsNothingToExport()
         {
-            using (DatabaseImportExportTool tool = ImportExportTool.Create())
+            using (DatabaseImportExportTool tool = CreateTool())
             {
                 tool.ExportXmlDatabase(Project(PatternFixture.CreateDataSet()));
                 tool.Show();
                 foreach (string table in new[] { "packagesCheckBox", "grippersCheckBox", "cellsCheckBox" })
                 {
-                    ImportExportTool.Find<CheckBox>(tool, table).Checked = false;
+                    ProgramWindow.Find<CheckBox>(tool, table).Checked = false;
                 }
 
-                string message = PatternProgramHost.Answer(DialogResult.OK, () => ImportExportTool.Click(tool));
+                string message = Dialogs.Answer(DialogResult.OK, () => Click(tool));
                 Assert.Contains("DatabaseImportExportTool_NoDataToExport", message);
                 Assert.False(tool.Visible);
             }
@@ -102,7 +139,7 @@ namespace PatternGenerator.Tests.ImportExport
             other.AddNewPackage("B9", Globals.PackageType.Box, "Third box", 500, 400, 300, 12);
             other.AddNewSensor(PatternFixture.GripperId);
             other.DataSet.ZoneSensor.AddZoneSensorRow(PatternFixture.GripperId, PatternFixture.VirtualGripperId, 1, other.DataSet.Sensor.Single().SensorID);
-            string file = ImportExportTool.TempFile(".xml");
+            string file = TempFile();
             other.DataSet.WriteXml(file);
             return file;
         }
@@ -117,21 +154,21 @@ namespace PatternGenerator.Tests.ImportExport
             // X3 has the PackageID (3) that B9 has in the other project.
             open.AddNewPackage("X3", Globals.PackageType.Pallet, "Own pallet", 1000, 1000, 100, 20);
             string file = OtherProjectFile();
-            using (var host = new PatternProgramHost(open.DataSet))
-            using (DatabaseImportExportTool tool = ImportExportTool.Create())
+            using (var host = new ProgramWindow(open.DataSet))
+            using (DatabaseImportExportTool tool = CreateTool())
             {
                 bool read = false;
-                PatternProgramHost.Answer(DialogResult.OK, () => read = tool.ImportXmlDatabase(host.Manager, host.Tree), dialog => ImportExportTool.ChooseFile(dialog, file));
+                Dialogs.Answer(DialogResult.OK, () => read = tool.ImportXmlDatabase(host.Manager, host.Tree), Dialogs.ChooseFile(file));
                 Assert.True(read);
                 tool.Show();
-                Assert.Equal(new[] { "Packages", "Grippers", "Cells" }, ImportExportTool.Tabs(tool).TabPages.Cast<TabPage>().Select(p => p.Name));
+                Assert.Equal(new[] { "Packages", "Grippers", "Cells" }, Tabs(tool).TabPages.Cast<TabPage>().Select(p => p.Name));
 
-                ImportExportTool.Find<CheckBox>(tool, "onlySelectedCheckBox").Checked = true;
-                ImportExportTool.Find<ComboBox>(tool, "existingDataComboBox").SelectedIndex = 1;
-                ImportExportTool.Choose(tool, "Packages", row => (string)row["ProductID"] != "P1");
-                ImportExportTool.Choose(tool, "Grippers", row => true);
-                ImportExportTool.Choose(tool, "Cells", row => (int)row["CellID"] == PatternFixture.OtherCellId);
-                string messages = PatternProgramHost.Answer(DialogResult.OK, () => ImportExportTool.Click(tool));
+                ProgramWindow.Find<CheckBox>(tool, "onlySelectedCheckBox").Checked = true;
+                ProgramWindow.Find<ComboBox>(tool, "existingDataComboBox").SelectedIndex = 1;
+                Choose(tool, "Packages", row => (string)row["ProductID"] != "P1");
+                Choose(tool, "Grippers", row => true);
+                Choose(tool, "Cells", row => (int)row["CellID"] == PatternFixture.OtherCellId);
+                string messages = Dialogs.Answer(DialogResult.OK, () => Click(tool));
                 Assert.Equal(string.Empty, messages);
 
                 PalletizationDataSet merged = host.Manager.DataSet;
@@ -147,12 +184,12 @@ namespace PatternGenerator.Tests.ImportExport
         [Fact]
         public void ImportOfAFileThatIsNotAProjectGivesItsMessage()
         {
-            using (var host = new PatternProgramHost())
-            using (DatabaseImportExportTool tool = ImportExportTool.Create())
+            using (var host = new ProgramWindow(PatternFixture.CreateDataSet()))
+            using (DatabaseImportExportTool tool = CreateTool())
             {
                 bool read = true;
-                string dialogs = PatternProgramHost.Answer(DialogResult.OK, () => read = tool.ImportXmlDatabase(host.Manager, host.Tree),
-                                                           dialog => ImportExportTool.ChooseFile(dialog, PatternFixture.DataFile("TwoLayers.crf")));
+                string dialogs = Dialogs.Answer(DialogResult.OK, () => read = tool.ImportXmlDatabase(host.Manager, host.Tree),
+                                                Dialogs.ChooseFile(PatternFixture.DataFile("TwoLayers.crf")));
 
                 Assert.False(read);
                 Assert.Matches(@"\n:.+\n$", dialogs);

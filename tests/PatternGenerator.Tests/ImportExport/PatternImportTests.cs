@@ -1,12 +1,9 @@
 using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PatternGenerator.PatternFileManager;
 using PatternGenerator.PatternGeneratorEditor;
 using PatternGenerator.Tests.PatternFileManager;
-using PatternGenerator.Tests.PatternGeneratorEditor;
 using Xunit;
 
 namespace PatternGenerator.Tests.ImportExport
@@ -20,63 +17,32 @@ namespace PatternGenerator.Tests.ImportExport
     [Collection("WinForms")]
     public class PatternImportTests : IDisposable
     {
-        readonly PatternProgramHost host = new PatternProgramHost();
-        readonly KeyNameResourceManager strings = new KeyNameResourceManager();
-        string file;
-
-        public PatternImportTests()
-        {
-            host.Aggregator.Subscribe<ImportCapePatternEvent>(e => ImportCape(e.CellID));
-        }
+        readonly ProgramWindow host = new ProgramWindow(PatternFixture.CreateDataSet());
 
         public void Dispose()
         {
             host.Dispose();
         }
 
-        /// <summary>What the main form's ImportCapePattern does once the file is chosen.</summary>
-        PatternFileHelper ImportCape(int cellId)
-        {
-            var parser = new CapeParser();
-            parser.SetGUIStrings(strings, CultureInfo.InvariantCulture);
-            return AddNode(host.Editor.ImportCapePattern(cellId, parser.ParseCapeCrfFile(file)));
-        }
-
-        /// <summary>What the main form's ImportTopsPattern does once the file is chosen.</summary>
-        PatternFileHelper ImportTops(int cellId)
-        {
-            var parser = new TopsParser();
-            parser.SetGUIStrings(strings, CultureInfo.InvariantCulture);
-            return AddNode(host.Editor.ImportTopsPattern(cellId, parser.ParseTopsFile(file)));
-        }
-
-        PatternFileHelper AddNode(PatternFileHelper pattern)
-        {
-            if (pattern != null)
-            {
-                host.Tree.AddNewPatternNode(pattern.patternInfo.PatternFileID, pattern.patternInfo.PatternName, pattern.patternInfo.CellID);
-            }
-            return pattern;
-        }
-
         /// <summary>
-        /// Answers the question to import packages with OK, then types the product IDs; returns
-        /// the dialogs' texts and the package names shown.
+        /// Chooses the file, answers the question to import packages with OK, then types the
+        /// product IDs; returns the dialogs' texts and the package names shown.
         /// </summary>
-        static string AddPackages(Action import, string boxId, string palletId)
+        static string AddPackages(Action import, string file, string boxId, string palletId)
         {
             string names = string.Empty;
-            return PatternProgramHost.Answer(DialogResult.OK, import, dialog =>
+            return Dialogs.Answer(DialogResult.OK, import, dialog =>
             {
+                Dialogs.ChooseFile(file)(dialog);
                 if (dialog is PackagesImport)
                 {
-                    TextBox palletName = PatternProgramHost.Find<TextBox>(dialog, "palletNameTextBox");
-                    names = PatternProgramHost.Find<TextBox>(dialog, "boxNameTextBox").Text + "/" + palletName.Text;
+                    TextBox palletName = ProgramWindow.Find<TextBox>(dialog, "palletNameTextBox");
+                    names = ProgramWindow.Find<TextBox>(dialog, "boxNameTextBox").Text + "/" + palletName.Text;
                     // The fields shown lie above the buttons, inside the dialog.
-                    Control ok = PatternProgramHost.Find<Button>(dialog, "okButton");
+                    Control ok = ProgramWindow.Find<Button>(dialog, "okButton");
                     names += palletName.Bottom < ok.Top && ok.Bottom < dialog.ClientSize.Height ? string.Empty : " overlapped";
-                    PatternProgramHost.Find<TextBox>(dialog, "boxIDTextBox").Text = boxId;
-                    PatternProgramHost.Find<TextBox>(dialog, "palletIDTextBox").Text = palletId;
+                    ProgramWindow.Find<TextBox>(dialog, "boxIDTextBox").Text = boxId;
+                    ProgramWindow.Find<TextBox>(dialog, "palletIDTextBox").Text = palletId;
                 }
             }) + names;
         }
@@ -106,10 +72,9 @@ namespace PatternGenerator.Tests.ImportExport
         [Fact]
         public void CapeImportMatchesTheBoxAddsTheMissingPalletAndOpensThePattern()
         {
-            file = PatternFixture.DataFile("TwoLayers.crf");
-            string dialogs = AddPackages(() => host.TreeMenu(host.CellGroup(PatternFixture.OtherCellId), "TreeNodeContextMenu_ImportCapePatternClick"), "", "P2");
+            string dialogs = AddPackages(() => host.TreeMenu(host.CellGroup(PatternFixture.OtherCellId), "TreeNodeContextMenu_ImportCapePatternClick"), PatternFixture.DataFile("TwoLayers.crf"), "", "P2");
 
-            Assert.Contains("PatternGenerator_ImportPackagesQuestion", dialogs);
+            Assert.Contains(ProgramWindow.Text("PatternGenerator_ImportPackagesQuestion"), dialogs);
             Assert.EndsWith("\nBox/Pallet A", dialogs);
             PalletizationDataSet.PackageRow pallet = host.Manager.DataSet.Package.Single(p => p.ProductID == "P2");
             Assert.Equal(new object[] { "Pallet A", 1200.0, 800.0, 150.0, 25.0 }, new object[] { pallet.Name, pallet.LengthX, pallet.WidthY, pallet.HeightZ, pallet.Weight });
@@ -123,18 +88,16 @@ namespace PatternGenerator.Tests.ImportExport
         [Fact]
         public void CapeImportOfAFileThatIsNotCapeGivesItsMessage()
         {
-            file = PatternFixture.DataFile("TwoLayers.txt");
-            InvalidDataException refused = Assert.Throws<InvalidDataException>(() => ImportCape(0));
-            Assert.Equal("PatternGenerator_InvalidFileFormat", refused.Message);
+            string dialogs = host.Click("capeCRFToolStripMenuItem", DialogResult.OK, Dialogs.ChooseFile(PatternFixture.DataFile("TwoLayers.txt")));
+            Assert.Contains(":" + ProgramWindow.Text("PatternGenerator_InvalidFileFormat") + "\n", dialogs);
             Assert.Empty(host.Manager.DataSet.Pattern);
         }
 
         [Fact]
         public void TopsImportFromTheMenuAddsTheMissingPackagesAndEveryLayer()
         {
-            file = PatternFixture.DataFile("TwoLayers.txt");
-            PatternFileHelper pattern = null;
-            AddPackages(() => pattern = ImportTops(0), "B2", "P2");
+            AddPackages(host.Field<ToolStripItem>("topsToolStripMenuItem").PerformClick, PatternFixture.DataFile("TwoLayers.txt"), "B2", "P2");
+            PatternFileHelper pattern = host.Editor.GetPatternFileHelper(host.Manager.DataSet.Pattern.Single().PatternFileID);
 
             PalletizationDataSet.PackageRow box = host.Manager.DataSet.Package.Single(p => p.ProductID == "B2");
             PalletizationDataSet.PackageRow pallet = host.Manager.DataSet.Package.Single(p => p.ProductID == "P2");
@@ -147,11 +110,8 @@ namespace PatternGenerator.Tests.ImportExport
         [Fact]
         public void DecliningToImportThePackagesAddsNoPattern()
         {
-            file = PatternFixture.DataFile("TwoLayers.txt");
-            PatternFileHelper pattern = null;
-            PatternProgramHost.Answer(DialogResult.Cancel, () => pattern = ImportTops(0));
+            host.Click("topsToolStripMenuItem", DialogResult.Cancel, Dialogs.ChooseFile(PatternFixture.DataFile("TwoLayers.txt")));
 
-            Assert.Null(pattern);
             Assert.Empty(host.Manager.DataSet.Pattern);
             Assert.Empty(host.CellGroup(PatternFixture.CellId).Nodes);
         }

@@ -20,36 +20,21 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
     [Collection("WinForms")]
     public class GripperEditorTests
     {
-        static Action<Form> NewGripper(int id, string name)
-        {
-            return dialog =>
-            {
-                dialog.Controls.Find("gripperIDTextBox", true)[0].Text = id.ToString();
-                dialog.Controls.Find("gripperNameTextBox", true)[0].Text = name;
-                ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick();
-            };
-        }
-
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         static void Invoke(object owner, string handler)
         {
             owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
         }
 
-        static GripperEditor OpenEditor(PatternProgramHost host)
+        static GripperEditor OpenEditor(ProgramWindow host)
         {
             host.Editor.ShowGrippersEditor(Globals.GripperType.None);
             Application.DoEvents();
-            return (GripperEditor)host.Editor.FindControlByName("PatternGenerator_Grippers");
+            return (GripperEditor)host.SelectedEditor;
         }
 
         static int[] GripperIDs(GripperEditor editor)
         {
-            return PatternProgramHost.Find<DataGridView>(editor, "gripperDataGridView").Rows.Cast<DataGridViewRow>().Select(r => (int)r.Cells[0].Value).ToArray();
+            return ProgramWindow.Find<DataGridView>(editor, "gripperDataGridView").Rows.Cast<DataGridViewRow>().Select(r => (int)r.Cells[0].Value).ToArray();
         }
 
         /// <summary>The visible properties, in the order of their PropertyOrder.</summary>
@@ -68,16 +53,17 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                                "retractableForkToolStripMenuItem1", "variableStrokeForkToolStripMenuItem1", "BagGripperToolStripMenuItem1" };
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
                 for (int i = 0; i < items.Length; i++)
                 {
-                    program.Answer(NewGripper(i + 1, "G" + (i + 1)));
+                    program.Dialogs.Expect(ProgramWindow.NewGripper(i + 1, "G" + (i + 1)));
                     program.Click(items[i]);
                 }
                 TreeView tree = (TreeView)program.Form.Controls.Find("projectExplorerTreeView", true)[0];
-                ContextMenu grippersMenu = (ContextMenu)ProgramWindow.Field(tree, "gripperContextMenu");
+                ContextMenu grippersMenu = ProgramWindow.Field<ContextMenu>(tree, "gripperContextMenu");
                 for (int i = 0; i < 7; i++)
                 {
-                    program.Answer(NewGripper(15 + i, "T" + i));
+                    program.Dialogs.Expect(ProgramWindow.NewGripper(15 + i, "T" + i));
                     grippersMenu.MenuItems[0].MenuItems[i].PerformClick();
                     Application.DoEvents();
                 }
@@ -86,7 +72,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 Assert.Equal(types.Concat(types).Concat(types), program.DataSet.Gripper.Select(g => g.Type));
                 DataGridView grid = (DataGridView)program.Editor.Controls.Find("gripperDataGridView", true)[0];
                 Assert.Equal(21, grid.CurrentRow.Cells[0].Value);
-                Assert.Empty(program.Messages);
+                Assert.Empty(program.Dialogs.Messages);
             }
         }
 
@@ -95,32 +81,30 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             using (var program = new ProgramWindow())
             {
-                program.Answer(NewGripper(4, "A"));
+                program.NewProject("Project");
+                program.Dialogs.Expect(ProgramWindow.NewGripper(4, "A"));
                 program.Click("vacuumToolStripMenuItem");
-                program.Answer(NewGripper(4, "B"));
+                program.Dialogs.Expect(ProgramWindow.NewGripper(4, "B"));
+                program.Dialogs.ExpectMessage();
                 program.Click("fixedForkToolStripMenuItem");
-                Assert.Equal(new[] { "Gripper ID already exists." }, program.Messages);
+                Assert.Equal(new[] { "Gripper ID already exists." }, program.Dialogs.Messages);
                 Assert.Equal(new[] { "A" }, program.DataSet.Gripper.Select(g => g.Name));
 
-                ProjectConfiguration config = ((PatternGenerator.PatternFileManager.PatternFileManager)ProgramWindow.Field(program.Form, "patternFileManager")).ProjectConfig;
+                ProjectConfiguration config = program.Manager.ProjectConfig;
                 config.SecurityCheck = true;
                 config.SecurityCheckPassword = "secret";
                 config.Authenticated = false;
                 TreeView tree = (TreeView)program.Form.Controls.Find("projectExplorerTreeView", true)[0];
                 tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => ((ProjectExplorerNodeInfo)n.Tag).Type == Globals.ProjectExplorerNodeType.Grippers);
-                MenuItem addBagGripper = ((ContextMenu)ProgramWindow.Field(tree, "gripperContextMenu")).MenuItems[0].MenuItems[6];
+                MenuItem addBagGripper = ProgramWindow.Field<ContextMenu>(tree, "gripperContextMenu").MenuItems[0].MenuItems[6];
 
                 // The unlock is cancelled: nothing is added.
-                program.Answer(dialog => ((Button)dialog.Controls.Find("cancelButton", true)[0]).PerformClick());
+                program.Dialogs.Expect(dialog => ((Button)dialog.Controls.Find("cancelButton", true)[0]).PerformClick());
                 addBagGripper.PerformClick();
                 Assert.Single(program.DataSet.Gripper);
 
-                program.Answer(dialog =>
-                {
-                    dialog.Controls.Find("inputTextBox", true)[0].Text = "secret";
-                    ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick();
-                });
-                program.Answer(NewGripper(5, "Bag"));
+                program.Dialogs.Expect(ProgramWindow.Password("secret"));
+                program.Dialogs.Expect(ProgramWindow.NewGripper(5, "Bag"));
                 addBagGripper.PerformClick();
                 Assert.True(config.Authenticated);
                 Assert.Equal(new[] { 1, 7 }, program.DataSet.Gripper.Select(g => g.Type));
@@ -130,12 +114,12 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void ThePropertiesAreThoseOfTheGripperTypeAndEditsWriteTheRowInDisplayUnits()
         {
-            using (var host = new PatternProgramHost())
+            using (var host = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 host.Manager.ProjectConfig.Units[Globals.Quantity.Length] = Globals.Unit.Inch;
                 host.Manager.AddNewGripper(8, Globals.GripperType.BagGripper, "Bag");
                 GripperEditor editor = OpenEditor(host);
-                PropertyGrid properties = PatternProgramHost.Find<PropertyGrid>(editor, "gripperPropertyGrid");
+                PropertyGrid properties = ProgramWindow.Find<PropertyGrid>(editor, "gripperPropertyGrid");
 
                 // The bag gripper, added last, is selected: two fork sets, no minimum stroke.
                 Assert.Equal(new[] { "Name", "NegativeConstraintX", "PositiveConstraintX", "NegativeConstraintY", "PositiveConstraintY",
@@ -143,10 +127,10 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                                      "ForkPitchX", "ForkWidthX", "BoxMaxHeightZ", "BoxMinHeightZ",
                                      "PackageCenterControlX", "PackageCenterControlY", "GripZoneFullCoverage", "GripAreaSinglePackageCoverage" },
                              ShownProperties(properties));
-                Assert.Equal("GripperEditor_ForkPitchXPatternGenerator_Inch", TypeDescriptor.GetProperties(properties.SelectedObject)["ForkPitchX"].DisplayName);
+                Assert.Equal(ProgramWindow.Text("GripperEditor_ForkPitchX") + ProgramWindow.Text("PatternGenerator_Inch"), TypeDescriptor.GetProperties(properties.SelectedObject)["ForkPitchX"].DisplayName);
 
                 // Filtered to suction grippers, the fixture's gripper is the one shown.
-                ToolStripComboBox filter = (ToolStripComboBox)PatternProgramHost.Find<ToolStrip>(editor, "filterToolStrip").Items[1];
+                ToolStripComboBox filter = (ToolStripComboBox)ProgramWindow.Find<ToolStrip>(editor, "filterToolStrip").Items[1];
                 filter.SelectedIndex = (int)Globals.GripperType.SuctionCup;
                 Assert.Equal(new[] { PatternFixture.GripperId }, GripperIDs(editor));
                 Assert.DoesNotContain("SidewallPositionY", ShownProperties(properties));
@@ -161,7 +145,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 Assert.Equal(254, gripper.PositiveConstraintX, 6);
 
                 // 20 in typed in the table is 508 mm, shown again in inches.
-                DataGridView grid = PatternProgramHost.Find<DataGridView>(editor, "gripperDataGridView");
+                DataGridView grid = ProgramWindow.Find<DataGridView>(editor, "gripperDataGridView");
                 grid.CurrentCell = grid[3, 0];
                 grid.BeginEdit(true);
                 grid.EditingControl.Text = "20";
@@ -194,33 +178,33 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void VirtualGrippersZonesGripAreasAndSensorsAreAddedAndDeletedInTheTree()
         {
-            using (var host = new PatternProgramHost())
+            using (var host = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 PalletizationDataSet ds = host.Manager.DataSet;
                 host.Manager.AddNewSensor(PatternFixture.GripperId);
                 GripperEditor editor = OpenEditor(host);
-                TreeView tree = PatternProgramHost.Find<TreeView>(editor, "virtualGripperTreeView");
+                TreeView tree = ProgramWindow.Find<TreeView>(editor, "virtualGripperTreeView");
                 Assert.Equal(new[] { "Both zones" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
-                PatternProgramHost.Answer(DialogResult.OK, () => Invoke(tree, "TreeNodeContextMenu_AddVirtualGripper"),
+                Dialogs.Answer(DialogResult.OK, () => Invoke(tree, "TreeNodeContextMenu_AddVirtualGripper"),
                                           dialog => ((NumericUpDownBox)dialog).NumericUpDown = 3);
                 Assert.Equal(new[] { 1, 2, 3 }, ds.GripperZone.Where(z => z.VirtualGripperID == 1).Select(z => z.GripperZoneID));
                 TreeNode added = tree.Nodes.Cast<TreeNode>().Single(n => n.Tag.Equals(1));
 
                 tree.SelectedNode = added.Nodes[1].Nodes[0];
-                PatternProgramHost.Answer(DialogResult.OK, () => Invoke(tree, "TreeNodeContextMenu_AddGripArea"),
-                                          dialog => PatternProgramHost.Find<ComboBox>(dialog, "comboBox").SelectedIndex = 1);
+                Dialogs.Answer(DialogResult.OK, () => Invoke(tree, "TreeNodeContextMenu_AddGripArea"),
+                                          dialog => ProgramWindow.Find<ComboBox>(dialog, "comboBox").SelectedIndex = 1);
                 tree.SelectedNode = added.Nodes[0].Nodes[1];
-                PatternProgramHost.Answer(DialogResult.OK, () => Invoke(tree, "TreeNodeContextMenu_AddSensor"));
+                Dialogs.Answer(DialogResult.OK, () => Invoke(tree, "TreeNodeContextMenu_AddSensor"));
                 Assert.Equal(new[] { 2 }, ds.ZoneGripArea.Where(a => a.VirtualGripperID == 1 && a.GripperZoneID == 2).Select(a => a.GripAreaID));
                 Assert.Equal(new[] { 1 }, ds.ZoneSensor.Where(s => s.VirtualGripperID == 1 && s.GripperZoneID == 1).Select(s => s.SensorID));
 
                 tree.SelectedNode = added.Nodes[1].Nodes[0].Nodes[0];
-                PatternProgramHost.Answer(DialogResult.Yes, () => Invoke(tree, "TreeNodeContextMenu_DeleteGripArea"));
+                Dialogs.Answer(DialogResult.Yes, () => Invoke(tree, "TreeNodeContextMenu_DeleteGripArea"));
                 Assert.DoesNotContain(ds.ZoneGripArea, a => a.VirtualGripperID == 1);
 
                 tree.SelectedNode = added;
-                PatternProgramHost.Answer(DialogResult.Yes, () => Invoke(tree, "TreeNodeContextMenu_DeleteVirtualGripper"));
+                Dialogs.Answer(DialogResult.Yes, () => Invoke(tree, "TreeNodeContextMenu_DeleteVirtualGripper"));
                 Assert.Equal(new[] { PatternFixture.VirtualGripperId }, ds.VirtualGripper.Select(v => v.VirtualGripperID));
                 Assert.DoesNotContain(ds.GripperZone, z => z.VirtualGripperID == 1);
                 Assert.Empty(ds.ZoneSensor);
@@ -231,7 +215,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void GripAreasAndSensorsAreAddedMovedAndRemovedInTheDefinitionViewAndFitTheForks()
         {
-            using (var host = new PatternProgramHost())
+            using (var host = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 host.Manager.AddNewGripper(8, Globals.GripperType.FixedFork, "Forks");
                 PalletizationDataSet.GripperRow forks = host.Manager.DataSet.Gripper.FindByGripperID(8);
@@ -242,9 +226,9 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 forks.ForkPitchX = 100;
                 forks.ForkWidthX = 40;
                 GripperEditor editor = OpenEditor(host);
-                View2DGripperDefinition view = Field<View2DGripperDefinition>(editor, "gripperDefinitionView");
-                View2DContextGripperDefinition context = Field<View2DContextGripperDefinition>(editor, "gripperDefinitionContext");
-                View2DControl control = PatternProgramHost.Find<View2DControl>(editor, "view2DControl");
+                View2DGripperDefinition view = ProgramWindow.Field<View2DGripperDefinition>(editor, "gripperDefinitionView");
+                View2DContextGripperDefinition context = ProgramWindow.Field<View2DContextGripperDefinition>(editor, "gripperDefinitionContext");
+                View2DControl control = ProgramWindow.Find<View2DControl>(editor, "view2DControl");
 
                 Assert.True(view.CommandAddGripArea());
                 control.Refresh();
@@ -282,7 +266,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void GrippersAreCopiedPastedAndDeletedWithTheirParts()
         {
-            using (var host = new PatternProgramHost())
+            using (var host = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 PalletizationDataSet ds = host.Manager.DataSet;
                 GripperEditor editor = OpenEditor(host);
@@ -299,8 +283,8 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 Assert.Equal(new[] { 1, 2 }, ds.ZoneGripArea.Where(a => a.GripperID == 4).Select(a => a.GripAreaID));
                 Assert.Equal(new[] { "Both zones" }, ds.VirtualGripper.Where(v => v.GripperID == 4).Select(v => v.Name));
 
-                string question = PatternProgramHost.Answer(DialogResult.Yes, host.Editor.OnCommandDelete);
-                Assert.Contains("PatternGenerator_DeleteItemConfirmationSuction ?", question);
+                string question = Dialogs.Answer(DialogResult.Yes, host.Editor.OnCommandDelete);
+                Assert.Contains(ProgramWindow.Text("PatternGenerator_DeleteItemConfirmation") + "Suction ?", question);
                 Assert.Equal(new[] { 3 }, GripperIDs(editor));
                 Assert.DoesNotContain(ds.GripArea, a => a.GripperID == 4);
                 Assert.DoesNotContain(ds.GripperZone, z => z.GripperID == 4);
@@ -311,7 +295,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void GripperChangesReachTheOpenPatterns()
         {
-            using (var host = new PatternProgramHost())
+            using (var host = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 PalletizationDataSet ds = host.Manager.DataSet;
                 host.Manager.AddNewGripper(8, Globals.GripperType.SuctionCup, "Other");
@@ -319,7 +303,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 int gripperChanges = 0, virtualGripperChanges = 0, projectChanges = 0;
                 pattern.GripperChangedEvent += (sender, e) => gripperChanges++;
                 pattern.VirtualGripperChangedEvent += (sender, e) => virtualGripperChanges++;
-                host.Aggregator.Subscribe<ProjectChangedEvent>(e => projectChanges++);
+                host.EventAggregator.Subscribe<ProjectChangedEvent>(e => projectChanges++);
 
                 PalletizationDataSet.GripperRow gripper = ds.Gripper.FindByGripperID(PatternFixture.GripperId);
                 gripper.PositiveConstraintX = 900;
@@ -341,7 +325,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void TheImportToolsGripperTableGivesTheSelectedGrippers()
         {
-            using (var host = new PatternProgramHost())
+            using (var host = new ProgramWindow(PatternFixture.CreateDataSet()))
             {
                 host.Manager.AddNewGripper(8, Globals.GripperType.FixedFork, "Forks");
                 var table = new GripperGridView { Dock = DockStyle.Fill };
@@ -353,7 +337,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 table.BringToFront();
                 Application.DoEvents();
 
-                DataGridView grid = PatternProgramHost.Find<DataGridView>(table, "gripperDataGridView");
+                DataGridView grid = ProgramWindow.Find<DataGridView>(table, "gripperDataGridView");
                 grid.ClearSelection();
                 grid.Rows[1].Selected = true;
                 Assert.Equal(new[] { 8 }, table.GetGrippersID(true).Select(g => g.GripperID));

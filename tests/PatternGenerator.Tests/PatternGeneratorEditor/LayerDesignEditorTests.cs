@@ -20,7 +20,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
     [Collection("WinForms")]
     public class LayerDesignEditorTests : IDisposable
     {
-        readonly PatternProgramHost host = new PatternProgramHost();
+        readonly ProgramWindow host = new ProgramWindow(PatternFixture.CreateDataSet());
         readonly PatternEditor editor;
         readonly LayerDesignEditor design;
         readonly View2DControl view;
@@ -29,13 +29,13 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             editor = host.AddPattern(PatternFixture.CellId);
             PatternComponentsEditor components = editor.patternComponentsEditor;
-            PatternProgramHost.Find<ComboBox>(components, "comboBoxBox").SelectedIndex = 0;
-            PatternProgramHost.Find<ComboBox>(components, "comboBoxPallet").SelectedIndex = 0;
-            PatternProgramHost.Find<ComboBox>(components, "comboBoxInfeedStation").SelectedIndex = 0;
-            PatternProgramHost.Find<ComboBox>(components, "comboBoxBuildStation").SelectedIndex = 0;
-            PatternProgramHost.Tabs(editor).SelectedIndex = 1;
+            ProgramWindow.Find<ComboBox>(components, "comboBoxBox").SelectedIndex = 0;
+            ProgramWindow.Find<ComboBox>(components, "comboBoxPallet").SelectedIndex = 0;
+            ProgramWindow.Find<ComboBox>(components, "comboBoxInfeedStation").SelectedIndex = 0;
+            ProgramWindow.Find<ComboBox>(components, "comboBoxBuildStation").SelectedIndex = 0;
+            ProgramWindow.Tabs(editor).SelectedIndex = 1;
             design = editor.layerDesignEditor;
-            view = PatternProgramHost.Find<View2DControl>(design, "view2DControl");
+            view = ProgramWindow.Find<View2DControl>(design, "view2DControl");
         }
 
         public void Dispose()
@@ -47,7 +47,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
 
         void Button(string name)
         {
-            PatternProgramHost.Find<ToolStrip>(design, "toolStrip").Items[name].PerformClick();
+            ProgramWindow.Find<ToolStrip>(design, "toolStrip").Items[name].PerformClick();
             Application.DoEvents();
         }
 
@@ -89,14 +89,15 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             Assert.Same(layerStyle, design.ListBoxLayerStyles.SelectedItem);
             Assert.Same(layerStyle, editor.placeSequencingEditor.ToolStripComboBoxLayerStyle.SelectedItem);
 
-            PatternProgramHost.Find<TextBox>(design, "textBoxName").Text = "Columns";
+            ProgramWindow.Find<TextBox>(design, "textBoxName").Text = "Columns";
             editor.UpdateData(true);
             Assert.Equal("Columns", layerStyle.LayerStyleName);
             Assert.Equal("Columns", design.ListBoxLayerStyles.Items[0].ToString());
 
             // The first box goes to the origin, half off the pallet; centred on it, it is inside.
             Key(Keys.Insert);
-            Assert.Contains("PatternFileHelper_LayerStyleCanvasCollision", design.ValidatePatternFileData().Message);
+            string collision = string.Format(ProgramWindow.Text("PatternFileHelper_LayerStyleCanvasCollision"), "Columns");
+            Assert.Contains(collision, design.ValidatePatternFileData().Message);
             design.OnCommandSelectAll();
             Key(Keys.C);
             Assert.True(design.ValidatePatternFileData().Valid);
@@ -106,7 +107,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             // A box added 100 mm to the right of the first one (x 400 to 800) overlaps it.
             MenuCommand(900, 400, View2DStrings.strAddBox);
             Assert.Equal(2, layerStyle.Canvas.ListOfPackages.Count);
-            Assert.Contains("PatternFileHelper_LayerStyleCanvasCollision", design.ValidatePatternFileData().Message);
+            Assert.Contains(collision, design.ValidatePatternFileData().Message);
             Mouse(MouseButtons.Left, 1000, 400);
             Key(Keys.Delete);
             Assert.Single(layerStyle.Canvas.ListOfPackages);
@@ -123,16 +124,16 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             Button("toolStripButtonRemoveLayerStyle");
             Assert.Empty(Pattern.listOfLayerStyles.Where(Pattern.IsBoxOrBagLayerStyle));
             Assert.Empty(design.ListBoxLayerStyles.Items);
-            Assert.Equal("PatternFileHelper_LayerStyleMustBeDefined", design.ValidatePatternFileData().Message);
+            Assert.Equal(ProgramWindow.Text("PatternFileHelper_LayerStyleMustBeDefined"), design.ValidatePatternFileData().Message);
         }
 
         [Fact]
         public void APredefinedLayerStyleBecomesALayerStyleOfThePattern()
         {
-            PatternProgramHost.Answer(DialogResult.OK, () => Button("toolStripButtonPredefinedLayerStyle"));
+            Dialogs.Answer(DialogResult.OK, () => Button("toolStripButtonPredefinedLayerStyle"));
 
             LayerStyle layerStyle = Pattern.listOfLayerStyles.Single(Pattern.IsBoxOrBagLayerStyle);
-            Assert.Equal("PlaceSequencingEditor_LayerStyle6B", layerStyle.LayerStyleName);
+            Assert.Equal(ProgramWindow.Text("PlaceSequencingEditor_LayerStyle") + "6B", layerStyle.LayerStyleName);
             Assert.Same(layerStyle, design.ListBoxLayerStyles.SelectedItem);
             // Two rows of three boxes, centred on the pallet.
             Assert.Equal(new[] { 200.0, 600, 1000, 200, 600, 1000 }, layerStyle.Canvas.ListOfPackages.Select(p => p.X));

@@ -34,10 +34,11 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
                 program.Click("boxToolStripMenuItem");
                 program.Click("bagToolStripMenuItem1");
                 TreeView tree = (TreeView)program.Form.Controls.Find("projectExplorerTreeView", true)[0];
-                ContextMenu packagesMenu = (ContextMenu)ProgramWindow.Field(tree, "packageContextMenu");
+                ContextMenu packagesMenu = ProgramWindow.Field<ContextMenu>(tree, "packageContextMenu");
                 packagesMenu.MenuItems[0].MenuItems[2].PerformClick();
                 program.Click("slipsheetToolStripMenuItem");
 
@@ -53,7 +54,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 program.Click("palletToolStripMenuItem");
                 Assert.Equal(new object[] { "3", "5" }, ProductIDs(program.PackageGrid));
                 Assert.Equal("5", program.PackageGrid.CurrentRow.Cells["productIDDataGridViewTextBoxColumn"].Value);
-                Assert.Empty(program.Messages);
+                Assert.Empty(program.Dialogs.Messages);
             }
         }
 
@@ -62,6 +63,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
                 program.Click("palletToolStripMenuItem");
                 program.Click("boxToolStripMenuItem");
 
@@ -70,7 +72,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 PalletizationDataSet.PackageRow pallet = program.DataSet.Package.First();
                 Assert.Equal(1200, pallet.LengthX);
                 Assert.False(pallet.HasVersion(DataRowVersion.Proposed));
-                Assert.Empty(program.Messages);
+                Assert.Empty(program.Dialogs.Messages);
             }
         }
 
@@ -85,13 +87,15 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
                 program.Click("palletToolStripMenuItem");
                 program.Click("boxToolStripMenuItem");
                 object[] before = program.DataSet.Package.First().ItemArray;
 
+                program.Dialogs.ExpectMessage();
                 Type(program.PackageGrid, column, 0, text);
 
-                Assert.Equal(new[] { message }, program.Messages);
+                Assert.Equal(new[] { message }, program.Dialogs.Messages);
                 Assert.Equal(before, program.DataSet.Package.First().ItemArray);
             }
         }
@@ -117,6 +121,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
                 program.Click("boxToolStripMenuItem");
                 program.Click("boxToolStripMenuItem");
 
@@ -132,6 +137,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
                 program.Click("palletToolStripMenuItem");
                 program.Click("boxToolStripMenuItem");
                 Type(program.PackageGrid, "lengthXDataGridViewTextBoxColumn", 0, "1200");
@@ -151,7 +157,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 program.Click("deleteToolStripMenuItem");
                 Assert.Equal(new object[] { "1", "3", "4" }, ProductIDs(program.PackageGrid));
                 Assert.Equal(new[] { "1", "3", "4" }, program.DataSet.Package.Select(p => p.ProductID).ToArray());
-                Assert.Empty(program.Messages);
+                Assert.Empty(program.Dialogs.Messages);
             }
         }
     }

@@ -30,7 +30,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
 
         static DataGridView Grid(Form importTool)
         {
-            return ProgramWindow.All(importTool).OfType<DataGridView>().Single();
+            return Dialogs.All(importTool).OfType<DataGridView>().Single();
         }
 
         [Theory]
@@ -40,12 +40,13 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
                 program.Click("boxToolStripMenuItem");
-                List<object> offered = new List<object>();
-                program.ChooseFile(WritePackages(program, fileName, separator));
-                program.Answer(importTool =>
+                List<object> offered = null;
+                program.Dialogs.Expect(Dialogs.ChooseFile(WritePackages(program, fileName, separator)));
+                program.Dialogs.Expect(importTool =>
                 {
-                    offered.AddRange(Grid(importTool).Rows.Cast<DataGridViewRow>().Select(row => row.Cells["productIDDataGridViewTextBoxColumn"].Value));
+                    offered = Grid(importTool).Rows.Cast<DataGridViewRow>().Select(row => row.Cells["productIDDataGridViewTextBoxColumn"].Value).ToList();
                     ((Button)importTool.Controls.Find("importButton", true)[0]).PerformClick();
                 });
 
@@ -53,7 +54,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
 
                 Assert.Equal(new object[] { "1", "7" }, offered);
                 Assert.Equal(new[] { "1 Box 1", "7 Pallet B" }, program.DataSet.Package.Select(p => p.ProductID + " " + p.Name));
-                Assert.Empty(program.Messages);
+                Assert.Empty(program.Dialogs.Messages);
             }
         }
 
@@ -62,9 +63,10 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         {
             using (var program = new ProgramWindow())
             {
+                program.NewProject("Project");
                 program.Click("boxToolStripMenuItem");
-                program.ChooseFile(WritePackages(program, "Packages.csv", ","));
-                program.Answer(importTool =>
+                program.Dialogs.Expect(Dialogs.ChooseFile(WritePackages(program, "Packages.csv", ",")));
+                program.Dialogs.Expect(importTool =>
                 {
                     ((CheckBox)importTool.Controls.Find("onlySelectedCheckBox", true)[0]).Checked = true;
                     ((ComboBox)importTool.Controls.Find("existingDataComboBox", true)[0]).SelectedIndex = 1;

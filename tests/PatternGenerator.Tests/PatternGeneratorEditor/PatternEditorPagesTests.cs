@@ -72,28 +72,18 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         }
 
         /// <summary>
-        /// Answers the modal dialog of type T that the action opens: each tick gives the open
-        /// dialog to answer, until it returns true.
+        /// Answers the modal dialog of type T that the action opens: the answer is given again
+        /// while the dialog is open, until it returns true; then the dialog is closed.
         /// </summary>
         private static void WithDialog<T>(Action action, Func<T, bool> answer) where T : Form
         {
-            var timer = new Timer { Interval = 50 };
-            Stopwatch stopwatch = Stopwatch.StartNew();
-            timer.Tick += (sender, e) =>
+            Dialogs.Run(action, dialog =>
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if ((dialog != null && answer(dialog)) || stopwatch.Elapsed > TimeSpan.FromMinutes(2))
+                if (answer((T)dialog))
                 {
-                    timer.Stop();
-                    if (dialog != null && dialog.Visible)
-                    {
-                        dialog.Close();
-                    }
+                    dialog.Close();
                 }
-            };
-            timer.Start();
-            action();
-            timer.Dispose();
+            });
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
     [Collection("WinForms")]
     public class PatternEditorTests : IDisposable
     {
-        readonly PatternProgramHost host = new PatternProgramHost();
+        readonly ProgramWindow host = new ProgramWindow(PatternFixture.CreateDataSet());
 
         public void Dispose()
         {
@@ -39,21 +39,24 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         static PatternComponentsEditor ChooseComponents(PatternEditor editor)
         {
             PatternComponentsEditor components = editor.patternComponentsEditor;
-            Choose(PatternProgramHost.Find<ComboBox>(components, "comboBoxBox"), "B1 - Box");
-            Choose(PatternProgramHost.Find<ComboBox>(components, "comboBoxPallet"), "P1 - Pallet");
-            PatternProgramHost.Find<ComboBox>(components, "comboBoxInfeedStation").SelectedIndex = 0;
-            PatternProgramHost.Find<ComboBox>(components, "comboBoxBuildStation").SelectedIndex = 0;
+            Choose(ProgramWindow.Find<ComboBox>(components, "comboBoxBox"), "B1 - Box");
+            Choose(ProgramWindow.Find<ComboBox>(components, "comboBoxPallet"), "P1 - Pallet");
+            ProgramWindow.Find<ComboBox>(components, "comboBoxInfeedStation").SelectedIndex = 0;
+            ProgramWindow.Find<ComboBox>(components, "comboBoxBuildStation").SelectedIndex = 0;
             return components;
         }
 
         [Fact]
         public void AddingAPatternNeedsGripperCellBoxAndPallet()
         {
-            using (PatternProgramHost empty = new PatternProgramHost(new PalletizationDataSet()))
-            {
-                InvalidOperationException refused = Assert.Throws<InvalidOperationException>(() => empty.Editor.CreateNewPattern(0));
-                Assert.Equal("PatternFileHelper_GripperNotDefined", refused.Message);
-            }
+            PalletizationDataSet empty = new PalletizationDataSet();
+            empty.GenerateGUID();
+            empty.WriteXml(Path.Combine(host.Folder, "Empty.xml"));
+            host.Click("closeProjectToolStripMenuItem", DialogResult.No);
+            host.Open(Path.Combine(host.Folder, "Empty.xml"));
+
+            InvalidOperationException refused = Assert.Throws<InvalidOperationException>(() => host.Editor.CreateNewPattern(0));
+            Assert.Equal(ProgramWindow.Text("PatternFileHelper_GripperNotDefined"), refused.Message);
         }
 
         [Fact]
@@ -66,26 +69,26 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             TreeNode node = PatternNode(host.CellGroup(PatternFixture.OtherCellId), pattern.patternInfo.PatternFileID);
             Assert.Equal(Globals.ProjectExplorerNodeType.PatternFile, ((ProjectExplorerNodeInfo)node.Tag).Type);
             Assert.Equal(pattern.patternInfo.PatternName, node.Text);
-            Assert.Equal(new[] { "PatternGenerator_PatternComponents", "PatternGenerator_LayersDesign", "PatternGenerator_PlaceSequencing", "PatternGenerator_PalletBuild" },
-                         PatternProgramHost.Tabs(editor).TabPages.Cast<TabPage>().Select(p => p.Name));
-            Assert.Equal(pattern.patternInfo.PatternName, PatternProgramHost.Find<TextBox>(editor, "textBoxPatternName").Text);
+            Assert.Equal(new[] { "PatternGenerator_PatternComponents", "PatternGenerator_LayersDesign", "PatternGenerator_PlaceSequencing", "PatternGenerator_PalletBuild" }.Select(ProgramWindow.Text),
+                         ProgramWindow.Tabs(editor).TabPages.Cast<TabPage>().Select(p => p.Name));
+            Assert.Equal(pattern.patternInfo.PatternName, ProgramWindow.Find<TextBox>(editor, "textBoxPatternName").Text);
         }
 
         [Fact]
         public void MovingForwardThroughTheTabsValidatesEachEarlierStep()
         {
             PatternEditor editor = host.AddPattern(PatternFixture.CellId);
-            TabControl tabs = PatternProgramHost.Tabs(editor);
+            TabControl tabs = ProgramWindow.Tabs(editor);
 
-            string message = PatternProgramHost.Answer(DialogResult.OK, () => tabs.SelectedIndex = 1);
-            Assert.Contains("PatternFileHelper_BoxNotDefined", message);
+            string message = Dialogs.Answer(DialogResult.OK, () => tabs.SelectedIndex = 1);
+            Assert.Contains(ProgramWindow.Text("PatternFileHelper_BoxNotDefined"), message);
             Assert.Equal(0, tabs.SelectedIndex);
 
             ChooseComponents(editor);
             tabs.SelectedIndex = 1;
             Assert.Equal(1, tabs.SelectedIndex);
-            message = PatternProgramHost.Answer(DialogResult.OK, () => tabs.SelectedIndex = 2);
-            Assert.Contains("PatternFileHelper_LayerStyleMustBeDefined", message);
+            message = Dialogs.Answer(DialogResult.OK, () => tabs.SelectedIndex = 2);
+            Assert.Contains(ProgramWindow.Text("PatternFileHelper_LayerStyleMustBeDefined"), message);
             Assert.Equal(1, tabs.SelectedIndex);
         }
 
@@ -95,14 +98,14 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             host.Manager.ProjectConfig.UserDefinedValueName2 = "Customer";
             PatternEditor editor = host.AddPattern(PatternFixture.CellId);
             PatternFileHelper pattern = editor.PatternFileHelper;
-            Assert.Equal("PatternFileHelper_BoxNotDefined", editor.patternComponentsEditor.ValidatePatternFileData().Message);
+            Assert.Equal(ProgramWindow.Text("PatternFileHelper_BoxNotDefined"), editor.patternComponentsEditor.ValidatePatternFileData().Message);
 
             PatternComponentsEditor components = ChooseComponents(editor);
-            PatternProgramHost.Find<CheckBox>(components, "checkBoxLabelsOut").Checked = false;
-            PatternProgramHost.Find<TextBox>(components, "textBoxPalletOverhang").Text = "25";
-            PatternProgramHost.Find<TextBox>(components, "textBoxInfeedStopperOffset").Text = "12.5";
-            PatternProgramHost.Find<TextBox>(components, "textBoxApproachVectorMagnitude").Text = "80";
-            PatternProgramHost.Find<TextBox>(components, "textBoxUserDefinedData2").Text = "ACME";
+            ProgramWindow.Find<CheckBox>(components, "checkBoxLabelsOut").Checked = false;
+            ProgramWindow.Find<TextBox>(components, "textBoxPalletOverhang").Text = "25";
+            ProgramWindow.Find<TextBox>(components, "textBoxInfeedStopperOffset").Text = "12.5";
+            ProgramWindow.Find<TextBox>(components, "textBoxApproachVectorMagnitude").Text = "80";
+            ProgramWindow.Find<TextBox>(components, "textBoxUserDefinedData2").Text = "ACME";
             editor.UpdateData(true);
 
             Assert.Equal(new[] { PatternFixture.BoxId, PatternFixture.PalletId, 1, 1 }, new[] { pattern.BoxId, pattern.PalletId, pattern.InfeedStationId, pattern.BuildStationId });
@@ -114,7 +117,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             host.Manager.AddNewPackage("B2", Globals.PackageType.Box, "Other box", 300, 200, 100, 5);
             Assert.True(editor.patternComponentsEditor.boxListChanged);
             editor.UpdateData(false);
-            Assert.Contains("B2 - Other box", PatternProgramHost.Find<ComboBox>(components, "comboBoxBox").Items.Cast<object>().Select(i => i.ToString()));
+            Assert.Contains("B2 - Other box", ProgramWindow.Find<ComboBox>(components, "comboBoxBox").Items.Cast<object>().Select(i => i.ToString()));
         }
 
         [Fact]
@@ -123,16 +126,16 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             PatternEditor editor = host.AddPattern(PatternFixture.CellId);
             int patternId = editor.PatternFileID;
             int cellChanges = 0;
-            host.Aggregator.Subscribe<PatternCellChangedEvent>(e => cellChanges++);
+            host.EventAggregator.Subscribe<PatternCellChangedEvent>(e => cellChanges++);
 
-            TextBox name = PatternProgramHost.Find<TextBox>(editor, "textBoxPatternName");
+            TextBox name = ProgramWindow.Find<TextBox>(editor, "textBoxPatternName");
             name.Text = "Mixed layers";
             editor.UpdateData(true);
             Assert.Equal("Mixed layers", host.Manager.DataSet.Pattern.FindByPatternFileID(patternId).Name);
             Assert.Equal("Mixed layers", PatternNode(host.CellGroup(PatternFixture.CellId), patternId).Text);
-            Assert.StartsWith("Mixed layers", PatternProgramHost.Tabs(host.Editor).SelectedTab.Text);
+            Assert.StartsWith("Mixed layers", ProgramWindow.Tabs(host.Editor).SelectedTab.Text);
 
-            Choose(PatternProgramHost.Find<ComboBox>(editor, "comboBoxCell"), host.Manager.DataSet.Cell.FindByCellID(PatternFixture.OtherCellId).ToString());
+            Choose(ProgramWindow.Find<ComboBox>(editor, "comboBoxCell"), host.Manager.DataSet.Cell.FindByCellID(PatternFixture.OtherCellId).ToString());
             editor.UpdateData(true);
             Assert.Equal(1, cellChanges);
             Assert.Equal(PatternFixture.OtherCellId, host.Manager.DataSet.Pattern.FindByPatternFileID(patternId).CellID);
@@ -147,7 +150,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             ChooseComponents(source);
             int sourceId = source.PatternFileID;
 
-            PatternProgramHost.Answer(DialogResult.OK, () => host.TreeMenu(PatternNode(host.CellGroup(PatternFixture.CellId), sourceId), "TreeNodeContextMenu_CopyPatternToCellClick"),
+            Dialogs.Answer(DialogResult.OK, () => host.TreeMenu(PatternNode(host.CellGroup(PatternFixture.CellId), sourceId), "TreeNodeContextMenu_CopyPatternToCellClick"),
                 dialog => ((PatternGenerator.WinformExtensions.ComboBoxForm)dialog).ComboBox.SelectedIndex = 1);
 
             PatternEditor copy = host.NewestPatternEditor();
@@ -160,25 +163,16 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void DeletingAPatternRemovesRowNodeAndTabAndItsFileOnTheNextSave()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(folder);
+            string folder = Directory.CreateDirectory(Path.Combine(host.Folder, "Patterns")).FullName + Path.DirectorySeparatorChar;
             host.Editor.PatternsDirectory = folder;
             PatternEditor editor = host.AddPattern(PatternFixture.CellId);
             ChooseComponents(editor);
             int patternId = editor.PatternFileID;
             File.WriteAllText(folder + patternId + ".xml", "saved before");
-            TreeNode node = PatternNode(host.CellGroup(PatternFixture.CellId), patternId);
-            host.Tree.SelectedNode = node;
 
-            // As the main form's DeleteItem does once the user said Yes.
-            ProjectExplorerNodeInfo info = host.Tree.SelectedNodeInfo;
-            // Closing the tab of the edited pattern asks nothing more: a question would be cancelled.
-            PatternProgramHost.Answer(DialogResult.Cancel, () =>
-            {
-                host.Editor.DeletePattern(info.Name, info.ID);
-                host.Tree.DeleteSelectedNode();
-                host.Editor.CloseControl(info.ID, info.Type);
-            });
+            // Yes to the question; closing the tab of the edited pattern asks nothing more.
+            host.Dialogs.ExpectMessage("Yes");
+            host.TreeMenu(PatternNode(host.CellGroup(PatternFixture.CellId), patternId), "TreeNodeContextMenu_RemovePatternClick");
 
             Assert.Null(host.Manager.DataSet.Pattern.FindByPatternFileID(patternId));
             Assert.Null(PatternNode(host.CellGroup(PatternFixture.CellId), patternId));
@@ -186,7 +180,6 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             Assert.True(File.Exists(folder + patternId + ".xml"));
             host.Editor.SaveAllPatternFiles();
             Assert.False(File.Exists(folder + patternId + ".xml"));
-            Directory.Delete(folder, true);
         }
     }
 }

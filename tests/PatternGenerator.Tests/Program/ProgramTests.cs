@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using PatternGenerator.PatternFileManager;
 using PatternGenerator.PatternGeneratorEditor;
-using PatternGenerator.Tests.PatternGeneratorEditor;
 using PatternGenerator.WinformExtensions;
 using Xunit;
 using Editor = PatternGenerator.PatternGeneratorEditor.PatternGeneratorEditor;
@@ -28,32 +27,27 @@ namespace PatternGenerator.Tests.Program
     [Collection("WinForms")]
     public class ProgramTests
     {
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
         static string Setting(string configFile, string key)
         {
             return XDocument.Load(configFile).Descendants("add").Single(a => (string)a.Attribute("key") == key).Attribute("value").Value;
         }
 
-        static void AssertNoProjectOpen(ProgramHost program)
+        static void AssertNoProjectOpen(ProgramWindow program)
         {
             Assert.Equal(string.Empty, program.Field<ProjectConfiguration>("projectConfig").OpenedProjectFile);
-            Assert.Equal(ProgramHost.Text("PatternGenerator_PalletSolver"), program.Form.Text);
+            Assert.Equal(ProgramWindow.Text("PatternGenerator_PalletSolver"), program.Form.Text);
             Assert.Empty(program.Nodes);
             Assert.Equal(new[] { "fileToolStripMenuItem", "menuView", "toolsToolStripMenuItem1", "helpToolStripMenuItem" },
                          program.Field<MenuStrip>("menuStrip").Items.Cast<ToolStripItem>().Where(i => i.Visible).Select(i => i.Name));
-            Assert.False(program.MenuItem("saveProjectToolStripMenuItem").Enabled);
+            Assert.False(program.Field<ToolStripMenuItem>("saveProjectToolStripMenuItem").Enabled);
         }
 
         [Fact]
         public void StartOpensTheMainWindowWithTheExplorerAndWarnsOnceOfTheMissingKey()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
-                Assert.Equal(ProgramHost.Text("PatternGenerator_ApplicationWarning") + ":" + ProgramHost.Text("PatternGenerator_HardKeyWarning") + "\n", program.StartMessages);
+                Assert.Equal(ProgramWindow.Text("PatternGenerator_ApplicationWarning") + ":" + ProgramWindow.Text("PatternGenerator_HardKeyWarning") + "\n", program.StartMessages);
                 AssertNoProjectOpen(program);
                 Assert.True(program.Field<Panel>("panelLeft").Visible);
                 Assert.True(program.Tree.Visible);
@@ -63,19 +57,19 @@ namespace PatternGenerator.Tests.Program
         [Fact]
         public void NewProjectWritesItsFileAndPatternFolderAndASecondIsRefused()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
                 program.NewProject("Plant");
 
                 Assert.Equal("PalletizationDataSet", XDocument.Load(Path.Combine(program.Folder, "Plant.xml")).Root.Name.LocalName);
                 Assert.True(Directory.Exists(Path.Combine(program.Folder, "Plant")));
                 Assert.Equal(new[] { "Plant", "Packages", "Boxes", "Bags", "Pallets", "Slipsheets", "Grippers", "Cells", "Patterns" }, program.Nodes.Select(n => n.Text));
-                Assert.Equal(ProgramHost.Text("PatternGenerator_PalletSolver") + " - Plant", program.Form.Text);
-                Assert.True(program.MenuItem("projectToolStripMenuItem").Visible);
-                Assert.False(program.MenuItem("newProjectToolStripMenuItem").Enabled);
+                Assert.Equal(ProgramWindow.Text("PatternGenerator_PalletSolver") + " - Plant", program.Form.Text);
+                Assert.True(program.Field<ToolStripMenuItem>("projectToolStripMenuItem").Visible);
+                Assert.False(program.Field<ToolStripMenuItem>("newProjectToolStripMenuItem").Enabled);
 
-                string refused = PatternProgramHost.Answer(DialogResult.OK, () => typeof(PatternGeneratorForm).GetMethod("CreateNewProject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(program.Form, null));
-                Assert.Equal(":" + ProgramHost.Text("PatternGenerator_ProjectOpenedError") + "\n", refused);
+                string refused = Dialogs.Answer(DialogResult.OK, () => typeof(PatternGeneratorForm).GetMethod("CreateNewProject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(program.Form, null));
+                Assert.Equal(":" + ProgramWindow.Text("PatternGenerator_ProjectOpenedError") + "\n", refused);
                 Assert.Equal(Path.Combine(program.Folder, "Plant.xml"), program.Field<ProjectConfiguration>("projectConfig").OpenedProjectFile);
             }
         }
@@ -83,11 +77,11 @@ namespace PatternGenerator.Tests.Program
         [Fact]
         public void OpenProjectShowsItsCellsAndPatterns()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
-                program.OpenProject(program.WriteProject("Plant"));
+                program.Open(program.WriteProject("Plant", out _));
 
-                Assert.Equal(ProgramHost.Text("PatternGenerator_PalletSolver") + " - Plant", program.Form.Text);
+                Assert.Equal(ProgramWindow.Text("PatternGenerator_PalletSolver") + " - Plant", program.Form.Text);
                 PalletizationDataSet dataSet = program.Field<Manager>("patternFileManager").DataSet;
                 Assert.Equal(dataSet.Cell.Select(c => "Cell " + c.CellID + " - " + c.Name),
                              program.Nodes.Where(n => ((ProjectExplorerNodeInfo)n.Tag).Type == NodeType.Cell).Select(n => n.Text));
@@ -100,7 +94,7 @@ namespace PatternGenerator.Tests.Program
         [Fact]
         public void OpeningAFileThatIsNotAProjectGivesTheInvalidFormatMessage()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
                 string text = Path.Combine(program.Folder, "notes.xml");
                 File.WriteAllText(text, "not a project");
@@ -109,7 +103,7 @@ namespace PatternGenerator.Tests.Program
 
                 foreach (string file in new[] { text, otherXml })
                 {
-                    Assert.Contains(":" + ProgramHost.Text("PatternGenerator_InvalidFileFormat"), program.OpenProject(file));
+                    Assert.Contains(":" + ProgramWindow.Text("PatternGenerator_InvalidFileFormat"), program.Open(file));
                     AssertNoProjectOpen(program);
                 }
             }
@@ -118,7 +112,7 @@ namespace PatternGenerator.Tests.Program
         [Fact]
         public void CloseProjectThenExit()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
                 program.NewProject("Plant");
 
@@ -133,14 +127,14 @@ namespace PatternGenerator.Tests.Program
         [Fact]
         public void TheExplorerClosedByItsButtonComesBackFromTheViewMenu()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
                 Panel explorer = program.Field<Panel>("panelLeft");
                 program.Field<Button>("projectExplorerCloseButton").PerformClick();
                 Assert.False(explorer.Visible);
 
                 typeof(ToolStripItem).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(program.MenuItem("explorerToolStripMenuItem"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                    .Invoke(program.Field<ToolStripMenuItem>("explorerToolStripMenuItem"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
                 Assert.True(explorer.Visible);
             }
         }
@@ -148,16 +142,16 @@ namespace PatternGenerator.Tests.Program
         [Fact]
         public void OptionsWritesTheOutputDirectoryUnitsAndImageSizeToTheConfig()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
                 string output = Directory.CreateDirectory(Path.Combine(program.Folder, "Output")).FullName;
 
                 program.Click("optionsToolStripMenuItem", DialogResult.OK, dialog =>
                 {
-                    Find<TextBox>(dialog, "patternsOutputTextBox").Text = output;
-                    Find<ComboBox>(dialog, "dimensionsComboBox").SelectedIndex = 1;
-                    Find<NumericUpDown>(dialog, "outputImageWidthNumericUpDown").Value = 640;
-                    Find<Button>(dialog, "okButton").PerformClick();
+                    ProgramWindow.Find<TextBox>(dialog, "patternsOutputTextBox").Text = output;
+                    ProgramWindow.Find<ComboBox>(dialog, "dimensionsComboBox").SelectedIndex = 1;
+                    ProgramWindow.Find<NumericUpDown>(dialog, "outputImageWidthNumericUpDown").Value = 640;
+                    ProgramWindow.Find<Button>(dialog, "okButton").PerformClick();
                 });
 
                 Assert.Equal(output, Setting(program.ConfigFile, "PatternsOutputDirectory"));
@@ -170,19 +164,19 @@ namespace PatternGenerator.Tests.Program
         [Fact]
         public void AboutShowsNoHardwareKeyWithoutAKey()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
                 string hardwareKey = null;
-                program.Click("aboutToolStripMenuItem", DialogResult.OK, dialog => hardwareKey = Find<Label>(dialog, "hardwareKeyLabel").Text);
+                program.Click("aboutToolStripMenuItem", DialogResult.OK, dialog => hardwareKey = ProgramWindow.Find<Label>(dialog, "hardwareKeyLabel").Text);
 
-                Assert.Equal(ProgramHost.Text("AboutForm_HardwareKeyID"), hardwareKey);
+                Assert.Equal(ProgramWindow.Text("AboutForm_HardwareKeyID"), hardwareKey);
             }
         }
 
         [Fact]
         public void TheUserGuideInTheWorkingDirectoryIsHandedToTheSystem()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
                 string directory = Environment.CurrentDirectory;
                 try
@@ -191,9 +185,9 @@ namespace PatternGenerator.Tests.Program
                     // files here, the system refuses the guide it found, and the program says so.
                     string notFound = program.Form.Text + ":" + new Win32Exception(2).Message + "\n";
                     Environment.CurrentDirectory = program.Folder;
-                    Assert.Equal(notFound, program.Click("userGuideToolStripMenuItem"));
+                    Assert.Equal(notFound, program.Click("userGuideToolStripMenuItem", DialogResult.OK));
                     Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                    string handed = program.Click("userGuideToolStripMenuItem");
+                    string handed = program.Click("userGuideToolStripMenuItem", DialogResult.OK);
                     Assert.StartsWith(program.Form.Text + ":", handed);
                     Assert.NotEqual(notFound, handed);
                 }
@@ -211,7 +205,7 @@ namespace PatternGenerator.Tests.Program
             Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + eventLog);
             try
             {
-                using (ProgramHost program = new ProgramHost(configFile =>
+                using (ProgramWindow program = new ProgramWindow(configFile =>
                 {
                     // As the setup program hands it over ("/Language=German" on Windows).
                     PatternGenerator.Installer installer = new PatternGenerator.Installer { Context = new InstallContext() };
@@ -237,13 +231,13 @@ namespace PatternGenerator.Tests.Program
         [Fact]
         public void DoubleClickingEachExplorerNodeOpensItsEditorAndAPatternCanBeDeleted()
         {
-            using (ProgramHost program = new ProgramHost())
+            using (ProgramWindow program = new ProgramWindow())
             {
-                program.OpenProject(program.WriteProject("Plant"));
-                TabControl tabs = PatternProgramHost.Tabs(program.Field<Editor>("patternGeneratorEditor"));
+                program.Open(program.WriteProject("Plant", out _));
+                TabControl tabs = ProgramWindow.Tabs(program.Field<Editor>("patternGeneratorEditor"));
                 Func<NodeType, Control> open = type =>
                 {
-                    string shown = PatternProgramHost.Answer(DialogResult.OK, () => program.DoubleClick(program.Node(type)));
+                    string shown = Dialogs.Answer(DialogResult.OK, () => program.DoubleClick(program.Node(type)));
                     Assert.True(shown.Length == 0, shown);
                     return (Control)tabs.SelectedTab.Tag;
                 };
@@ -257,7 +251,7 @@ namespace PatternGenerator.Tests.Program
                 NodeType[] cellNodes = { NodeType.Cell, NodeType.InfeedStations, NodeType.BuildStations, NodeType.DispensingStations };
                 for (int page = 0; page < cellNodes.Length; page++)
                 {
-                    Assert.Equal(page, PatternProgramHost.Tabs((CellEditor)open(cellNodes[page])).SelectedIndex);
+                    Assert.Equal(page, ProgramWindow.Tabs((CellEditor)open(cellNodes[page])).SelectedIndex);
                 }
 
                 TreeNode pattern = program.Node(NodeType.PatternFile);
@@ -269,8 +263,8 @@ namespace PatternGenerator.Tests.Program
                 Assert.False(delete.Enabled);
                 program.Click(pattern);
                 Assert.True(delete.Enabled);
-                string asked = PatternProgramHost.Answer(DialogResult.Yes, delete.PerformClick);
-                Assert.Contains(ProgramHost.Text("PatternGenerator_DeleteItemConfirmation") + pattern.Text + " ?", asked);
+                string asked = Dialogs.Answer(DialogResult.Yes, delete.PerformClick);
+                Assert.Contains(ProgramWindow.Text("PatternGenerator_DeleteItemConfirmation") + pattern.Text + " ?", asked);
                 Assert.DoesNotContain(pattern, program.Nodes);
                 Assert.Empty(program.Field<Manager>("patternFileManager").DataSet.Pattern.Where(p => p.RowState != DataRowState.Deleted));
                 Assert.DoesNotContain(tabs.TabPages.Cast<TabPage>(), p => p.Tag is PatternEditor);

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using PatternGenerator.PatternFileManager;
 using PatternGenerator.PatternGeneratorEditor;
-using PatternGenerator.Tests.PatternGeneratorEditor;
 using Xunit;
 
 namespace PatternGenerator.Tests.SaveAndGenerate
@@ -16,12 +15,12 @@ namespace PatternGenerator.Tests.SaveAndGenerate
     /// </summary>
     public sealed class CloseAndExitTests : IDisposable
     {
-        readonly ProgramFormHost host = new ProgramFormHost();
+        readonly ProgramWindow host = new ProgramWindow();
         readonly string projectFile;
         readonly int patternId;
         readonly DateTime written;
-        readonly string question = ProgramFormHost.Strings.GetString("PatternGenerator_SaveProjectQuestion");
-        readonly string keyMessage = ProgramFormHost.Strings.GetString("PatternGenerator_HardKeyError");
+        readonly string question = ProgramWindow.Text("PatternGenerator_SaveProjectQuestion");
+        readonly string keyMessage = ProgramWindow.Text("PatternGenerator_HardKeyError");
 
         public CloseAndExitTests()
         {
@@ -30,7 +29,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             patternId = pattern.patternInfo.PatternFileID;
             written = File.GetLastWriteTimeUtc(projectFile);
             host.Open(projectFile);
-            Assert.Equal(projectFile, host.OpenedProjectFile);
+            Assert.Equal(projectFile, host.Config.OpenedProjectFile);
             // A box added through Project, Add New.
             host.Click("boxToolStripMenuItem", DialogResult.OK);
             Assert.EndsWith("*", host.Form.Text);
@@ -58,10 +57,10 @@ namespace PatternGenerator.Tests.SaveAndGenerate
         public void SavingAsWithoutTheKeyShowsTheKeyMessageAndMakesNoCopy()
         {
             string copy = Path.Combine(host.Folder, "Copy.xml");
-            Assert.Contains(keyMessage, host.Click("saveProjectAsToolStripMenuItem", DialogResult.OK, ProgramFormHost.FileName(copy)));
+            Assert.Contains(keyMessage, host.Click("saveProjectAsToolStripMenuItem", DialogResult.OK, Dialogs.ChooseFile(copy)));
             Assert.False(File.Exists(copy));
             Assert.False(Directory.Exists(Path.Combine(host.Folder, "Copy")));
-            Assert.Equal(projectFile, host.OpenedProjectFile);
+            Assert.Equal(projectFile, host.Config.OpenedProjectFile);
         }
 
         [Fact]
@@ -70,13 +69,13 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             string texts = host.Click("closeProjectToolStripMenuItem", DialogResult.Yes);
             Assert.Equal(1, Questions(texts));
             Assert.Contains(keyMessage, texts);
-            Assert.Equal(projectFile, host.OpenedProjectFile);
+            Assert.Equal(projectFile, host.Config.OpenedProjectFile);
 
             Assert.Equal(1, Questions(host.Click("closeProjectToolStripMenuItem", DialogResult.Cancel)));
-            Assert.Equal(projectFile, host.OpenedProjectFile);
+            Assert.Equal(projectFile, host.Config.OpenedProjectFile);
 
             Assert.Equal(1, Questions(host.Click("closeProjectToolStripMenuItem", DialogResult.No)));
-            Assert.Equal(string.Empty, host.OpenedProjectFile);
+            Assert.Equal(string.Empty, host.Config.OpenedProjectFile);
             Assert.Empty(host.Field<ProjectExplorerTreeView>("projectExplorerTreeView").Nodes);
             Assert.Equal(written, File.GetLastWriteTimeUtc(projectFile));
         }
@@ -100,14 +99,14 @@ namespace PatternGenerator.Tests.SaveAndGenerate
         [Fact]
         public void ClosingTheWindowAsksAndStaysOpenWhenTheSaveFails()
         {
-            string texts = PatternProgramHost.Answer(DialogResult.Yes, host.Form.Close);
+            string texts = Dialogs.Answer(DialogResult.Yes, host.Form.Close);
             Assert.Contains(keyMessage, texts);
             Assert.False(host.Form.IsDisposed);
 
-            PatternProgramHost.Answer(DialogResult.Cancel, host.Form.Close);
+            Dialogs.Answer(DialogResult.Cancel, host.Form.Close);
             Assert.False(host.Form.IsDisposed);
 
-            PatternProgramHost.Answer(DialogResult.No, host.Form.Close);
+            Dialogs.Answer(DialogResult.No, host.Form.Close);
             Assert.True(host.Form.IsDisposed);
         }
     
@@ -116,22 +115,22 @@ namespace PatternGenerator.Tests.SaveAndGenerate
         {
             PatternGenerator.PatternGeneratorEditor.PatternGeneratorEditor editors = host.Editor;
             PatternEditor editor = editors.ShowSelectedPatternEditor(patternId);
-            PatternProgramHost.Find<TextBox>(editor.patternComponentsEditor, "textBoxPalletOverhang").Text = "25";
+            ProgramWindow.Find<TextBox>(editor.patternComponentsEditor, "textBoxPalletOverhang").Text = "25";
             editor.UpdateData(true);
             Assert.False(editor.IsSaved);
             string file = Path.Combine(host.Folder, "Demo", patternId + ".xml");
             DateTime patternWritten = File.GetLastWriteTimeUtc(file);
-            string patternQuestion = ProgramFormHost.Strings.GetString("PatternGenerator_SavePatternConfirmation");
+            string patternQuestion = ProgramWindow.Text("PatternGenerator_SavePatternConfirmation");
 
-            string texts = PatternProgramHost.Answer(DialogResult.Yes, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
+            string texts = Dialogs.Answer(DialogResult.Yes, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
             Assert.Contains(patternQuestion, texts);
             Assert.Contains(keyMessage, texts);
             Assert.Same(editor, editors.FindPatternEditorControlByID(patternId));
 
-            PatternProgramHost.Answer(DialogResult.Cancel, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
+            Dialogs.Answer(DialogResult.Cancel, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
             Assert.Same(editor, editors.FindPatternEditorControlByID(patternId));
 
-            PatternProgramHost.Answer(DialogResult.No, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
+            Dialogs.Answer(DialogResult.No, () => editors.CloseTab(editors.GetControlTabIndex(patternId, Globals.ProjectExplorerNodeType.PatternFile)));
             Assert.Null(editors.FindPatternEditorControlByID(patternId));
             Assert.Equal(patternWritten, File.GetLastWriteTimeUtc(file));
         }
@@ -141,9 +140,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
         {
             // A new pattern, never saved, and the saved one deleted, before closing with No.
             host.Click("addPatternToolStripMenuItem", DialogResult.OK);
-            ProjectExplorerTreeView tree = host.Field<ProjectExplorerTreeView>("projectExplorerTreeView");
-            tree.SelectedNode = All(tree.Nodes).First(n => n.Tag is ProjectExplorerNodeInfo info && info.Type == Globals.ProjectExplorerNodeType.PatternFile && info.ID == patternId);
-            PatternProgramHost.Answer(DialogResult.Yes, () => host.TreeMenu("TreeNodeContextMenu_RemovePatternClick"));
+            Dialogs.Answer(DialogResult.Yes, () => host.TreeMenu(host.PatternNode(patternId), "TreeNodeContextMenu_RemovePatternClick"));
             Assert.Null(host.Manager.DataSet.Pattern.FindByPatternFileID(patternId));
             host.Click("closeProjectToolStripMenuItem", DialogResult.No);
 
@@ -153,16 +150,6 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             host.Editor.UpdatePatternsData();
             host.Editor.SaveAllPatternFiles();
             Assert.Equal(new[] { patternId + ".xml" }, Directory.GetFiles(Path.Combine(host.Folder, "Other")).Select(Path.GetFileName));
-        }
-
-        internal static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode node in nodes)
-            {
-                yield return node;
-                foreach (TreeNode child in All(node.Nodes))
-                    yield return child;
-            }
         }
     }
 }

@@ -5,7 +5,8 @@ using System.Windows.Forms;
 using PatternGenerator.PatternFileManager;
 using PatternGenerator.PatternGeneratorEditor;
 using PatternGenerator.Tests.PatternFileManager;
-using PatternGenerator.Tests.PatternGeneratorEditor;
+using System.Diagnostics;
+using System.Threading;
 using Xunit;
 
 namespace PatternGenerator.Tests.SaveAndGenerate
@@ -17,7 +18,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
     /// </summary>
     public sealed class GenerateTests : IDisposable
     {
-        readonly ProgramFormHost host = new ProgramFormHost();
+        readonly ProgramWindow host = new ProgramWindow();
         readonly PatternFileHelper written;
         readonly int patternId;
         readonly string output;
@@ -35,28 +36,56 @@ namespace PatternGenerator.Tests.SaveAndGenerate
 
         public void Dispose()
         {
+            // The link a test may leave, removed first: Mono would follow it.
+            Run("rm", "-f 'out\\Demo'");
             host.Dispose();
+        }
+
+        /// <summary>Runs the command in the test's folder and waits for it.</summary>
+        void Run(string command, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(command, arguments) { UseShellExecute = false, WorkingDirectory = host.Folder }))
+            {
+                process.WaitForExit();
+            }
+        }
+
+        /// <summary>
+        /// Writes a program in the folder, bin/&lt;name&gt;, that keeps the argument it is started
+        /// with in bin/&lt;name&gt;.out.
+        /// </summary>
+        string Recorder(string name)
+        {
+            string program = Path.Combine(host.Folder, "bin", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(program));
+            File.WriteAllText(program, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.out\"\n");
+            Run("chmod", "+x " + program);
+            return program;
+        }
+
+        /// <summary>The argument the recorder was started with, once it has run.</summary>
+        static string Recorded(string program)
+        {
+            Stopwatch stopwatch = Stopwatch.StartNew();
+            while (!File.Exists(program + ".out") && stopwatch.Elapsed < TimeSpan.FromSeconds(20))
+            {
+                Thread.Sleep(50);
+            }
+            return File.ReadAllText(program + ".out");
         }
 
         string Generate(DialogResult answer, int id, out string texts)
         {
             string file = null;
-            texts = PatternProgramHost.Answer(answer, () => file = host.Editor.GeneratePatternFile(id));
+            texts = Dialogs.Answer(answer, () => file = host.Editor.GeneratePatternFile(id));
             return file;
-        }
-
-        void SelectPatternNode()
-        {
-            ProjectExplorerTreeView tree = host.Field<ProjectExplorerTreeView>("projectExplorerTreeView");
-            tree.SelectedNode = CloseAndExitTests.All(tree.Nodes).First(n => n.Tag is ProjectExplorerNodeInfo info && info.Type == Globals.ProjectExplorerNodeType.PatternFile && info.ID == patternId);
         }
 
         [Fact]
         public void GeneratingFromTheExplorerWithoutTheKeyShowsTheKeyMessageAndWritesNothing()
         {
-            SelectPatternNode();
-            string texts = PatternProgramHost.Answer(DialogResult.OK, () => host.TreeMenu("TreeNodeContextMenu_GeneratePatternClick"));
-            Assert.Contains(ProgramFormHost.Strings.GetString("PatternGenerator_HardKeyError"), texts);
+            string texts = Dialogs.Answer(DialogResult.OK, () => host.TreeMenu(host.PatternNode(patternId), "TreeNodeContextMenu_GeneratePatternClick"));
+            Assert.Contains(ProgramWindow.Text("PatternGenerator_HardKeyError"), texts);
             Assert.Empty(Directory.GetFileSystemEntries(output));
         }
 
@@ -68,20 +97,20 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             // The images are written by libgdiplus, which takes that separator literally (MONO_IOMAP
             // maps only the managed file access), so the project's output folder is linked under
             // that name as well.
-            host.Run("ln", "-s out/Demo 'out\\Demo'");
+            Run("ln", "-s out/Demo 'out\\Demo'");
             host.Config.Output2DViewFiles = true;
             host.Config.Output3DViewFile = true;
             host.Config.RunPostProcessorAfterPatternGeneration = true;
-            host.Config.PostProcessorFilePath = host.Recorder("post");
+            host.Config.PostProcessorFilePath = Recorder("post");
             // A value typed on the components page, not yet taken by the pattern.
             PatternEditor editor = host.Editor.ShowSelectedPatternEditor(patternId);
-            PatternProgramHost.Find<TextBox>(editor.patternComponentsEditor, "textBoxPalletOverhang").Text = "25";
+            ProgramWindow.Find<TextBox>(editor.patternComponentsEditor, "textBoxPalletOverhang").Text = "25";
 
             string texts;
             string file = Generate(DialogResult.OK, patternId, out texts);
 
             Assert.Equal(Path.Combine(output + "\\", "Demo", "Cell" + PatternFixture.CellId, outputName + ".xml"), file);
-            Assert.Contains(string.Format(ProgramFormHost.Strings.GetString("PatternGenerator_PatternGeneratedSuccessfully"), outputName), texts);
+            Assert.Contains(string.Format(ProgramWindow.Text("PatternGenerator_PatternGeneratedSuccessfully"), outputName), texts);
             object read = new XmlPatternFile();
             XmlSerializerTool.DeserializeXmlFileToObject(file, ref read);
             XmlPatternFile pattern = (XmlPatternFile)read;
@@ -94,7 +123,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             string folder = Path.GetDirectoryName(file);
             Assert.Equal(new[] { outputName + ".png", outputName + ".xml", outputName + "_LS" + (pattern.LayerStylesInfo.LayerStyles.IndexOf(boxes) + 1) + ".png" },
                          Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
-            Assert.Equal(file, ProgramFormHost.Recorded(host.Config.PostProcessorFilePath));
+            Assert.Equal(file, Recorded(host.Config.PostProcessorFilePath));
             // The pattern carries the name of its output and is saved with the value typed.
             Assert.Equal(written.patternInfo.PatternName + " (" + outputName + ")", host.Manager.DataSet.Pattern.FindByPatternFileID(patternId).Name);
             Assert.True(editor.IsSaved);
@@ -109,7 +138,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             File.WriteAllText(file, "before");
 
             Assert.Equal(string.Empty, Generate(DialogResult.No, patternId, out texts));
-            Assert.Contains(string.Format(ProgramFormHost.Strings.GetString("PatternGenerator_PatternAlreadyExistsWarning"), outputName), texts);
+            Assert.Contains(string.Format(ProgramWindow.Text("PatternGenerator_PatternAlreadyExistsWarning"), outputName), texts);
             Assert.Equal("before", File.ReadAllText(file));
 
             Assert.Equal(file, Generate(DialogResult.Yes, patternId, out texts));
@@ -124,16 +153,16 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             host.Manager.UpdateCellStations(PatternFixture.CellId, 1, 1, 1, 0);
             host.Manager.AddNewPackage("P2", Globals.PackageType.Pallet, "Other pallet", 1200, 800, 150, 25);
             PatternEditor editor = host.Editor.ShowSelectedPatternEditor(patternId);
-            ComboBox pallets = PatternProgramHost.Find<ComboBox>(editor.patternComponentsEditor, "comboBoxPallet");
+            ComboBox pallets = ProgramWindow.Find<ComboBox>(editor.patternComponentsEditor, "comboBoxPallet");
             pallets.SelectedItem = pallets.Items.Cast<object>().Single(i => i.ToString() == "P2 - Other pallet");
             string texts;
             Assert.Equal(string.Empty, Generate(DialogResult.No, patternId, out texts));
-            Assert.Contains(ProgramFormHost.Strings.GetString("PatternFileHelper_PalletDispenserNotDefinedWarning"), texts);
+            Assert.Contains(ProgramWindow.Text("PatternFileHelper_PalletDispenserNotDefinedWarning"), texts);
 
             // A new pattern has no box yet.
             host.Click("addPatternToolStripMenuItem", DialogResult.OK);
             Assert.Equal(string.Empty, Generate(DialogResult.OK, host.Manager.DataSet.Pattern.Max(p => p.PatternFileID), out texts));
-            Assert.Contains(ProgramFormHost.Strings.GetString("PatternFileHelper_BoxNotDefined"), texts);
+            Assert.Contains(ProgramWindow.Text("PatternFileHelper_BoxNotDefined"), texts);
             Assert.Empty(Directory.GetFiles(output, "*", SearchOption.AllDirectories));
         }
 
@@ -144,14 +173,13 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             string texts;
             string file = Generate(DialogResult.OK, patternId, out texts);
             // Explorer is the Windows file browser; here a program of that name keeps its argument.
-            string explorer = host.Recorder("Explorer");
+            string explorer = Recorder("Explorer");
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(explorer) + Path.PathSeparator + path);
             try
             {
-                SelectPatternNode();
-                host.TreeMenu("TreeNodeContextMenu_OpenPatternFileLocationClick");
-                Assert.Equal(Path.GetDirectoryName(file), ProgramFormHost.Recorded(explorer));
+                host.TreeMenu(host.PatternNode(patternId), "TreeNodeContextMenu_OpenPatternFileLocationClick");
+                Assert.Equal(Path.GetDirectoryName(file), Recorded(explorer));
             }
             finally
             {

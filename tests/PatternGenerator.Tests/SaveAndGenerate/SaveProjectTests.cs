@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using PatternGenerator.PatternFileManager;
 using PatternGenerator.PatternGeneratorEditor;
-using PatternGenerator.Tests.PatternGeneratorEditor;
 using Xunit;
 
 namespace PatternGenerator.Tests.SaveAndGenerate
@@ -16,7 +15,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
     /// </summary>
     public sealed class SaveProjectTests : IDisposable
     {
-        readonly ProgramFormHost host = new ProgramFormHost();
+        readonly ProgramWindow host = new ProgramWindow();
         readonly string projectFile;
         readonly PatternFileHelper written;
         readonly int patternId;
@@ -51,8 +50,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
 
         IEnumerable<TreeNode> PatternNodes()
         {
-            return CloseAndExitTests.All(host.Field<ProjectExplorerTreeView>("projectExplorerTreeView").Nodes)
-                .Where(n => n.Tag is ProjectExplorerNodeInfo info && info.Type == Globals.ProjectExplorerNodeType.PatternFile);
+            return host.Nodes.Where(n => ((ProjectExplorerNodeInfo)n.Tag).Type == Globals.ProjectExplorerNodeType.PatternFile);
         }
 
         static IEnumerable<string> Shape(PatternFileHelper pattern)
@@ -67,7 +65,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             // A setting, a value typed on the open pattern's page, and a new pattern.
             host.Config.UserDefinedValueName1 = "Customer";
             PatternEditor editor = host.Editor.ShowSelectedPatternEditor(patternId);
-            PatternProgramHost.Find<TextBox>(editor.patternComponentsEditor, "textBoxPalletOverhang").Text = "25";
+            ProgramWindow.Find<TextBox>(editor.patternComponentsEditor, "textBoxPalletOverhang").Text = "25";
             host.Click("addPatternToolStripMenuItem", DialogResult.OK);
             int added = host.Manager.DataSet.Pattern.Max(p => p.PatternFileID);
             PalletizationDataSet before = host.Manager.DataSet;
@@ -75,11 +73,10 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             Save();
             Assert.True(File.Exists(PatternFile(added)));
             Assert.True(editor.IsSaved);
-            Assert.DoesNotContain(PatternProgramHost.Tabs(host.Editor).TabPages.Cast<TabPage>(), page => page.Text.Contains("*"));
+            Assert.DoesNotContain(ProgramWindow.Tabs(host.Editor).TabPages.Cast<TabPage>(), page => page.Text.Contains("*"));
 
             // The new pattern deleted: its file goes with the next save.
-            host.Field<ProjectExplorerTreeView>("projectExplorerTreeView").SelectedNode = PatternNodes().Single(n => ((ProjectExplorerNodeInfo)n.Tag).ID == added);
-            PatternProgramHost.Answer(DialogResult.Yes, () => host.TreeMenu("TreeNodeContextMenu_RemovePatternClick"));
+            Dialogs.Answer(DialogResult.Yes, () => host.TreeMenu(host.PatternNode(added), "TreeNodeContextMenu_RemovePatternClick"));
             Save();
             Assert.False(File.Exists(PatternFile(added)));
 

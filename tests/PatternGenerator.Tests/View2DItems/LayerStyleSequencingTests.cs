@@ -57,18 +57,10 @@ namespace PatternGenerator.Tests.View2DItems
             host.Paint();
         }
 
-        /// <summary>Answers the next approach vector dialog with the button of that vector.</summary>
-        static void AnswerApproachDialog(string vector)
+        /// <summary>Answers the approach vector dialog with the button of that vector.</summary>
+        static Action<Form> ApproachVector(string vector)
         {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                PlacementApproachVectorForm dialog = Application.OpenForms.OfType<PlacementApproachVectorForm>().FirstOrDefault(f => f.Visible);
-                if (dialog == null) return;
-                timer.Dispose();
-                dialog.Controls.OfType<Button>().Single(button => button.Text == vector).PerformClick();
-            };
-            timer.Start();
+            return dialog => ((PlacementApproachVectorForm)dialog).Controls.OfType<Button>().Single(button => button.Text == vector).PerformClick();
         }
 
         [Fact]
@@ -96,8 +88,7 @@ namespace PatternGenerator.Tests.View2DItems
             Assert.Equal(1, Placement(1, 2).Packages.Single().GripperZoneAction);
             Assert.NotNull(helper.FindCycle(layerStyleId, 2));
 
-            AnswerApproachDialog("(1,-1)");
-            host.MenuCommand(1500, 1000, View2DStrings.strDefineApproachVector);
+            Dialogs.Run(() => host.MenuCommand(1500, 1000, View2DStrings.strDefineApproachVector), ApproachVector("(1,-1)"));
             Assert.Equal(new[] { 1.0, -1 }, new[] { Placement(1, 2).ApproachVector.X, Placement(1, 2).ApproachVector.Y });
 
             view.CommandPlacementSetDropHeight(1);

@@ -64,20 +64,16 @@ namespace PatternGenerator.Tests.WinformExtensions
                 .Invoke(entry, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
         }
 
-        /// <summary>Answers the next View2DItemXYValueForm with OK after setting its values.</summary>
-        static void AnswerXYDialog(double x, double y)
+        /// <summary>Answers the View2DItemXYValueForm with OK after setting its values.</summary>
+        static Action<Form> XYValues(double x, double y)
         {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            return form =>
             {
-                View2DItemXYValueForm box = Application.OpenForms.OfType<View2DItemXYValueForm>().FirstOrDefault(f => f.Visible);
-                if (box == null) return;
-                timer.Dispose();
+                View2DItemXYValueForm box = (View2DItemXYValueForm)form;
                 box.ValueX = x;
                 box.ValueY = y;
                 box.DialogResult = DialogResult.OK;
             };
-            timer.Start();
         }
 
         [Fact]
@@ -154,8 +150,7 @@ namespace PatternGenerator.Tests.WinformExtensions
             view.LoadContext(context);
             view.SelectAllItems();
 
-            AnswerXYDialog(7.5, 99);
-            MenuCommand(200, 170, NortaZaStrings.strSetItemGapX);
+            Dialogs.Run(() => MenuCommand(200, 170, NortaZaStrings.strSetItemGapX), XYValues(7.5, 99));
 
             Assert.Equal(new[] { 7.5, 7.5, 0, 0 }, new[] { a.AirGapX, b.AirGapX, a.AirGapY, b.AirGapY });
         }

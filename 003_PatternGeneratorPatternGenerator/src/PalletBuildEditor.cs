@@ -310,36 +310,16 @@ namespace PatternGenerator.PatternGeneratorEditor
             }
         }
 
-        /// <summary>
-        /// A new maximum must be a number from 0 (no limit) up to the maximum set in the Options.
-        /// </summary>
         private void textBoxMaxBuildHeight_Validating(object sender, CancelEventArgs e)
         {
             if (patternFileHelper == null || patternFileHelper.patternInfo == null)
             {
                 return;
             }
+            PatternInfo info = patternFileHelper.patternInfo;
             double limit = (patternFileManager != null) ? patternFileManager.ProjectConfig.MaxBuildHeight : double.MaxValue;
-            double value;
-            if (!double.TryParse(textBoxMaxBuildHeight.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
-            {
-                MessageBox.Show(resourceManager.GetString("PalletBuildEditor_MsgMaxBuildHeightFloat", culture), Name, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                e.Cancel = true;
-                return;
-            }
-            value = FromDisplayLength(value);
-            if (value < 0 || value > limit + 0.001)
-            {
-                MessageBox.Show(String.Format(resourceManager.GetString("PalletBuildEditor_MsgMaxBuildHeightMinMax", culture), 0, FormatValue(ToDisplayLength(limit))), Name, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                e.Cancel = true;
-                return;
-            }
-            if (patternFileHelper.patternInfo.MaxBuildHeight != value)
-            {
-                patternFileHelper.patternInfo.MaxBuildHeight = value;
-                hasChanged = true;
-                patternFileHelper.NotifyPatternChanged();
-            }
+            e.Cancel = !TakeMaximum(textBoxMaxBuildHeight, "PalletBuildEditor_MsgMaxBuildHeightFloat", "PalletBuildEditor_MsgMaxBuildHeightMinMax",
+                limit, FromDisplayLength, ToDisplayLength, info.MaxBuildHeight, value => info.MaxBuildHeight = value);
         }
 
         private void textBoxMaxBuildWeight_Validating(object sender, CancelEventArgs e)
@@ -348,27 +328,38 @@ namespace PatternGenerator.PatternGeneratorEditor
             {
                 return;
             }
+            PatternInfo info = patternFileHelper.patternInfo;
             double limit = (patternFileManager != null) ? patternFileManager.ProjectConfig.MaxBuildWeight : double.MaxValue;
+            e.Cancel = !TakeMaximum(textBoxMaxBuildWeight, "PalletBuildEditor_MsgMaxBuildWeightFloat", "PalletBuildEditor_MsgMaxBuildWeightMinMax",
+                limit, FromDisplayWeight, ToDisplayWeight, info.MaxBuildWeight, value => info.MaxBuildWeight = value);
+        }
+
+        /// <summary>
+        /// A new maximum must be a number from 0 (no limit) up to the maximum set in the Options.
+        /// A refused value is told with its message, and false is returned.
+        /// </summary>
+        private bool TakeMaximum(TextBox textBox, string notANumberKey, string outOfRangeKey, double limit,
+            Func<double, double> fromDisplay, Func<double, double> toDisplay, double current, Action<double> store)
+        {
             double value;
-            if (!double.TryParse(textBoxMaxBuildWeight.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
+            if (!double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
             {
-                MessageBox.Show(resourceManager.GetString("PalletBuildEditor_MsgMaxBuildWeightFloat", culture), Name, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                e.Cancel = true;
-                return;
+                MessageBox.Show(resourceManager.GetString(notANumberKey, culture), Name, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                return false;
             }
-            value = FromDisplayWeight(value);
+            value = fromDisplay(value);
             if (value < 0 || value > limit + 0.001)
             {
-                MessageBox.Show(String.Format(resourceManager.GetString("PalletBuildEditor_MsgMaxBuildWeightMinMax", culture), 0, FormatValue(ToDisplayWeight(limit))), Name, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                e.Cancel = true;
-                return;
+                MessageBox.Show(String.Format(resourceManager.GetString(outOfRangeKey, culture), 0, FormatValue(toDisplay(limit))), Name, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                return false;
             }
-            if (patternFileHelper.patternInfo.MaxBuildWeight != value)
+            if (current != value)
             {
-                patternFileHelper.patternInfo.MaxBuildWeight = value;
+                store(value);
                 hasChanged = true;
                 patternFileHelper.NotifyPatternChanged();
             }
+            return true;
         }
 
         private bool InchUnits()

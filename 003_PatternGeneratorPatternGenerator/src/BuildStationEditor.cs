@@ -1,10 +1,6 @@
-using System;
-using System.Collections.Generic;
-using System.Drawing;
+using System.Data;
 using System.Globalization;
 using System.Resources;
-using System.Windows.Forms;
-using PatternGenerator.PatternFileManager;
 
 namespace PatternGenerator.PatternGeneratorEditor
 {
@@ -12,36 +8,16 @@ namespace PatternGenerator.PatternGeneratorEditor
     /// Grid of the build stations of one cell, with the help picture that explains their values.
     /// Edits write the cell's BuildStation rows.
     /// </summary>
-    public partial class BuildStationEditor : CommandHandlerControl
+    public class BuildStationEditor : StationEditor
     {
-        /// <summary>
-        /// Picture shown under the grid; set before the editor is shown
-        /// </summary>
-        public Image helpImage;
-
-        private int cellID;
-
         public BuildStationEditor()
         {
-            InitializeComponent();
             CreateColumns();
         }
 
-        private void BuildStationEditor_Load(object sender, EventArgs e)
+        protected override DataTable StationTable
         {
-            helpPictureBox.Image = helpImage;
-            ResizeDataGridView();
-        }
-
-        public bool DataGridViewPopulated
-        {
-            set { dataGridView.Populated = value; }
-        }
-
-        public override void SetPatternFileManager(PatternFileManager.PatternFileManager patternFileManager)
-        {
-            base.SetPatternFileManager(patternFileManager);
-            dataGridView.SetPatternFileManager(patternFileManager);
+            get { return patternFileManager.DataSet.BuildStation; }
         }
 
         public override void SetGUIStrings(ResourceManager resources, CultureInfo culture)
@@ -59,51 +35,6 @@ namespace PatternGenerator.PatternGeneratorEditor
             dataGridView.Columns["RobotPositionX"].HeaderText = resources.GetString("CellEditor_RobotPositionX", culture) + unit;
             dataGridView.Columns["RobotPositionY"].HeaderText = resources.GetString("CellEditor_RobotPositionY", culture) + unit;
             dataGridView.SetComboItems("Orientation", StationGridView.OrientationItems(resources, culture));
-        }
-
-        /// <summary>
-        /// Shows the build stations of the cell
-        /// </summary>
-        public void SetSelectedCellID(int cellID)
-        {
-            this.cellID = cellID;
-            SetGridViewData();
-            ResizeDataGridView();
-        }
-
-        public void SetGridViewData()
-        {
-            dataGridView.SetRows(patternFileManager.DataSet.BuildStation, cellID);
-        }
-
-        /// <summary>
-        /// Fits the grid to its columns and rows and puts the help picture under it
-        /// </summary>
-        public void ResizeDataGridView()
-        {
-            dataGridView.FitToContent();
-            helpPictureBox.Location = new Point(dataGridView.Left, dataGridView.Bottom + 10);
-        }
-
-        /// <summary>
-        /// bSave ends the edit in progress, so its value is written to the row; otherwise the
-        /// grid shows the rows again.
-        /// </summary>
-        public override void UpdateData(bool bSave)
-        {
-            if (bSave)
-            {
-                dataGridView.EndEdits();
-            }
-            else
-            {
-                dataGridView.Refresh();
-            }
-        }
-
-        public override void ValidateSecurityCheck(bool PermissionValid)
-        {
-            dataGridView.SetLocked(!PermissionValid);
         }
 
         private void CreateColumns()

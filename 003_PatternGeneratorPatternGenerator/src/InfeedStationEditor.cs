@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
+using System.Data;
 using System.Globalization;
 using System.Resources;
 using System.Windows.Forms;
@@ -12,36 +12,16 @@ namespace PatternGenerator.PatternGeneratorEditor
     /// Grid of the infeed stations of one cell, with the help picture that explains their values.
     /// Edits write the cell's InfeedStation rows.
     /// </summary>
-    public partial class InfeedStationEditor : CommandHandlerControl
+    public class InfeedStationEditor : StationEditor
     {
-        /// <summary>
-        /// Picture shown under the grid; set before the editor is shown
-        /// </summary>
-        public Image helpImage;
-
-        private int cellID;
-
         public InfeedStationEditor()
         {
-            InitializeComponent();
             CreateColumns();
         }
 
-        private void InfeedStationEditor_Load(object sender, EventArgs e)
+        protected override DataTable StationTable
         {
-            helpPictureBox.Image = helpImage;
-            ResizeDataGridView();
-        }
-
-        public bool DataGridViewPopulated
-        {
-            set { dataGridView.Populated = value; }
-        }
-
-        public override void SetPatternFileManager(PatternFileManager.PatternFileManager patternFileManager)
-        {
-            base.SetPatternFileManager(patternFileManager);
-            dataGridView.SetPatternFileManager(patternFileManager);
+            get { return patternFileManager.DataSet.InfeedStation; }
         }
 
         public override void SetGUIStrings(ResourceManager resources, CultureInfo culture)
@@ -79,51 +59,6 @@ namespace PatternGenerator.PatternGeneratorEditor
                 new StationGridView.ComboItem((byte)Globals.InfeedStationForkableSide.Left, resources.GetString("InfeedStationEditor_ForkableSideLeft", culture)),
                 new StationGridView.ComboItem((byte)Globals.InfeedStationForkableSide.Right, resources.GetString("InfeedStationEditor_ForkableSideRight", culture)),
                 new StationGridView.ComboItem((byte)Globals.InfeedStationForkableSide.Both, resources.GetString("InfeedStationEditor_ForkableSideBoth", culture)) });
-        }
-
-        /// <summary>
-        /// Shows the infeed stations of the cell
-        /// </summary>
-        public void SetSelectedCellID(int cellID)
-        {
-            this.cellID = cellID;
-            SetGridViewData();
-            ResizeDataGridView();
-        }
-
-        public void SetGridViewData()
-        {
-            dataGridView.SetRows(patternFileManager.DataSet.InfeedStation, cellID);
-        }
-
-        /// <summary>
-        /// Fits the grid to its columns and rows and puts the help picture under it
-        /// </summary>
-        public void ResizeDataGridView()
-        {
-            dataGridView.FitToContent();
-            helpPictureBox.Location = new Point(dataGridView.Left, dataGridView.Bottom + 10);
-        }
-
-        /// <summary>
-        /// bSave ends the edit in progress, so its value is written to the row; otherwise the
-        /// grid shows the rows again.
-        /// </summary>
-        public override void UpdateData(bool bSave)
-        {
-            if (bSave)
-            {
-                dataGridView.EndEdits();
-            }
-            else
-            {
-                dataGridView.Refresh();
-            }
-        }
-
-        public override void ValidateSecurityCheck(bool PermissionValid)
-        {
-            dataGridView.SetLocked(!PermissionValid);
         }
 
         private void CreateColumns()

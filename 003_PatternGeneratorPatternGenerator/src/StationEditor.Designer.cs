@@ -1,6 +1,6 @@
 namespace PatternGenerator.PatternGeneratorEditor
 {
-    partial class InfeedStationEditor
+    partial class StationEditor
     {
         /// <summary> 
         /// Required designer variable.
@@ -49,16 +49,16 @@ namespace PatternGenerator.PatternGeneratorEditor
             this.helpPictureBox.TabIndex = 1;
             this.helpPictureBox.TabStop = false;
             // 
-            // InfeedStationEditor
+            // StationEditor
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.AutoScroll = true;
             this.Controls.Add(this.dataGridView);
             this.Controls.Add(this.helpPictureBox);
-            this.Name = "InfeedStationEditor";
+            this.Name = "StationEditor";
             this.Size = new System.Drawing.Size(748, 400);
-            this.Load += new System.EventHandler(this.InfeedStationEditor_Load);
+            this.Load += new System.EventHandler(this.StationEditor_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.helpPictureBox)).EndInit();
             this.ResumeLayout(false);
@@ -68,7 +68,7 @@ namespace PatternGenerator.PatternGeneratorEditor
 
         #endregion
 
-        private StationGridView dataGridView;
+        protected StationGridView dataGridView;
         private System.Windows.Forms.PictureBox helpPictureBox;
     }
 }

@@ -426,10 +426,15 @@ namespace PatternGenerator.PatternGeneratorEditor
                 if (packageDataGridView.Rows.Count > 0)
                 {
                     // CurrentCell is cleared first so that setting it again actually moves focus
-                    // to the ProductID cell of the last row after a ProductID edit.
-                    packageDataGridView.CurrentCell = null;
-                    packageDataGridView.CurrentCell = packageDataGridView.Rows[packageDataGridView.Rows.Count - 1].Cells["productIDDataGridViewTextBoxColumn"];
-                    packageDataGridView.Focus();
+                    // to the ProductID cell of the last row after a ProductID edit. Both wait until
+                    // the grid has finished committing the edit: set during the commit, Mono's grid
+                    // commits it again and raises this event without end.
+                    packageDataGridView.BeginInvoke((MethodInvoker)delegate
+                    {
+                        packageDataGridView.CurrentCell = null;
+                        packageDataGridView.CurrentCell = packageDataGridView.Rows[packageDataGridView.Rows.Count - 1].Cells["productIDDataGridViewTextBoxColumn"];
+                        packageDataGridView.Focus();
+                    });
                 }
             }
 

@@ -240,11 +240,13 @@ namespace PatternGenerator.PatternGeneratorEditor
                 }
 
                 string tempString = this.patternFileManager.ProjectConfig.PatternsOutputDirectory;
-                // The last character of the configured path is compared with a backslash. Only when
-                // it differs is a backslash appended to outputPath.
-                if (tempString.Substring(tempString.Length - Math.Min(1, tempString.Length)) != "\\")
+                // The last character of the configured path is compared with the system's directory
+                // separator (a backslash on Windows). Only when it differs is one appended to
+                // outputPath.
+                string separator = Path.DirectorySeparatorChar.ToString();
+                if (tempString.Substring(tempString.Length - Math.Min(1, tempString.Length)) != separator)
                 {
-                    outputPath = this.patternFileManager.ProjectConfig.PatternsOutputDirectory + "\\";
+                    outputPath = this.patternFileManager.ProjectConfig.PatternsOutputDirectory + separator;
                 }
 
                 // An open editor's values on screen go into its helper and its file first, before

@@ -76,6 +76,23 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             }
         }
 
+        [Fact]
+        public void ANewProductIdIsStoredAndTheLastRowBecomesCurrent()
+        {
+            using (var program = new ProgramWindow())
+            {
+                program.NewProject("Project");
+                program.Click("palletToolStripMenuItem");
+                program.Click("boxToolStripMenuItem");
+
+                Type(program.PackageGrid, "productIDDataGridViewTextBoxColumn", 0, "CRT-7");
+
+                Assert.Equal(new[] { "CRT-7", "2" }, program.DataSet.Package.Select(p => p.ProductID).ToArray());
+                Assert.Equal(program.PackageGrid["productIDDataGridViewTextBoxColumn", 1], program.PackageGrid.CurrentCell);
+                Assert.Empty(program.Dialogs.Messages);
+            }
+        }
+
         [Theory]
         [InlineData("productIDDataGridViewTextBoxColumn", "", "Product ID cannot be empty.")]
         [InlineData("productIDDataGridViewTextBoxColumn", "A 1", "Product ID format is invalid. Product ID must be Alphanumeric. Allowed special characters: -!%&()_")]

@@ -36,8 +36,6 @@ namespace PatternGenerator.Tests.SaveAndGenerate
 
         public void Dispose()
         {
-            // The link a test may leave, removed first: Mono would follow it.
-            Run("rm", "-f 'out\\Demo'");
             host.Dispose();
         }
 
@@ -92,12 +90,6 @@ namespace PatternGenerator.Tests.SaveAndGenerate
         [Fact]
         public void GeneratingWritesThePatternsFileAndImagesAndRunsThePostProcessor()
         {
-            // The setting as written on Windows, ending in a separator.
-            host.Config.PatternsOutputDirectory = output + "\\";
-            // The images are written by libgdiplus, which takes that separator literally (MONO_IOMAP
-            // maps only the managed file access), so the project's output folder is linked under
-            // that name as well.
-            Run("ln", "-s out/Demo 'out\\Demo'");
             host.Config.Output2DViewFiles = true;
             host.Config.Output3DViewFile = true;
             host.Config.RunPostProcessorAfterPatternGeneration = true;
@@ -109,7 +101,7 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             string texts;
             string file = Generate(DialogResult.OK, patternId, out texts);
 
-            Assert.Equal(Path.Combine(output + "\\", "Demo", "Cell" + PatternFixture.CellId, outputName + ".xml"), file);
+            Assert.Equal(Path.Combine(output, "Demo", "Cell" + PatternFixture.CellId, outputName + ".xml"), file);
             Assert.Contains(string.Format(ProgramWindow.Text("PatternGenerator_PatternGeneratedSuccessfully"), outputName), texts);
             object read = new XmlPatternFile();
             XmlSerializerTool.DeserializeXmlFileToObject(file, ref read);

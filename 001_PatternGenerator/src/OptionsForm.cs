@@ -953,24 +953,24 @@ namespace PatternGenerator
 
         private void ValidateUserDefinedValues()
         {
-            ValidateUserDefinedData(UserDefinedDataName1TextBox.Text, Globals.UserDefinedDataTypeUnitFromString(ConvertUserDefinedDataTypeToCultureEn(UserDefinedDataType1ComboBox.Text)));
-            ValidateUserDefinedData(UserDefinedDataName2TextBox.Text, Globals.UserDefinedDataTypeUnitFromString(ConvertUserDefinedDataTypeToCultureEn(UserDefinedDataType2ComboBox.Text)));
-            ValidateUserDefinedData(UserDefinedDataName3TextBox.Text, Globals.UserDefinedDataTypeUnitFromString(ConvertUserDefinedDataTypeToCultureEn(UserDefinedDataType3ComboBox.Text)));
-            ValidateUserDefinedData(UserDefinedDataName4TextBox.Text, Globals.UserDefinedDataTypeUnitFromString(ConvertUserDefinedDataTypeToCultureEn(UserDefinedDataType4ComboBox.Text)));
+            ValidateUserDefinedData(UserDefinedDataName1TextBox.Text, Globals.UserDefinedDataTypeUnitFromString(ConvertUserDefinedDataTypeToCultureEn(UserDefinedDataType1ComboBox.Text)), UserDefinedData1Label.Text);
+            ValidateUserDefinedData(UserDefinedDataName2TextBox.Text, Globals.UserDefinedDataTypeUnitFromString(ConvertUserDefinedDataTypeToCultureEn(UserDefinedDataType2ComboBox.Text)), UserDefinedData2Label.Text);
+            ValidateUserDefinedData(UserDefinedDataName3TextBox.Text, Globals.UserDefinedDataTypeUnitFromString(ConvertUserDefinedDataTypeToCultureEn(UserDefinedDataType3ComboBox.Text)), UserDefinedData3Label.Text);
+            ValidateUserDefinedData(UserDefinedDataName4TextBox.Text, Globals.UserDefinedDataTypeUnitFromString(ConvertUserDefinedDataTypeToCultureEn(UserDefinedDataType4ComboBox.Text)), UserDefinedData4Label.Text);
         }
 
         /// <summary>
-        /// Type None skips the check. An empty name with any other type only shows a message and
-        /// does not keep the dialog open.
+        /// Type None skips the check. An empty name, or one with other characters, with any other
+        /// type only shows a message and does not keep the dialog open.
         /// </summary>
-        private void ValidateUserDefinedData(string EnteredValue, Globals.UserDefinedDataType DataType)
+        private void ValidateUserDefinedData(string EnteredValue, Globals.UserDefinedDataType DataType, string FieldLabel)
         {
             if (DataType == Globals.UserDefinedDataType.None)
                 return;
 
             if (string.IsNullOrEmpty(EnteredValue))
             {
-                string errMsg = string.Format(resourceManager.GetString("OptionsForm_UserDefinedData_CannotBeEmpty",culture), resourceManager.GetString("PackageEditor_ProductID", culture));
+                string errMsg = string.Format(resourceManager.GetString("OptionsForm_UserDefinedData_CannotBeEmpty",culture), FieldLabel.TrimEnd(' ', ':'));
                 MessageBox.Show(errMsg);
             }
             else
@@ -982,6 +982,7 @@ namespace PatternGenerator
                 if (!regEx.IsMatch(EnteredValue))
                 {
                     string errMsg = resourceManager.GetString("OptionsForm_UserDefinedData_InvalidDataType", culture);
+                    MessageBox.Show(errMsg);
                 }
             }
         }

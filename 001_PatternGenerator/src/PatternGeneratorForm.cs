@@ -2533,7 +2533,8 @@ namespace PatternGenerator
             this.projectExplorerTreeView.Clear();
             this.patternGeneratorEditor.Clear();
             this.patternFileManager.Clear();
-            // projectIsSaved is not reset here; it is set again on the next open or save.
+            // Whatever was unsaved is given up, so a project made next starts as saved.
+            this.projectIsSaved = true;
             this.projectConfig.OpenedProjectFile = string.Empty;
             this.menuManager.ProjectCommandsVisible(false);
             this.Text = this.resourceManager.GetString("PatternGenerator_PalletSolver", this.culture);

@@ -246,21 +246,12 @@ namespace PatternGenerator.PatternFileManager
         }
 
         /// <summary>
-        /// Adds a package at full acceleration and velocity
+        /// Adds a package at full acceleration and velocity, its label at position 0 and no overlaps
         /// </summary>
         /// <returns>the new PackageID</returns>
         public int AddNewPackage(string productID, Globals.PackageType type, string name, double lengthX, double widthY, double heightZ, double weight)
         {
-            return this.AddNewPackage(productID, type, name, lengthX, widthY, heightZ, weight, MaxPackagePercentage, MaxPackagePercentage);
-        }
-
-        /// <summary>
-        /// Adds a package, its label at position 0 and no overlaps
-        /// </summary>
-        /// <returns>the new PackageID</returns>
-        public int AddNewPackage(string productID, Globals.PackageType type, string name, double lengthX, double widthY, double heightZ, double weight, double acceleration, double velocity)
-        {
-            return this.dataSet.Package.AddPackageRow(productID, (int)type, name, lengthX, widthY, heightZ, 0, weight, acceleration, velocity, 0, 0, 0).PackageID;
+            return this.dataSet.Package.AddPackageRow(productID, (int)type, name, lengthX, widthY, heightZ, 0, weight, MaxPackagePercentage, MaxPackagePercentage, 0, 0, 0).PackageID;
         }
 
         /// <summary>

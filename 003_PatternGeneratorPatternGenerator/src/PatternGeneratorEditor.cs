@@ -1705,8 +1705,6 @@ namespace PatternGenerator.PatternGeneratorEditor
                                                                                     caseInfo.Length,
                                                                                     caseInfo.Width,
                                                                                     caseInfo.Height,
-                                                                                    0,
-                                                                                    0,
                                                                                     0);
                             patternFileHelper.CommandSetBoxPackage(boxID);
                         }
@@ -1718,8 +1716,6 @@ namespace PatternGenerator.PatternGeneratorEditor
                                                                                     caseInfo.Length,
                                                                                     caseInfo.Width,
                                                                                     caseInfo.Height,
-                                                                                    0,
-                                                                                    0,
                                                                                     0);
                             patternFileHelper.CommandSetBoxPackage(boxExtraID);
                         }
@@ -1732,8 +1728,6 @@ namespace PatternGenerator.PatternGeneratorEditor
                                                                                     palletInfo.Length,
                                                                                     palletInfo.Width,
                                                                                     palletInfo.Height,
-                                                                                    0,
-                                                                                    0,
                                                                                     0);
                             patternFileHelper.CommandSetPalletPackage(palletID);
                         }

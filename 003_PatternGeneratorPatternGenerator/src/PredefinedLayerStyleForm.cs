@@ -468,9 +468,8 @@ namespace PatternGenerator.PatternGeneratorEditor
 
 
 
-                    // Unlike the rotated branch, X takes the gap held in temp_gay here.
-                    thisSegmentX = ((temp_gay - uphysicaloverlap));
-                    thisSegmentY = ((temp_gax - vphysicaloverlap));
+                    thisSegmentX = ((temp_gax - uphysicaloverlap));
+                    thisSegmentY = ((temp_gay - vphysicaloverlap));
 
                     thisSegmentX -= (thisSegmentX * OverlapUsagePercentX);
                     thisSegmentY -= (thisSegmentY * OverlapUsagePercentY);
@@ -1191,12 +1190,14 @@ namespace PatternGenerator.PatternGeneratorEditor
             if (centered)
             {
 
-                // Then Reset Everything to Middle
-                double centerpallet_x = palletLx / 2;
-                double centerpallet_y = palletLy / 2;
+                // Then Reset Everything to Middle. The pallet sizes include the overhang on both
+                // sides, and the grown pallet starts at -overhang in the layer style.
+                double centerpallet_x = palletLx / 2 - palletOverhang;
+                double centerpallet_y = palletLy / 2 - palletOverhang;
 
                 // This shift moves the bounding center onto the pallet's middle. For example, a
-                // pallet of 1300 with the center at 500 shifts every box by +150.
+                // pallet of 1200 grown to 1300 by an overhang of 50, with the center at 500,
+                // shifts every box by +100.
                 double dx = (centerpallet_x) - (cx);
                 double dy = (centerpallet_y) - (cy);
 

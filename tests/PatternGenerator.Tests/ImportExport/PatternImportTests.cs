@@ -103,6 +103,8 @@ namespace PatternGenerator.Tests.ImportExport
             PalletizationDataSet.PackageRow pallet = host.Manager.DataSet.Package.Single(p => p.ProductID == "P2");
             Assert.Equal(new object[] { "BOX1", 400.0, 300.0, 200.0, "PAL1", 1200.0, 800.0, 150.0 },
                          new object[] { box.Name, box.LengthX, box.WidthY, box.HeightZ, pallet.Name, pallet.LengthX, pallet.WidthY, pallet.HeightZ });
+            // The file gives no weight; the speeds are full, as for every other new package.
+            Assert.All(new[] { box, pallet }, p => Assert.Equal(new[] { 0.0, 100, 100 }, new[] { p.Weight, p.Acceleration, p.Velocity }));
             Assert.Equal(new[] { box.PackageID, pallet.PackageID }, new[] { pattern.BoxId, pattern.PalletId });
             AssertOpened(pattern, PatternFixture.CellId);
         }

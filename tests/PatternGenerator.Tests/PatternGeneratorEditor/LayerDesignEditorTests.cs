@@ -142,6 +142,18 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         }
 
         [Fact]
+        public void APredefinedLayerStyleIsCentredOnThePalletPastItsOverhangAndGapXSpacesItsColumns()
+        {
+            Pattern.CommandSetPalletOverhang(25);
+            Dialogs.Answer(DialogResult.OK, () => Button("toolStripButtonPredefinedLayerStyle"),
+                           form => ProgramWindow.Find<TextBox>(form, "textBoxGapX").Text = "20");
+
+            LayerStyle layerStyle = Pattern.listOfLayerStyles.Single(Pattern.IsBoxOrBagLayerStyle);
+            Assert.Equal(new[] { 180.0, 600, 1020, 180, 600, 1020 }, layerStyle.Canvas.ListOfPackages.Select(p => p.X));
+            Assert.Equal(new[] { 250.0, 250, 250, 550, 550, 550 }, layerStyle.Canvas.ListOfPackages.Select(p => p.Y));
+        }
+
+        [Fact]
         public void APredefinedLayerStyleThatDoesNotValidateIsLeftOut()
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

@@ -162,6 +162,32 @@ namespace PatternGenerator.Tests.Program
         }
 
         [Fact]
+        public void OptionsNamesAnEmptyUserDataNameAndRefusesOtherCharacters()
+        {
+            using (ProgramWindow program = new ProgramWindow())
+            {
+                program.NewProject("Project");
+                Func<string, Action<Form>> named = name => dialog =>
+                {
+                    if (!(dialog is OptionsForm))
+                    {
+                        return;
+                    }
+                    ProgramWindow.Find<ComboBox>(dialog, "UserDefinedDataType1ComboBox").Text = ProgramWindow.Text("OptionsForm_UserDefinedData_Type_Integer");
+                    ProgramWindow.Find<TextBox>(dialog, "UserDefinedDataName1TextBox").Text = name;
+                    ProgramWindow.Find<Button>(dialog, "okButton").PerformClick();
+                };
+
+                Assert.Contains(string.Format(ProgramWindow.Text("OptionsForm_UserDefinedData_CannotBeEmpty"), "User Data 1") + "\n",
+                                program.Click("optionsToolStripMenuItem", DialogResult.OK, named("")));
+                Assert.Contains(ProgramWindow.Text("OptionsForm_UserDefinedData_InvalidDataType") + "\n",
+                                program.Click("optionsToolStripMenuItem", DialogResult.OK, named("Lot@No#1")));
+                Assert.DoesNotContain(ProgramWindow.Text("OptionsForm_UserDefinedData_InvalidDataType"),
+                                      program.Click("optionsToolStripMenuItem", DialogResult.OK, named("Lot No-1")));
+            }
+        }
+
+        [Fact]
         public void AboutShowsNoHardwareKeyWithoutAKey()
         {
             using (ProgramWindow program = new ProgramWindow())

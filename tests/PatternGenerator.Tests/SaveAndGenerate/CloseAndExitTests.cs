@@ -78,6 +78,11 @@ namespace PatternGenerator.Tests.SaveAndGenerate
             Assert.Equal(string.Empty, host.Config.OpenedProjectFile);
             Assert.Empty(host.Field<ProjectExplorerTreeView>("projectExplorerTreeView").Nodes);
             Assert.Equal(written, File.GetLastWriteTimeUtc(projectFile));
+
+            // The changes given up, a new project made next is untouched: leaving asks nothing.
+            host.NewProject("Next");
+            Assert.Equal(0, Questions(host.Click("exitToolStripMenuItem", DialogResult.No)));
+            Assert.True(host.Form.IsDisposed);
         }
 
         [Fact]

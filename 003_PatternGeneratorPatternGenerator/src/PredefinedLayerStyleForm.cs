@@ -417,63 +417,34 @@ namespace PatternGenerator.PatternGeneratorEditor
                     OverlapUsagePercentX = 0;
                 }
 
-                //For 90 or 270 degree orientations the u direction passes along width of box and
-                // v along the lenght
-                if (segment.BaseRotation == 90 || segment.BaseRotation == 270)
+                // For 90 or 270 degree orientations the u direction passes along the width of the
+                // box and v along its length; the spacing follows the pallet's axes either way.
+                double uphysicaloverlap = 0, vphysicaloverlap = 0;
+
+                // The vertical overlap used is the smaller of the top and bottom overlaps.
+                if (TopOverlap > BottomOverlap)
                 {
-                    double uphysicaloverlap = 0, vphysicaloverlap = 0;
-
-                    // The vertical overlap used is the smaller of the top and bottom overlaps.
-                    if (TopOverlap > BottomOverlap)
-                    {
-                        vphysicaloverlap = BottomOverlap;
-                    }
-                    else
-                    {
-                        vphysicaloverlap = TopOverlap;
-                    }
-                    uphysicaloverlap = SidesOverlap;
-
-
-                    // The spacing per step is gap minus overlap, so a larger overlap pulls the
-                    // boxes closer. For example, a gap of 0 with an overlap of 20 gives -20 per
-                    // step.
-                    thisSegmentX = ((temp_gax - uphysicaloverlap));
-                    thisSegmentY = ((temp_gay - vphysicaloverlap));
-
-                    // Apply Overlap Optimization
-
-                    thisSegmentX -= (thisSegmentX * OverlapUsagePercentX);
-                    // Applying a usage fraction p keeps (1 - p) of the spacing. For example, -20
-                    // with p = 0.5 becomes -10. With p = 1 the spacing becomes 0.
-                    thisSegmentY -= (thisSegmentY * OverlapUsagePercentY);
-
+                    vphysicaloverlap = BottomOverlap;
                 }
-                //Except for 90 or 270 the u direction passes along length of box and
-                // v along the width
                 else
                 {
-                    double uphysicaloverlap = 0, vphysicaloverlap = 0;
-
-                    if (TopOverlap > BottomOverlap)
-                    {
-                        vphysicaloverlap = BottomOverlap;
-                    }
-                    else
-                    {
-                        vphysicaloverlap = TopOverlap;
-                    }
-
-                    uphysicaloverlap = SidesOverlap;
+                    vphysicaloverlap = TopOverlap;
+                }
+                uphysicaloverlap = SidesOverlap;
 
 
+                // The spacing per step is gap minus overlap, so a larger overlap pulls the
+                // boxes closer. For example, a gap of 0 with an overlap of 20 gives -20 per
+                // step.
+                thisSegmentX = ((temp_gax - uphysicaloverlap));
+                thisSegmentY = ((temp_gay - vphysicaloverlap));
 
-                    thisSegmentX = ((temp_gax - uphysicaloverlap));
-                    thisSegmentY = ((temp_gay - vphysicaloverlap));
+                // Apply Overlap Optimization
 
-                    thisSegmentX -= (thisSegmentX * OverlapUsagePercentX);
-                    thisSegmentY -= (thisSegmentY * OverlapUsagePercentY);
-                }//end if
+                thisSegmentX -= (thisSegmentX * OverlapUsagePercentX);
+                // Applying a usage fraction p keeps (1 - p) of the spacing. For example, -20
+                // with p = 0.5 becomes -10. With p = 1 the spacing becomes 0.
+                thisSegmentY -= (thisSegmentY * OverlapUsagePercentY);
 
 
                 // The three flags below use the same text rule as Centered: only "True", ignoring

@@ -1641,7 +1641,7 @@ namespace PatternGenerator.PatternGeneratorEditor
 
             TopsPackageInfo caseInfo = topsFile.GetCaseInfo();
             // The Tops lookup matches only name and dimensions, with no weight. New Tops packages
-            // are created with zero for the remaining numeric fields. As for Cape, a match of
+            // are created with weight 0, at full acceleration and velocity. As for Cape, a match of
             // either kind gives the pattern its box.
             PalletizationDataSet.PackageRow boxPackage = this.patternFileManager.FindPackageByProperties(PatternFileManager.Globals.PackageType.Box,
                                                                                                          caseInfo.Name,

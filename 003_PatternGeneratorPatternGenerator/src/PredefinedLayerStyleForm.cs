@@ -417,34 +417,63 @@ namespace PatternGenerator.PatternGeneratorEditor
                     OverlapUsagePercentX = 0;
                 }
 
-                // For 90 or 270 degree orientations the u direction passes along the width of the
-                // box and v along its length; the spacing follows the pallet's axes either way.
-                double uphysicaloverlap = 0, vphysicaloverlap = 0;
-
-                // The vertical overlap used is the smaller of the top and bottom overlaps.
-                if (TopOverlap > BottomOverlap)
+                //For 90 or 270 degree orientations the u direction passes along width of box and
+                // v along the lenght
+                if (segment.BaseRotation == 90 || segment.BaseRotation == 270)
                 {
-                    vphysicaloverlap = BottomOverlap;
+                    double uphysicaloverlap = 0, vphysicaloverlap = 0;
+
+                    // The vertical overlap used is the smaller of the top and bottom overlaps.
+                    if (TopOverlap > BottomOverlap)
+                    {
+                        vphysicaloverlap = BottomOverlap;
+                    }
+                    else
+                    {
+                        vphysicaloverlap = TopOverlap;
+                    }
+                    uphysicaloverlap = SidesOverlap;
+
+
+                    // The spacing per step is gap minus overlap, so a larger overlap pulls the
+                    // boxes closer. For example, a gap of 0 with an overlap of 20 gives -20 per
+                    // step.
+                    thisSegmentX = ((temp_gax - uphysicaloverlap));
+                    thisSegmentY = ((temp_gay - vphysicaloverlap));
+
+                    // Apply Overlap Optimization
+
+                    thisSegmentX -= (thisSegmentX * OverlapUsagePercentX);
+                    // Applying a usage fraction p keeps (1 - p) of the spacing. For example, -20
+                    // with p = 0.5 becomes -10. With p = 1 the spacing becomes 0.
+                    thisSegmentY -= (thisSegmentY * OverlapUsagePercentY);
+
                 }
+                //Except for 90 or 270 the u direction passes along length of box and
+                // v along the width
                 else
                 {
-                    vphysicaloverlap = TopOverlap;
-                }
-                uphysicaloverlap = SidesOverlap;
+                    double uphysicaloverlap = 0, vphysicaloverlap = 0;
+
+                    if (TopOverlap > BottomOverlap)
+                    {
+                        vphysicaloverlap = BottomOverlap;
+                    }
+                    else
+                    {
+                        vphysicaloverlap = TopOverlap;
+                    }
+
+                    uphysicaloverlap = SidesOverlap;
 
 
-                // The spacing per step is gap minus overlap, so a larger overlap pulls the
-                // boxes closer. For example, a gap of 0 with an overlap of 20 gives -20 per
-                // step.
-                thisSegmentX = ((temp_gax - uphysicaloverlap));
-                thisSegmentY = ((temp_gay - vphysicaloverlap));
 
-                // Apply Overlap Optimization
+                    thisSegmentX = ((temp_gax - uphysicaloverlap));
+                    thisSegmentY = ((temp_gay - vphysicaloverlap));
 
-                thisSegmentX -= (thisSegmentX * OverlapUsagePercentX);
-                // Applying a usage fraction p keeps (1 - p) of the spacing. For example, -20
-                // with p = 0.5 becomes -10. With p = 1 the spacing becomes 0.
-                thisSegmentY -= (thisSegmentY * OverlapUsagePercentY);
+                    thisSegmentX -= (thisSegmentX * OverlapUsagePercentX);
+                    thisSegmentY -= (thisSegmentY * OverlapUsagePercentY);
+                }//end if
 
 
                 // The three flags below use the same text rule as Centered: only "True", ignoring
@@ -488,8 +517,8 @@ namespace PatternGenerator.PatternGeneratorEditor
                         theseArrangements.Add(new LayerStyleCanvasPackage(
                             0 + (halfBoxLenght) + (halfBoxLenght * 2 * j) + thisSegmentX * j,
                             0 + (halfBoxWidth) + (halfBoxWidth * 2 * i) + thisSegmentY * i, segment.BaseRotation,
-                            temp_gay,
-                            temp_gax,
+                            segment.BaseRotation == 90 || segment.BaseRotation == 270 ? temp_gay : temp_gax,
+                            segment.BaseRotation == 90 || segment.BaseRotation == 270 ? temp_gax : temp_gay,
                             TopOverlap,
                             BottomOverlap,
                             SidesOverlap));
@@ -1520,7 +1549,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 /// Layer Style Away from Hitch Calculation
                 this.SuspendLayout();
 
-                foreach (ListViewItem lvi in layerStylesListView.Items)
+                foreach (ListViewItem lvi in layerStylesListView.Items.OfType<ListViewItem>().ToArray())
                 {
                     double boxAirGapY = 0, boxAirGapX = 0;
                     int MaxNumberBoxes = 0;

@@ -151,6 +151,33 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             LayerStyle layerStyle = Pattern.listOfLayerStyles.Single(Pattern.IsBoxOrBagLayerStyle);
             Assert.Equal(new[] { 180.0, 600, 1020, 180, 600, 1020 }, layerStyle.Canvas.ListOfPackages.Select(p => p.X));
             Assert.Equal(new[] { 250.0, 250, 250, 550, 550, 550 }, layerStyle.Canvas.ListOfPackages.Select(p => p.Y));
+            // Each box of this unturned style keeps Gap X along its length and Gap Y along its width.
+            Assert.All(layerStyle.Canvas.ListOfPackages, p => Assert.Equal(new[] { 20.0, 0 }, new[] { p.GapX, p.GapY }));
+        }
+
+        [Fact]
+        public void PredefinedLayerStylesThatDoNotFitThePalletAreLeftOutEvenNextToEachOther()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(LayerDesignEditor.PredefinedLayerStylesFolder))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+            // Three rows of three boxes (1200 x 900) fit the pallet (1200 x 800) in neither direction.
+            foreach (string name in new[] { "Wide1", "Wide2" })
+            {
+                File.WriteAllText(Path.Combine(folder, name + ".xml"), File.ReadAllText(Path.Combine(folder, "6B.xml")).Replace("<NumRows>2", "<NumRows>3"));
+                File.Copy(Path.Combine(folder, "6B.png"), Path.Combine(folder, name + ".png"));
+            }
+
+            using (PredefinedLayerStyleForm form = new PredefinedLayerStyleForm(folder, Pattern, new KeyNameResourceManager(), null))
+            {
+                form.SetBoxAndPalletDimensions(400, 300, 1200, 800, 0, 0, 0, 0);
+                form.Show();
+                Assert.Equal(1, form.PredefinedLayerStyleCount);
+            }
+            Directory.Delete(folder, true);
         }
 
         [Fact]

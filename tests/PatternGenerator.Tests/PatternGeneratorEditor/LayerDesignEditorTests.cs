@@ -81,6 +81,18 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             view.Refresh();
         }
 
+        /// <summary>A temporary folder holding the shipped predefined layer styles.</summary>
+        static string CopyOfPredefinedLayerStyles()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(LayerDesignEditor.PredefinedLayerStylesFolder))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+            return folder;
+        }
+
         [Fact]
         public void LayerStylesAndTheirBoxesAreEditedOnThePage()
         {
@@ -158,12 +170,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void PredefinedLayerStylesThatDoNotFitThePalletAreLeftOutEvenNextToEachOther()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            foreach (string file in Directory.GetFiles(LayerDesignEditor.PredefinedLayerStylesFolder))
-            {
-                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-            }
+            string folder = CopyOfPredefinedLayerStyles();
             // Three rows of three boxes (1200 x 900) fit the pallet (1200 x 800) in neither direction.
             foreach (string name in new[] { "Wide1", "Wide2" })
             {
@@ -183,12 +190,7 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         [Fact]
         public void APredefinedLayerStyleThatDoesNotValidateIsLeftOut()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            foreach (string file in Directory.GetFiles(LayerDesignEditor.PredefinedLayerStylesFolder))
-            {
-                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-            }
+            string folder = CopyOfPredefinedLayerStyles();
             File.WriteAllText(Path.Combine(folder, "NoRows.xml"), "<Root><PatternName>NoRows</PatternName><Segment><NumCols>2</NumCols></Segment></Root>");
             File.Copy(Path.Combine(folder, "6B.png"), Path.Combine(folder, "NoRows.png"));
 

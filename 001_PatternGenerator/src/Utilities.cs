@@ -113,6 +113,8 @@ namespace PatternGenerator
 
         public override void Install(System.Collections.IDictionary stateSaver)
         {
+            base.Install(stateSaver);
+
             string source = "PG";
             string eventLog = "Application";
             // Creating an event source needs administrative rights, so this runs inside the

@@ -721,6 +721,7 @@ namespace PatternGenerator.PatternFileManager
                 if ((index > 0) && (index <= count))
                 {
                     layerStyle.Canvas.ListOfPackages.RemoveAt(index - 1);
+                    layerStyle.Canvas.NumberOfPackages = layerStyle.Canvas.ListOfPackages.Count();
                     if (LayerStyleChanged != null)
                     {
                         LayerStyleEventArgs eventArgs = new LayerStyleEventArgs();
@@ -749,6 +750,7 @@ namespace PatternGenerator.PatternFileManager
                     // The id reported to listeners is the 1-based position before removal.
                     int packageIndex = layerStyle.Canvas.ListOfPackages.IndexOf(package) + 1;
                     layerStyle.Canvas.ListOfPackages.Remove(package);
+                    layerStyle.Canvas.NumberOfPackages = layerStyle.Canvas.ListOfPackages.Count();
                     if (LayerStyleChanged != null)
                     {
                         LayerStyleEventArgs eventArgs = new LayerStyleEventArgs();

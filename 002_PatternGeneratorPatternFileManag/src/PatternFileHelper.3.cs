@@ -723,7 +723,7 @@ namespace PatternGenerator.PatternFileManager
             // Row indexes are 1-based and equal the row's position after it is added.
             r.RowIndex = lbc.PickInformation.Rows.Count;
 
-            if (bCopyLast)
+            if (bCopyLast && (lastrow != null))
             {
                 // The copied row keeps its orientation, but its packages are rebuilt through
                 // CycleAddPackage, one for each package in the previous row.
@@ -1080,6 +1080,9 @@ namespace PatternGenerator.PatternFileManager
                     if (r.Packages.Count == 0)
                     {
                         CycleRemoveRow(ls, lbc, false);
+
+                        if (lbc.PickInformation.Rows.Count == 0)
+                            return ret;
 
                         r = lbc.PickInformation.Rows.Last();
                     }

@@ -84,7 +84,7 @@ namespace PatternGenerator.PatternFileManager
 		        return result2;
 		    }
             // Warning if no Dispenser defined
-            if (this.warnDispenserNotDefined)
+            if (this.warnDispenserNotDefined && this.cellInDataSet != null)
 		    {
                 // Pallet Dispenser is null
                 if (this.cellInDataSet.NumberOfPalletDispensingStations > 0 && this.palletPackageRow != null && this.palletDispenserInDataSet == null)

@@ -426,7 +426,9 @@ namespace PatternGenerator.PatternFileManager
                 }
                 foreach (Rectangular listOfBoxesDroppedFromGripperSkel in pR.listOfBoxesSqueletonOnBuildStation)
                 {
-                    if (boxPackageRow != null)
+                    if (boxPackageRow != null
+                        && Math.Abs(listOfBoxesDroppedFromGripperSkel.centerX - listOfBoxesDroppedFromGripper.centerX) <= Precision.GetCurrentIntersectPrecision()
+                        && Math.Abs(listOfBoxesDroppedFromGripperSkel.centerY - listOfBoxesDroppedFromGripper.centerY) <= Precision.GetCurrentIntersectPrecision())
                     {
                         countOneGripper++;
                         break;

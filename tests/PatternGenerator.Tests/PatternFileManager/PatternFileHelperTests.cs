@@ -138,6 +138,10 @@ namespace PatternGenerator.Tests.PatternFileManager
             helper.CommandCyclePlacementSetDropHeight(layerStyleId, cycleIndex, 1, 1);
             Assert.True(helper.ValidatePlacement(layerStyleId, cycleIndex, 1).Valid);
             Assert.True(helper.CommandCyclePlacementSetGripperZoneAction(layerStyleId, cycleIndex, 1, 1, 1));
+            // Dropped 50 off its place on the layer, the box matches no box of the layer.
+            helper.CommandCyclePlacementSetGripperPosition(layerStyleId, cycleIndex, 1, 0, 350, 0);
+            Assert.Equal("PatternFileHelper_BoxesNotMatchSkeleton", helper.ValidatePlacement(layerStyleId, cycleIndex, 1).Message);
+            helper.CommandCyclePlacementSetGripperPosition(layerStyleId, cycleIndex, 1, 0, 300, 0);
             Assert.True(helper.CommandCycleAddNewPlacement(layerStyleId, cycleIndex, out placementIndex));
             Placement second = helper.FindPlacement(layerStyleId, cycleIndex, placementIndex);
             Assert.Equal(new[] { 2, -1, -1, 2 }, new[] { placementIndex, (int)second.ApproachVector.X, (int)second.ApproachVector.Y, second.Packages.Single().GripperPackageIndex });

@@ -520,6 +520,8 @@ namespace PatternGenerator.PatternFileManager
                 }
             }
             palletLayerStyle = null;
+            slipSheetLayerStyle1 = null;
+            slipSheetLayerStyle2 = null;
             listOfLayerStyles.Clear();
             iSlip = 0;
             // Every layer style, the pallet and slipsheet ones included, goes into

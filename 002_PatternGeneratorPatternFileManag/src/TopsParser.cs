@@ -128,16 +128,16 @@ namespace PatternGenerator.PatternFileManager
         private void ParseCaseCoordinates(string line)
         {
             // Exactly six fields are required, otherwise the line is dropped without error. Fields
-            // that fail to parse are left as 0. Parsing uses the current culture, so a comma
+            // that fail to parse are left as 0. Parsing uses the invariant culture, so a comma
             // decimal separator would change the field count.
             var splitValue = line.Split(new char[]{','});
             if (splitValue.Count() == 6)
             {
                 var coordinates = new TopsCaseCoordinates();
                 int.TryParse(splitValue[0].Trim(), out coordinates.LayerIndex);
-                double.TryParse(splitValue[1].Trim(), out coordinates.X);
-                double.TryParse(splitValue[2].Trim(), out coordinates.Y);
-                double.TryParse(splitValue[3].Trim(), out coordinates.Z);
+                double.TryParse(splitValue[1].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out coordinates.X);
+                double.TryParse(splitValue[2].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out coordinates.Y);
+                double.TryParse(splitValue[3].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out coordinates.Z);
                 int.TryParse(splitValue[4].Trim(), out coordinates.Orientation);
                 this.topsFile.CasesCoordinates.Add(coordinates);
             }
@@ -164,9 +164,9 @@ namespace PatternGenerator.PatternFileManager
                     ' ',
                     '"'
                 });
-                double.TryParse(splitValue[3].Trim(), out packageInfo.Length);
-                double.TryParse(splitValue[4].Trim(), out packageInfo.Width);
-                double.TryParse(splitValue[5].Trim(), out packageInfo.Height);
+                double.TryParse(splitValue[3].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out packageInfo.Length);
+                double.TryParse(splitValue[4].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out packageInfo.Width);
+                double.TryParse(splitValue[5].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out packageInfo.Height);
                 this.topsFile.Packages.Add(packageInfo);
             }
         }
@@ -187,9 +187,9 @@ namespace PatternGenerator.PatternFileManager
                     ' ',
                     '"'
                 });
-                double.TryParse(splitValue[2].Trim(), out packageInfo.Length);
-                double.TryParse(splitValue[3].Trim(), out packageInfo.Width);
-                double.TryParse(splitValue[4].Trim(), out packageInfo.Height);
+                double.TryParse(splitValue[2].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out packageInfo.Length);
+                double.TryParse(splitValue[3].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out packageInfo.Width);
+                double.TryParse(splitValue[4].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out packageInfo.Height);
                 this.topsFile.Packages.Add(packageInfo);
             }
         }

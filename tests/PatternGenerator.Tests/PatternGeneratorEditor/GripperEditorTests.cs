@@ -191,6 +191,14 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 Assert.Equal(new[] { 1, 2, 3 }, ds.GripperZone.Where(z => z.VirtualGripperID == 1).Select(z => z.GripperZoneID));
                 TreeNode added = tree.Nodes.Cast<TreeNode>().Single(n => n.Tag.Equals(1));
 
+                // Renamed with a hyphen, the name is opened whole for the next rename.
+                tree.SelectedNode = added;
+                Invoke(tree, "TreeNodeContextMenu_RenameVirtualGripper");
+                typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new NodeLabelEditEventArgs(added, "Pick-A") });
+                Application.DoEvents();
+                Invoke(tree, "TreeNodeContextMenu_RenameVirtualGripper");
+                Assert.Equal(new[] { "Pick-A", "Pick-A" }, new[] { ds.VirtualGripper.FindByGripperIDVirtualGripperID(PatternFixture.GripperId, 1).Name, added.Text });
+
                 tree.SelectedNode = added.Nodes[1].Nodes[0];
                 Dialogs.Answer(DialogResult.OK, () => Invoke(tree, "TreeNodeContextMenu_AddGripArea"),
                                           dialog => ProgramWindow.Find<ComboBox>(dialog, "comboBox").SelectedIndex = 1);

@@ -150,6 +150,7 @@ namespace PatternGenerator.PatternFileManager
                     // sensor nodes get commands, and any other node gets an empty menu.
                     if (targetNode != null)
                     {
+                        this.SelectedNode = targetNode;
                         if (targetNode.Name == sensorsStr)
                         {
                             string strNodeSensorsAdd = resources.GetString("GripperEditor_AddSensor", culture);
@@ -293,8 +294,8 @@ namespace PatternGenerator.PatternFileManager
         }
         
         /// <summary>
-        /// Strips a leading prefix before editing. The text up to and including the '-' and the
-        /// character after it is removed. For example, "3 - Left" becomes "Left".
+        /// Strips a leading prefix before editing. The text up to and including the first " - "
+        /// is removed. For example, "3 - Left" becomes "Left".
         /// </summary>
         private void RenameVirtualGripperNode()
         {
@@ -305,10 +306,10 @@ namespace PatternGenerator.PatternFileManager
 
             if (!SelectedNode.IsEditing)
             {
-                int splitIndex = SelectedNode.Text.IndexOf('-');
+                int splitIndex = SelectedNode.Text.IndexOf(" - ");
                 if (splitIndex >= 0)
                 {
-                    SelectedNode.Text = SelectedNode.Text.Remove(0, splitIndex + 2);
+                    SelectedNode.Text = SelectedNode.Text.Remove(0, splitIndex + 3);
                 }
                 SelectedNode.BeginEdit();
             }

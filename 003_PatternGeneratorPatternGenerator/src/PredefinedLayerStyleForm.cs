@@ -1479,13 +1479,13 @@ namespace PatternGenerator.PatternGeneratorEditor
                         double iOverlapUsagePercentY = Precision.Round(1.0 - Math.Abs((cLy - palletLy) / (cLy - optimizedLy)), 2);
 
                         // Do it in the case it's Exact ...
-                        if ((!(cLx < palletLx) && (!(iOverlapUsagePercentX < 0)) && !double.IsNaN(iOverlapUsagePercentX)) || double.IsInfinity(iOverlapUsagePercentX))
+                        if (!(cLx > palletLx) || double.IsNaN(iOverlapUsagePercentX) || double.IsInfinity(iOverlapUsagePercentX))
                         {
                             iOverlapUsagePercentX = 1.0;
                         }
 
                         // Do it in the case it's Exact ...
-                        if ((!(cLy < palletLy) && (!(iOverlapUsagePercentY < 0)) && !double.IsNaN(iOverlapUsagePercentY)) || double.IsInfinity(iOverlapUsagePercentY))
+                        if (!(cLy > palletLy) || double.IsNaN(iOverlapUsagePercentY) || double.IsInfinity(iOverlapUsagePercentY))
                         {
                             iOverlapUsagePercentY = 1.0; // It's exact
                         }
@@ -1519,12 +1519,12 @@ namespace PatternGenerator.PatternGeneratorEditor
 
         private void textBoxGapY_TextChanged(object sender, EventArgs e)
         {
-            this.FilterPredefinedList();
+            this.PredefinedLayerStyleForm_Load(sender, e);
         }
 
         private void textBoxMaxNumberOfBox_TextChanged(object sender, EventArgs e)
         {
-            this.FilterPredefinedList();
+            this.PredefinedLayerStyleForm_Load(sender, e);
         }
 
         /// <summary>
@@ -1539,7 +1539,8 @@ namespace PatternGenerator.PatternGeneratorEditor
             // Starting again from the snapshot lets a pattern hidden by an earlier filter come
             // back.
             layerStylesListView.Items.Clear();
-            layerStylesListView.Items.AddRange(this.UnFilteredlayerStylesListView);
+            if (this.UnFilteredlayerStylesListView != null)
+                layerStylesListView.Items.AddRange(this.UnFilteredlayerStylesListView);
 
             if (ShowAllPredefinedLayerStyle)
                 labelNumberOfItem.Text = (this.PredefinedLayerStyleCount.ToString() + " " + this.StrItems);
@@ -1633,11 +1634,11 @@ namespace PatternGenerator.PatternGeneratorEditor
                     cLx = this.layerStyleCanvas.canvasLx;
                     cLy = this.layerStyleCanvas.canvasLy;
 
-                    if ((cLx > palletLx) || (cLy > palletLy))
+                    if ((cLx > palletLy) || (cLy > palletLx))
                     {
                         validatedIn90Deg = false;
                     }
-                    else if ((cLx <= palletLx) && (cLy <= palletLy))
+                    else if ((cLx <= palletLy) && (cLy <= palletLx))
                     {
                         validatedIn90Deg = true;
                     }//end if
@@ -1727,7 +1728,7 @@ namespace PatternGenerator.PatternGeneratorEditor
 
         private void checkBoxShowAll_CheckedChanged(object sender, EventArgs e)
         {
-            this.FilterPredefinedList();
+            this.PredefinedLayerStyleForm_Load(sender, e);
         }
 
         private void okButton_Click(object sender, EventArgs e)

@@ -168,6 +168,19 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         }
 
         [Fact]
+        public void NoPredefinedLayerStyleIsAddedWhenNoneIsSelectedAfterGapYChanges()
+        {
+            Dialogs.Answer(DialogResult.OK, () => Button("toolStripButtonPredefinedLayerStyle"), form =>
+            {
+                ProgramWindow.Find<TextBox>(form, "textBoxGapY").Text = "10";
+                ProgramWindow.Find<ListView>(form, "layerStylesListView").SelectedItems.Clear();
+                form.DialogResult = DialogResult.OK;
+            });
+
+            Assert.DoesNotContain(Pattern.listOfLayerStyles, Pattern.IsBoxOrBagLayerStyle);
+        }
+
+        [Fact]
         public void PredefinedLayerStylesThatDoNotFitThePalletAreLeftOutEvenNextToEachOther()
         {
             string folder = CopyOfPredefinedLayerStyles();
@@ -177,12 +190,15 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 File.WriteAllText(Path.Combine(folder, name + ".xml"), File.ReadAllText(Path.Combine(folder, "6B.xml")).Replace("<NumRows>2", "<NumRows>3"));
                 File.Copy(Path.Combine(folder, "6B.png"), Path.Combine(folder, name + ".png"));
             }
+            // Four rows of two boxes (800 x 1200) fit the pallet with its sides swapped, and stay.
+            File.WriteAllText(Path.Combine(folder, "Tall.xml"), File.ReadAllText(Path.Combine(folder, "6B.xml")).Replace("<NumRows>2", "<NumRows>4").Replace("<NumCols>3", "<NumCols>2"));
+            File.Copy(Path.Combine(folder, "6B.png"), Path.Combine(folder, "Tall.png"));
 
             using (PredefinedLayerStyleForm form = new PredefinedLayerStyleForm(folder, Pattern, new KeyNameResourceManager(), null))
             {
                 form.SetBoxAndPalletDimensions(400, 300, 1200, 800, 0, 0, 0, 0);
                 form.Show();
-                Assert.Equal(1, form.PredefinedLayerStyleCount);
+                Assert.Equal(2, form.PredefinedLayerStyleCount);
             }
             Directory.Delete(folder, true);
         }

@@ -692,11 +692,13 @@ namespace PatternGenerator.PatternGeneratorEditor
         /// <param name="patternName"></param>
         public void RemovePatternNode(string patternName)
         {
-            // The key is matched against the Name of the direct children of the patterns node,
-            // which are the cell groups named after their cells.
-            if (patternsTreeNode.Nodes[patternName] != null)
+            // The key is matched against the Name of the pattern nodes inside each cell group
+            // under the patterns node.
+            TreeNode patternNode = patternsTreeNode.Nodes.OfType<TreeNode>().
+                                   Select(n => n.Nodes[patternName]).FirstOrDefault(n => n != null);
+            if (patternNode != null)
             {
-                patternsTreeNode.Nodes[patternName].Remove();
+                patternNode.Remove();
                 this.SelectedNode = this.patternsTreeNode;
             }
         }
@@ -863,6 +865,10 @@ namespace PatternGenerator.PatternGeneratorEditor
         {
             SetGUIStrings(resourceManager, cultureInfo);
             UpdateNodeText();
+            CreatePackageContextMenu();
+            CreateGripperContextMenu();
+            CreateCellContextMenu();
+            CreatePatternContexMenu();
         }
 
         /// <summary>

@@ -163,9 +163,12 @@ namespace PatternGenerator.View2DItems
             item.SetPackage(package);
             item.AirGapX = gapX;
             item.AirGapY = gapY;
-            item.TopOverlap = package.OverlapTop;
-            item.BottomOverlap = package.OverlapBottom;
-            item.SidesOverlap = package.OverlapSides;
+            if (package != null)
+            {
+                item.TopOverlap = package.OverlapTop;
+                item.BottomOverlap = package.OverlapBottom;
+                item.SidesOverlap = package.OverlapSides;
+            }
             item.EnableLXLYUpdate = true;
         }
 

@@ -39,10 +39,9 @@ namespace PatternGenerator.View2DItems
         private void UpdateOverlapSet(HashSet<string> Overlap)
         {
             OverlapComboSet.Clear();
-            // The set passed in is used directly rather than copied, so later changes by the
-            // caller show in this view, and clearing it on the next update also clears the
-            // caller's set.
-            OverlapComboSet = Overlap;
+            // The set passed in is copied, so later changes by the caller do not show in this
+            // view, and clearing it on the next update leaves the caller's set untouched.
+            OverlapComboSet = new HashSet<string>(Overlap);
         }
 
         /// <summary>

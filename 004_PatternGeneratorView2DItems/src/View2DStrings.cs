@@ -65,21 +65,20 @@ namespace PatternGenerator.View2DItems
             strGripAreaNum = resources.GetString("View2DStrings_GripAreaNum", culture);
             strSensorNum = resources.GetString("View2DStrings_SensorNum", culture);
 
-            // From here on the lookups pass no culture, so they resolve against the thread's
-            // CurrentUICulture instead of the culture argument. The pick-selection text reads a
-            // key from the PlaceSequencingEditor group.
-            strPickSelections = resources.GetString("PlaceSequencingEditor_PickSelection");
+            // From here on the lookups also resolve against the culture argument. The
+            // pick-selection text reads a key from the PlaceSequencingEditor group.
+            strPickSelections = resources.GetString("PlaceSequencingEditor_PickSelection", culture);
 
-            strSideWallItem = resources.GetString("View2DStrings_SideWallItem");
-            strSideWallItem1 = resources.GetString("View2DStrings_SideWallItem1");
-            strSideWallItem2 = resources.GetString("View2DStrings_SideWallItem2");
+            strSideWallItem = resources.GetString("View2DStrings_SideWallItem", culture);
+            strSideWallItem1 = resources.GetString("View2DStrings_SideWallItem1", culture);
+            strSideWallItem2 = resources.GetString("View2DStrings_SideWallItem2", culture);
 
-            strAddRow = resources.GetString("View2DStrings_AddRow");
-            strRemoveRow = resources.GetString("View2DStrings_RemoveRow");
-            strRotateRowBoxes = resources.GetString("View2DStrings_RotateRowBoxes");
+            strAddRow = resources.GetString("View2DStrings_AddRow", culture);
+            strRemoveRow = resources.GetString("View2DStrings_RemoveRow", culture);
+            strRotateRowBoxes = resources.GetString("View2DStrings_RotateRowBoxes", culture);
             // The field name and the resource key differ here. Renaming either one must keep this
             // mapping.
-            strRotateGripperOnInfeed = resources.GetString("View2DStrings_RotateGripper");
+            strRotateGripperOnInfeed = resources.GetString("View2DStrings_RotateGripper", culture);
         }
 
         public static String strTcp = "TCP";

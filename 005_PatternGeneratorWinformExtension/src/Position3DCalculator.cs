@@ -38,9 +38,10 @@ namespace PatternGenerator.WinformExtensions
             double angleSin = Math.Sin(angleInRadian);
             for (int i = 0; i < iNbCoord; i++)
             {
+                double y = source[i].y;
                 destination[i].x = source[i].x;
-                destination[i].y = angleCos * source[i].y - angleSin * source[i].z;
-                destination[i].z = angleSin * source[i].y + angleCos * source[i].z;
+                destination[i].y = angleCos * y - angleSin * source[i].z;
+                destination[i].z = angleSin * y + angleCos * source[i].z;
             }
         }
 
@@ -58,9 +59,10 @@ namespace PatternGenerator.WinformExtensions
             double angleSin = Math.Sin(angleInRadian);
             for (int i = 0; i < iNbCoord; i++)
             {
-                destination[i].x = angleCos * source[i].x + angleSin * source[i].z;
+                double x = source[i].x;
+                destination[i].x = angleCos * x + angleSin * source[i].z;
                 destination[i].y = source[i].y;
-                destination[i].z = -angleSin * source[i].x + angleCos * source[i].z;
+                destination[i].z = -angleSin * x + angleCos * source[i].z;
             }
         }
 
@@ -74,8 +76,9 @@ namespace PatternGenerator.WinformExtensions
             double angleSin = Math.Sin(angleInRadian);
             for (int i = 0; i < iNbCoord; i++)
             {
-                destination[i].x = angleCos * source[i].x - angleSin * source[i].y;
-                destination[i].y = angleSin * source[i].x + angleCos * source[i].y;
+                double x = source[i].x;
+                destination[i].x = angleCos * x - angleSin * source[i].y;
+                destination[i].y = angleSin * x + angleCos * source[i].y;
                 destination[i].z = source[i].z;
             }
         }
@@ -93,9 +96,10 @@ namespace PatternGenerator.WinformExtensions
         {
             for (int i = 0; i < iNbCoord; i++)
             {
+                double y = source[i].y;
                 destination[i].x = source[i].x;
-                destination[i].y = angleCos * source[i].y - angleSin * source[i].z;
-                destination[i].z = angleSin * source[i].y + angleCos * source[i].z;
+                destination[i].y = angleCos * y - angleSin * source[i].z;
+                destination[i].z = angleSin * y + angleCos * source[i].z;
             }
         }
 
@@ -108,9 +112,10 @@ namespace PatternGenerator.WinformExtensions
         {
             for (int i = 0; i < iNbCoord; i++)
             {
-                destination[i].x = angleCos * source[i].x + angleSin * source[i].z;
+                double x = source[i].x;
+                destination[i].x = angleCos * x + angleSin * source[i].z;
                 destination[i].y = source[i].y;
-                destination[i].z = -angleSin * source[i].x + angleCos * source[i].z;
+                destination[i].z = -angleSin * x + angleCos * source[i].z;
             }
         }
 
@@ -123,8 +128,9 @@ namespace PatternGenerator.WinformExtensions
         {
             for (int i = 0; i < iNbCoord; i++)
             {
-                destination[i].x = angleCos * source[i].x - angleSin * source[i].y;
-                destination[i].y = angleSin * source[i].x + angleCos * source[i].y;
+                double x = source[i].x;
+                destination[i].x = angleCos * x - angleSin * source[i].y;
+                destination[i].y = angleSin * x + angleCos * source[i].y;
                 destination[i].z = source[i].z;
             }
         }

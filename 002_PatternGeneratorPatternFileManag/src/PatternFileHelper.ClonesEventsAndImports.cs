@@ -112,9 +112,9 @@ namespace PatternGenerator.PatternFileManager
                 foreach (Placement plc in lbc.PlacementInformation.Placements)
                 {
                     Placement p = AllocatePlacement(plc.PlacementIndex);
-                    p.Coordinates.X = plc.Coordinates.X; ;
-                    p.Coordinates.Y = plc.Coordinates.Y; ;
-                    p.Coordinates.Orientation = plc.Coordinates.Orientation; ;
+                    p.Coordinates.X = plc.Coordinates.X;
+                    p.Coordinates.Y = plc.Coordinates.Y;
+                    p.Coordinates.Orientation = plc.Coordinates.Orientation;
                     p.ApproachVector.X = plc.ApproachVector.X;
                     p.ApproachVector.Y = plc.ApproachVector.Y;
                     // Placement packages below also copy GripperZoneAction, unlike the pick rows

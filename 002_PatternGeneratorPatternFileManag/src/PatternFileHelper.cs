@@ -853,7 +853,7 @@ namespace PatternGenerator.PatternFileManager
                                 itemRect.centerX = Precision.Round(itemRect.centerX, Precision.GetPrecisionDigits());
                                 itemRect.centerY = Precision.Round(itemRect.centerY, Precision.GetPrecisionDigits());
 
-                                GripperPickTableEntry newEntry = new GripperPickTableEntry(); ;
+                                GripperPickTableEntry newEntry = new GripperPickTableEntry();
                                 newEntry.SetGUIStrings(resourceManager, culture);
                                 newEntry.nbBox = nbBoxSingle;
                                 newEntry.nbZone = sortedByBottomPositionZones.Count();
@@ -1246,7 +1246,7 @@ namespace PatternGenerator.PatternFileManager
                                 itemRect.centerX = Precision.Round(itemRect.centerX, Precision.GetPrecisionDigits());
                                 itemRect.centerY = Precision.Round(itemRect.centerY, Precision.GetPrecisionDigits());
 
-                                GripperPickTableEntry newEntry = new GripperPickTableEntry(); ;
+                                GripperPickTableEntry newEntry = new GripperPickTableEntry();
                                 newEntry.SetGUIStrings(resourceManager, culture);
                                 newEntry.nbBox = nbBoxSingle;
                                 newEntry.nbZone = sortedByLeftPositionZones.Count();

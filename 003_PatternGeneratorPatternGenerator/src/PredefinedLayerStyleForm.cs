@@ -157,7 +157,7 @@ namespace PatternGenerator.PatternGeneratorEditor
 
             // This runs after the earlier okButton assignment and replaces it, so this resource
             // key decides the OK button text.
-            this.okButton.Text = resources.GetString("NortaZaStrings_LabelButtonOK", culture); ;
+            this.okButton.Text = resources.GetString("NortaZaStrings_LabelButtonOK", culture);
         }
 
         /// <summary>

@@ -110,7 +110,7 @@ namespace PatternGenerator.WinformExtensions
     
             _drawFont = new Font("Arial", 14.0f, FontStyle.Bold);
             itemDrawFont = new Font("Arial", 14.0f, FontStyle.Bold);
-            _drawBrush = Brushes.Black; ;
+            _drawBrush = Brushes.Black;
 
             _listOfItemVisible = new List<View2DItem>();
 
@@ -892,7 +892,7 @@ namespace PatternGenerator.WinformExtensions
                 worldY = context.CenterPositionY - old_dx;
             }
             worldX = Precision. Round(worldX, Precision.GetPrecisionDigits());
-            worldY = Precision.Round(worldY, Precision.GetPrecisionDigits()); ;
+            worldY = Precision.Round(worldY, Precision.GetPrecisionDigits());
             Calcul.UpdatePositionValuePrecision(ref worldX, ref worldY);
         }
         protected virtual void UpdateCursorPosition(int screenX, int screenY)
@@ -1161,8 +1161,8 @@ namespace PatternGenerator.WinformExtensions
                         _screenSelectionRectTopLeftY = topLeftY;
                         _screenSelectionRectCenterX = topLeftX + dx / 2;
                         _screenSelectionRectCenterY = topLeftY + dy / 2;
-                        _screenSelectionRectWidth = dx; ;
-                        _screenSelectionRectHeight = dy; ;
+                        _screenSelectionRectWidth = dx;
+                        _screenSelectionRectHeight = dy;
 
                         ScreenToWorldCoordinates(_screenSelectionRectTopLeftX, _screenSelectionRectTopLeftY, ref _worldSelectionRectTopLeftX, ref _worldSelectionRectTopLeftY);
                         ScreenToWorldCoordinates(_screenSelectionRectCenterX, _screenSelectionRectCenterY, ref _worldSelectionRectCenterX, ref _worldSelectionRectCenterY);
@@ -2362,7 +2362,7 @@ namespace PatternGenerator.WinformExtensions
             _lastRightMouseUpHitItem = null;
             foreach (View2DItem item in context.listOfItems)
             {
-                item.IsSelected = false; ;
+                item.IsSelected = false;
                 item.IsInCollision = false;
             }
         }

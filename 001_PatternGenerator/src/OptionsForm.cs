@@ -961,7 +961,7 @@ namespace PatternGenerator
 
         /// <summary>
         /// Type None skips the check. An empty name, or one with other characters, with any other
-        /// type only shows a message and does not keep the dialog open.
+        /// type shows a message and keeps the dialog open.
         /// </summary>
         private void ValidateUserDefinedData(string EnteredValue, Globals.UserDefinedDataType DataType, string FieldLabel)
         {
@@ -970,6 +970,7 @@ namespace PatternGenerator
 
             if (string.IsNullOrEmpty(EnteredValue))
             {
+                DialogResult = DialogResult.None;
                 string errMsg = string.Format(resourceManager.GetString("OptionsForm_UserDefinedData_CannotBeEmpty",culture), FieldLabel.TrimEnd(' ', ':'));
                 MessageBox.Show(errMsg);
             }
@@ -981,6 +982,7 @@ namespace PatternGenerator
 
                 if (!regEx.IsMatch(EnteredValue))
                 {
+                    DialogResult = DialogResult.None;
                     string errMsg = resourceManager.GetString("OptionsForm_UserDefinedData_InvalidDataType", culture);
                     MessageBox.Show(errMsg);
                 }
@@ -1191,10 +1193,9 @@ namespace PatternGenerator
                     {
                         string ShaHash = Globals.ShaHash(inputBox.InputText);
 
-                        // The stored password text may be either the hash itself or plain text, so
-                        // the entered value's hash is compared against both forms.
-                        if ((ShaHash.Equals(SecurityCheckPasswordTextBox.Text))
-                            || (ShaHash.Equals(Globals.ShaHash(SecurityCheckPasswordTextBox.Text))))
+                        // The stored password text is the hash, so the entered value's hash is
+                        // compared with it.
+                        if (ShaHash.Equals(SecurityCheckPasswordTextBox.Text))
                         {
                             projectConfig.SecurityCheck = false;
                             SecurityCheckPasswordTextBox.Text = "";

@@ -2141,7 +2141,7 @@ namespace PatternGenerator
         //*********************************************************************
         private void OpenProject()
         {
-            // Every failure below clears OpenedProjectFile, so a failed open never leaves a
+            // Every failure to load clears OpenedProjectFile, so a failed open never leaves a
             // half-open project marked as open.
             try
             {
@@ -2217,10 +2217,9 @@ namespace PatternGenerator
                 }
                 else
                 {
+                    // The open project stays open.
                     string message = resourceManager.GetString("PatternGenerator_ProjectOpenedError", culture);
-                    // Thrown only to be shown by the InvalidOperationException handler below. That
-                    // handler also clears OpenedProjectFile.
-                    throw new InvalidOperationException(message);
+                    MessageBox.Show(message);
                 }
             }
             catch (XmlException ex)
@@ -2233,8 +2232,6 @@ namespace PatternGenerator
             }
             catch (InvalidOperationException ex)
             {
-                // This also runs when the "project already open" error above is thrown, so the
-                // project that was open is marked as closed.
                 this.projectConfig.OpenedProjectFile = string.Empty;
                 MessageBox.Show(ex.Message);
             }
@@ -3259,14 +3256,12 @@ namespace PatternGenerator
 
                 if (inputBox.ShowDialog() == DialogResult.OK)
                 {
-                    // The entry is hashed before comparing. The stored password may be either the
-                    // hash itself or a plain value whose hash is compared.
+                    // The entry is hashed before comparing, because the stored password is its
+                    // hash.
                     string encryptedInput = Globals.ShaHash(inputBox.InputText);
 
 
-                    // Matches either a stored hash or a stored value that hashes to the same
-                    // result.
-                    if (encryptedInput.Equals(this.patternFileManager.ProjectConfig.SecurityCheckPassword) || encryptedInput.Equals(Globals.ShaHash(this.patternFileManager.ProjectConfig.SecurityCheckPassword)))
+                    if (encryptedInput.Equals(this.patternFileManager.ProjectConfig.SecurityCheckPassword))
                     {
                         this.patternFileManager.ProjectConfig.Authenticated = true;
                     }

@@ -139,8 +139,9 @@ namespace PatternGenerator.PatternFileManager
                 // pallet. This is a one-origin count.
                 else if (line.Field == "iLDBNUM")
                 {
-                    // All numeric fields use TryParse with the current culture. A value that does
-                    // not parse leaves 0 without raising an error.
+                    // Decimal fields are read with the invariant culture, since commas separate
+                    // the values of a line. A value that does not parse leaves 0 without raising
+                    // an error.
                     int.TryParse(line.Value, out capeFile.LoadInfo.iLDBNUM);
                 }
 
@@ -159,7 +160,7 @@ namespace PatternGenerator.PatternFileManager
                 // Total mass of load, in units defined by the Problem Definition (PROBDEF) section.
                 else if (line.Field == "fLDM1")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDM1);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDM1);
                 }
 
                 // Area of the pallet or load utilized by the pack pattern. This value is used both
@@ -167,35 +168,35 @@ namespace PatternGenerator.PatternFileManager
                 // bounding box dimensions used for simulation.
                 else if (line.Field == "AreaEff")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.AreaEff);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.AreaEff);
                 }
 
                 // Length of the rectangular envelope enclosing the load, in units defined by
                 // the Problem Definition (PROBDEF) section.
                 else if (line.Field == "fLDDIM1")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDDIM1);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDDIM1);
                 }
 
                 // Width of the rectangular envelope enclosing the load, in units defined by
                 // the Problem Definition (PROBDEF) section.
                 else if (line.Field == "fLDDIM2")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDDIM2);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDDIM2);
                 }
 
                 // Height of the rectangular envelope enclosing the load, in units defined by
                 // the Problem Definition (PROBDEF) section.
                 else if (line.Field == "fLDDIM3")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDDIM3);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDDIM3);
                 }
 
                 // Mass of the rectangular envelope enclosing the load, in units defined by
                 // the Problem Definition (PROBDEF) section.
                 else if (line.Field == "fLDLWGT")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDLWGT);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDLWGT);
                 }
 
                 // Length of the effective rectangular envelope enclosing the load. This is the
@@ -206,7 +207,7 @@ namespace PatternGenerator.PatternFileManager
                 // be used if a pallet is automatically upgraded in size.
                 else if (line.Field == "fLDDIM1E")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDDIM1E);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDDIM1E);
                 }
 
                 // Width of the effective rectangular envelope enclosingthe load. This is the
@@ -217,7 +218,7 @@ namespace PatternGenerator.PatternFileManager
                 // be used if a pallet is automatically upgraded in size.
                 else if (line.Field == "fLDDIM2E")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDDIM2E);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDDIM2E);
                 }
 
                 // Height of the effective rectangular envelope enclosing the load. This is the
@@ -228,7 +229,7 @@ namespace PatternGenerator.PatternFileManager
                 // used if a pallet is automatically upgraded in size.
                 else if (line.Field == "fLDDIM3E")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDDIM3E);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDDIM3E);
                 }
 
                 // Mass of the effective rectangular envelope enclosing the load. This is the
@@ -239,34 +240,34 @@ namespace PatternGenerator.PatternFileManager
                 // be used if a pallet is automatically upgraded in size.
                 else if (line.Field == "fLDLWGTE")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.fLDLWGTE);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.fLDLWGTE);
                 }
 
                 // Optional: user-defined x-value characterizing the x-coordinates of items in the
                 // load (e.g., average of all x coordinates).
                 else if (line.Field == "LoadX")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.LoadX);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.LoadX);
                 }
 
                 // Optional: user-defined y-value characterizing the y-coordinates of items in the
                 // load (e.g., average of all y coordinates).
                 else if (line.Field == "LoadY")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.LoadY);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.LoadY);
                 }
 
                 // Optional: user-defined z-value characterizing the z-coordinates of items in the
                 // load (e.g., average of all z coordinates).
                 else if (line.Field == "LoadZ")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.LoadZ);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.LoadZ);
                 }
 
                 // Optional: user-defined value characterizing the weight of the load.
                 else if (line.Field == "LoadWgt")
                 {
-                    double.TryParse(line.Value, out capeFile.LoadInfo.LoadWgt);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.LoadInfo.LoadWgt);
                 }
                 #endregion
 
@@ -299,7 +300,7 @@ namespace PatternGenerator.PatternFileManager
                 // Conversion factor to convert user units (unless SPDUNITS is Inches) to world units (inches).
                 else if (line.Field == "sPDSCALE" || line.Field == "iPDSCALE")
                 {
-                    double.TryParse(line.Value, out capeFile.ProbDef.iPDSCALE);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.ProbDef.iPDSCALE);
                 }
 
                 // Optional user-defined text fields.
@@ -366,26 +367,26 @@ namespace PatternGenerator.PatternFileManager
                 // subtracting the pallet packaging margin, if these modes are used.
                 else if (line.Field == "fLBLEN")
                 {
-                    double.TryParse(line.Value, out capeFile.PalRest.fLBLEN);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBLEN);
                 }
 
                 // (REAL) Width of pallet platform. In packing, this value adjusted by subtracting
                 // the pallet packaging margin, if these modes are used.
                 else if (line.Field == "fLBWID")
                 {
-                    double.TryParse(line.Value, out capeFile.PalRest.fLBWID);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBWID);
                 }
 
                 // (REAL) Height of pallet platform.
                 else if (line.Field == "fLBHGT")
                 {
-                    double.TryParse(line.Value, out capeFile.PalRest.fLBHGT);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBHGT);
                 }
 
                 // (REAL) Mass of pallet platform.
                 else if (line.Field == "fLBWGT")
                 {
-                    double.TryParse(line.Value, out capeFile.PalRest.fLBWGT);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBWGT);
                 }
 
                 // (REAL) Maximum height allowed including platform. To use SKU heights directly,
@@ -395,7 +396,7 @@ namespace PatternGenerator.PatternFileManager
                 {
                     // The maximum height is scaled only when sPDUNITS is 1. For example, 60 with
                     // iPDSCALE 25.4 becomes 1524.
-                    double.TryParse(line.Value, out capeFile.PalRest.fLBMAXLH);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBMAXLH);
                     if (capeFile.ProbDef.sPDUNITS == 1)
                     {
                         capeFile.PalRest.fLBMAXLH *= capeFile.ProbDef.iPDSCALE;
@@ -406,7 +407,7 @@ namespace PatternGenerator.PatternFileManager
                 // set this value to -1.
                 else if (line.Field == "fLBMAXLW")
                 {
-                    double.TryParse(line.Value, out capeFile.PalRest.fLBMAXLW);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBMAXLW);
                 }
 
                 // length of the effective rectangular envelope describing the physical limits
@@ -417,7 +418,7 @@ namespace PatternGenerator.PatternFileManager
                     // number. For example, 47.98 × 1 becomes 48. This happens whatever sPDUNITS
                     // is, and whichever of the two lines comes last decides nothing, because this
                     // one always overwrites.
-                    if (double.TryParse(line.Value, out capeFile.PalRest.fLBLENE))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBLENE))
                     {
                         capeFile.PalRest.fLBLEN = Math.Round(capeFile.PalRest.fLBLENE * capeFile.ProbDef.iPDSCALE);
                     }
@@ -429,7 +430,7 @@ namespace PatternGenerator.PatternFileManager
                 {
                     // A successfully parsed effective width replaces fLBWID, scaled and rounded to
                     // a whole number like the length.
-                    if (double.TryParse(line.Value, out capeFile.PalRest.fLBWIDE))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBWIDE))
                     {
                         capeFile.PalRest.fLBWID = Math.Round(capeFile.PalRest.fLBWIDE * capeFile.ProbDef.iPDSCALE);
                     }
@@ -441,7 +442,7 @@ namespace PatternGenerator.PatternFileManager
                 {
                     // A successfully parsed effective height replaces fLBHGT, scaled and rounded
                     // to a whole number like the length.
-                    if (double.TryParse(line.Value, out capeFile.PalRest.fLBHGTE))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBHGTE))
                     {
                         capeFile.PalRest.fLBHGT = Math.Round(capeFile.PalRest.fLBHGTE * capeFile.ProbDef.iPDSCALE);
                     }
@@ -453,7 +454,7 @@ namespace PatternGenerator.PatternFileManager
                 {
                     // The effective mass replaces fLBWGT scaled but not rounded, unlike the
                     // length, width and height.
-                    if (double.TryParse(line.Value, out capeFile.PalRest.fLBWGTE))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.PalRest.fLBWGTE))
                     {
                         capeFile.PalRest.fLBWGT = capeFile.PalRest.fLBWGTE * capeFile.ProbDef.iPDSCALE;
                     }
@@ -480,7 +481,7 @@ namespace PatternGenerator.PatternFileManager
                     // Outer dimensions are scaled and rounded only when sPDUNITS is 1. For
                     // example, 0.9449 × 25.4 = 24.0005 becomes 24. With other units the raw value
                     // is kept.
-                    if (double.TryParse(line.Value, out capeFile.SpInfo.SPODLength))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPODLength))
                     {
                         if (capeFile.ProbDef.sPDUNITS == 1)
                         {
@@ -496,7 +497,7 @@ namespace PatternGenerator.PatternFileManager
                 // Package’s original dimension(not including appurtenances) in the Y direction.
                 else if (line.Field == "SPODWidth")
                 {
-                    if (double.TryParse(line.Value, out capeFile.SpInfo.SPODWidth))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPODWidth))
                     {
                         if (capeFile.ProbDef.sPDUNITS == 1)
                         {
@@ -512,7 +513,7 @@ namespace PatternGenerator.PatternFileManager
                 // Package’s original dimensions (not including appurtenances) in the Z direction.
                 else if (line.Field == "SPODHeight")
                 {
-                    if (double.TryParse(line.Value, out capeFile.SpInfo.SPODHeight))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPODHeight))
                     {
                         if (capeFile.ProbDef.sPDUNITS == 1)
                         {
@@ -529,7 +530,7 @@ namespace PatternGenerator.PatternFileManager
                 else if (line.Field == "SPIDLength")
                 {
                     // Inner dimensions are scaled like the outer ones but are not rounded.
-                    if (double.TryParse(line.Value, out capeFile.SpInfo.SPIDLength))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPIDLength))
                     {
                         if (capeFile.ProbDef.sPDUNITS == 1)
                         {
@@ -541,7 +542,7 @@ namespace PatternGenerator.PatternFileManager
                 // Optional REAL representing the maximum inner package dimension in the Y direction.
                 else if (line.Field == "SPIDWidth")
                 {
-                    if (double.TryParse(line.Value, out capeFile.SpInfo.SPIDWidth))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPIDWidth))
                     {
                         if (capeFile.ProbDef.sPDUNITS == 1)
                         {
@@ -553,7 +554,7 @@ namespace PatternGenerator.PatternFileManager
                 // Optional INTEGER representing the maximum inner package dimension in the Z direction.
                 else if (line.Field == "SPIDHeight")
                 {
-                    if (double.TryParse(line.Value, out capeFile.SpInfo.SPIDHeight))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPIDHeight))
                     {
                         if (capeFile.ProbDef.sPDUNITS == 1)
                         {
@@ -565,19 +566,19 @@ namespace PatternGenerator.PatternFileManager
                 // Optional REAL representing the scored package, net weight in the load.
                 else if (line.Field == "SPNWeight")
                 {
-                    double.TryParse(line.Value, out capeFile.SpInfo.SPNWeight);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPNWeight);
                 }
 
                 // Optional REAL representing the scored package, gross weight in the load.
                 else if (line.Field == "SPGWeight")
                 {
-                    double.TryParse(line.Value, out capeFile.SpInfo.SPGWeight);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPGWeight);
                 }
 
                 // Optional REAL representing the thickness of intra-layer material.
                 else if (line.Field == "SPMatThick")
                 {
-                    if (double.TryParse(line.Value, out capeFile.SpInfo.SPMatThick))
+                    if (double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPMatThick))
                     {
                         if (capeFile.ProbDef.sPDUNITS == 1)
                         {
@@ -589,7 +590,7 @@ namespace PatternGenerator.PatternFileManager
                 // Optional REAL representing the weight of intra-layer material.
                 else if (line.Field == "SPMatWeight")
                 {
-                    double.TryParse(line.Value, out capeFile.SpInfo.SPMatWeight);
+                    double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SpInfo.SPMatWeight);
                 }
                 #endregion
 
@@ -622,7 +623,7 @@ namespace PatternGenerator.PatternFileManager
                     // Layer fields apply to the most recent [SPDLayer header.
                     if (capeFile.SPDLayers.ContainsKey(currentSPDLayer))
                     {
-                        double.TryParse(line.Value, out capeFile.SPDLayers[currentSPDLayer].LayerLevel);
+                        double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SPDLayers[currentSPDLayer].LayerLevel);
                     }
                 }
 
@@ -640,7 +641,7 @@ namespace PatternGenerator.PatternFileManager
                 {
                     if (capeFile.SPDLayers.ContainsKey(currentSPDLayer))
                     {
-                        double.TryParse(line.Value, out capeFile.SPDLayers[currentSPDLayer].LayerTrayThickness);
+                        double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SPDLayers[currentSPDLayer].LayerTrayThickness);
                     }
                 }
 
@@ -658,7 +659,7 @@ namespace PatternGenerator.PatternFileManager
                 {
                     if (capeFile.SPDLayers.ContainsKey(currentSPDLayer))
                     {
-                        double.TryParse(line.Value, out capeFile.SPDLayers[currentSPDLayer].TopCapThickness);
+                        double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SPDLayers[currentSPDLayer].TopCapThickness);
                     }
                 }
 
@@ -681,7 +682,7 @@ namespace PatternGenerator.PatternFileManager
                 {
                     if (capeFile.SPDLayers.ContainsKey(currentSPDLayer))
                     {
-                        double.TryParse(line.Value, out capeFile.SPDLayers[currentSPDLayer].Pos_z);
+                        double.TryParse(line.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out capeFile.SPDLayers[currentSPDLayer].Pos_z);
                     }
                 }
 
@@ -752,13 +753,13 @@ namespace PatternGenerator.PatternFileManager
             if (list.Count() == 3)
             {
                 double tempDouble = 0;
-                double.TryParse(list[0], out tempDouble);
+                double.TryParse(list[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tempDouble);
                 capeFile.PalletLocation.PalletLoc.X = tempDouble;
 
-                double.TryParse(list[1], out tempDouble);
+                double.TryParse(list[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tempDouble);
                 capeFile.PalletLocation.PalletLoc.Y = tempDouble;
 
-                double.TryParse(list[2], out tempDouble);
+                double.TryParse(list[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tempDouble);
                 capeFile.PalletLocation.PalletLoc.Z = tempDouble;
             }
         }
@@ -782,13 +783,13 @@ namespace PatternGenerator.PatternFileManager
                         int.TryParse(list[1], out location.NoCurrentUse);
                         int.TryParse(list[2], out location.Orientation);
                         double tempDouble = 0;
-                        double.TryParse(list[3], out tempDouble);
+                        double.TryParse(list[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tempDouble);
                         location.Location.X = tempDouble;
 
-                        double.TryParse(list[4], out tempDouble);
+                        double.TryParse(list[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tempDouble);
                         location.Location.Y = tempDouble;
 
-                        double.TryParse(list[5], out tempDouble);
+                        double.TryParse(list[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tempDouble);
                         location.Location.Z = tempDouble;
 
                         if (!capeFile.BoxLocations.ContainsKey(tempInt))
@@ -813,8 +814,8 @@ namespace PatternGenerator.PatternFileManager
                     if (list.Count() == 3)
                     {
                         SPCoordiante tempSP = new SPCoordiante();
-                        double.TryParse(list[0], out tempSP.MiddleX);
-                        double.TryParse(list[1], out tempSP.MiddleY);
+                        double.TryParse(list[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tempSP.MiddleX);
+                        double.TryParse(list[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tempSP.MiddleY);
                         char.TryParse(list[2], out tempSP.SPTurn);
 
                         if (capeFile.SPDLayers.ContainsKey(currentSPDLayer))

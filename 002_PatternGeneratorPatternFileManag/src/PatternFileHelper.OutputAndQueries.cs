@@ -176,12 +176,11 @@ namespace PatternGenerator.PatternFileManager
                 //will run iteratively through all within loop - PackageInformation is designed to repeat indepedently on each iteration
                 foreach (LayerBuildCycle c in ls.Cycles)
                 {
+                    // Gripper package numbering runs on across the placements of a cycle, as
+                    // ClearUnwantedFields assigned it earlier.
+                    int packageIndexA = 1;
                     foreach (Placement p in c.PlacementInformation.Placements)
                     {
-                        // Gripper package numbering restarts at 1 in each placement here. This
-                        // overrides the per-cycle numbering that ClearUnwantedFields assigned
-                        // earlier.
-                        int packageIndexA = 1;
                         foreach (PackageInfo pi in p.Packages)
                         {
                             pi.GripperPackageIndex = packageIndexA++;  // incremented here for convenience

@@ -667,6 +667,7 @@ namespace PatternGenerator.PatternFileManager
             row.MaxBuildWeight = config.MaxBuildWeight;
             row.SecurityCheck = config.SecurityCheck;
             row.SecurityCheckPassword = password;
+            config.SecurityCheckPassword = password;
             row.UserDefinedValueName1 = config.UserDefinedValueName1;
             row.UserDefinedValueName2 = config.UserDefinedValueName2;
             row.UserDefinedValueName3 = config.UserDefinedValueName3;

@@ -130,8 +130,7 @@ namespace PatternGenerator.PatternFileManager
 		public string UserDefinedValue4;
 
         /// <summary>
-        /// The constructor leaves this at 0, never NaN, so by default it is always serialized. It
-        /// is also not copied by the copy constructor.
+        /// The constructor leaves this at 0, never NaN, so by default it is always serialized.
         /// </summary>
         public double InfeedOffsetY;
 
@@ -176,7 +175,7 @@ namespace PatternGenerator.PatternFileManager
         /// </summary>
         public PatternInfo(PatternInfo patternInfo)
 		{
-			// A field-by-field copy, apart from InfeedOffsetY, which keeps 0.
+			// A field-by-field copy.
 			this.PatternFileID = patternInfo.PatternFileID;
 			this.ProductID = patternInfo.ProductID;
 			this.ProductName = patternInfo.ProductName;
@@ -202,6 +201,7 @@ namespace PatternGenerator.PatternFileManager
 			this.UserDefinedValue2 = patternInfo.UserDefinedValue2;
 			this.UserDefinedValue3 = patternInfo.UserDefinedValue3; 
 			this.UserDefinedValue4 = patternInfo.UserDefinedValue4;
+			this.InfeedOffsetY = patternInfo.InfeedOffsetY;
         }
 
 

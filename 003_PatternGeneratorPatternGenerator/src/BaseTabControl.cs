@@ -77,24 +77,28 @@ namespace PatternGenerator.PatternGeneratorEditor
                 tabControl.SelectedIndex = tabIndex;
             }
         }
-        public void SetSelectedControlName(string newName, bool controlSaved)
+        /// <summary>
+        /// Renames the given page, or the selected one when none is given.
+        /// </summary>
+        public void SetSelectedControlName(string newName, bool controlSaved, TabPage page = null)
         {
-            if (this.tabControl.SelectedTab != null)
+            TabPage tab = page ?? this.tabControl.SelectedTab;
+            if (tab != null)
             {
                 // Name is set alongside Text because FindControlByName and
                 // SetSelectedControlByName look tabs up by Name; the padded, starred Text is never
                 // used as a key.
-                tabControl.SelectedTab.Name = newName;
-                tabControl.SelectedTab.Text = newName;
+                tab.Name = newName;
+                tab.Text = newName;
                 if (tabControl.CloseButtonEnabled)
                 {
                     if (!controlSaved)
                     {
-                        tabControl.SelectedTab.Text += "*";
+                        tab.Text += "*";
                     }
                     // Padding goes after the "*" so the unsaved marker stays next to the name and
                     // the blank space is left for the close button.
-                    tabControl.SelectedTab.Text += "          ";
+                    tab.Text += "          ";
                 }
                 tabControl.Invalidate();
             }

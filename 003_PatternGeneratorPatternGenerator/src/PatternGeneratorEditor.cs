@@ -173,7 +173,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                 isSaved = ((PatternEditor)findPage.Tag).IsSaved;
             }
 
-            SetSelectedControlName(e.PatternName, isSaved);
+            SetSelectedControlName(e.PatternName, isSaved, findPage);
             // The name is pushed into the file manager after the tab caption changes, so the
             // stored pattern name follows every rename, including the generated-output suffix.
             this.patternFileManager.SetPatternName(e.PatternID, e.PatternName);

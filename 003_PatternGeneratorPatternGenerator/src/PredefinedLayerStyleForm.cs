@@ -1017,10 +1017,9 @@ namespace PatternGenerator.PatternGeneratorEditor
                     {
                         if (extendInNegative)
                         {
-                            // For centered alignment the X offset is the difference between this
-                            // segment's center and the previous one. For the first segment this is
-                            // the segment's own center.
-                            intersegmentx = thisXSegmentCenter - prevXSegmentCenter;
+                            // For centered alignment the X offset moves this segment's center onto
+                            // the previous one's. The first segment's center moves onto 0.
+                            intersegmentx = prevXSegmentCenter - thisXSegmentCenter;
                             intersegmenty = min_tbpixels - halfBoxWidth;
 
                             if (segmentYGapValue > boxAirGapY)
@@ -1034,7 +1033,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                         }
                         else
                         {
-                            intersegmentx = thisXSegmentCenter - prevXSegmentCenter;
+                            intersegmentx = prevXSegmentCenter - thisXSegmentCenter;
                             intersegmenty = max_tbpixels - halfBoxWidth;
 
                             if (segmentYGapValue > boxAirGapY)
@@ -1083,7 +1082,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                         if (extendInNegative)
                         {
                             intersegmentx = min_lrpixels - halfBoxLenght;
-                            intersegmenty = thisYSegmentCenter - prevYSegmentCenter;
+                            intersegmenty = prevYSegmentCenter - thisYSegmentCenter;
 
                             if (segmentXGapValue > boxAirGapX)
                             {
@@ -1097,7 +1096,7 @@ namespace PatternGenerator.PatternGeneratorEditor
                         else
                         {
                             intersegmentx = max_lrpixels - halfBoxLenght;
-                            intersegmenty = thisYSegmentCenter - prevYSegmentCenter;
+                            intersegmenty = prevYSegmentCenter - thisYSegmentCenter;
 
                             if (segmentXGapValue > boxAirGapX)
                             {

@@ -1814,8 +1814,10 @@ namespace PatternGenerator.WinformExtensions
                 box.YmaxValue = 2000;
                 box.ValueX = 0;
                 box.ValueY = 0;
-                box.XValueDisabled = !_mouseDownRightHitItem.MoveEnabledX;
-                box.YValueDisabled = !_mouseDownRightHitItem.MoveEnabledY;
+                // A right-click beside the items hits none; the first selected item stands in.
+                View2DItem hitItem = _mouseDownRightHitItem ?? list.First();
+                box.XValueDisabled = !hitItem.MoveEnabledX;
+                box.YValueDisabled = !hitItem.MoveEnabledY;
                 box.StartPosition = FormStartPosition.Manual;
                 box.SetBounds(Cursor.Position.X - (box.Width - 2)
                     , Cursor.Position.Y - (box.Height / 2)
@@ -1883,11 +1885,13 @@ namespace PatternGenerator.WinformExtensions
                 box.YmaxValue = 3000;
                 double valX = 0;
                 double valY = 0;
-                _mouseDownRightHitItem.GetOriginCoordinate(ref valX,ref valY);
+                // A right-click beside the items hits none; the first selected item stands in.
+                View2DItem hitItem = _mouseDownRightHitItem ?? list.First();
+                hitItem.GetOriginCoordinate(ref valX,ref valY);
                 box.ValueX = valX;
                 box.ValueY = valY;
-                box.XValueDisabled = !_mouseDownRightHitItem.MoveEnabledX;
-                box.YValueDisabled = !_mouseDownRightHitItem.MoveEnabledY;
+                box.XValueDisabled = !hitItem.MoveEnabledX;
+                box.YValueDisabled = !hitItem.MoveEnabledY;
                 box.StartPosition = FormStartPosition.Manual;
                 box.SetBounds(Cursor.Position.X - (box.Width - 2)
                     , Cursor.Position.Y - (box.Height / 2)
@@ -1924,8 +1928,10 @@ namespace PatternGenerator.WinformExtensions
                 box.XmaxValue = 3000;
                 box.YminValue = -3000;
                 box.YmaxValue = 3000;
-                double valX = _mouseDownRightHitItem.AirGapX;
-                double valY = _mouseDownRightHitItem.AirGapY;
+                // A right-click beside the items hits none; the first selected item stands in.
+                View2DItem hitItem = _mouseDownRightHitItem ?? list.First();
+                double valX = hitItem.AirGapX;
+                double valY = hitItem.AirGapY;
                 box.ValueX = valX;
                 box.ValueY = valY;
                 box.YValueDisabled = true;
@@ -1965,8 +1971,10 @@ namespace PatternGenerator.WinformExtensions
                 box.XmaxValue = 3000;
                 box.YminValue = -3000;
                 box.YmaxValue = 3000;
-                double valX = _mouseDownRightHitItem.AirGapX;
-                double valY = _mouseDownRightHitItem.AirGapY;
+                // A right-click beside the items hits none; the first selected item stands in.
+                View2DItem hitItem = _mouseDownRightHitItem ?? list.First();
+                double valX = hitItem.AirGapX;
+                double valY = hitItem.AirGapY;
                 box.ValueX = valX;
                 box.ValueY = valY;
                 box.XValueDisabled = true;

@@ -94,8 +94,12 @@ namespace PatternGenerator.Tests.CellEditors
                 Assert.True(infeed.Columns["Width"].ReadOnly);
                 Assert.True(ProgramWindow.All<StationGridView>(editor.dispensingStationsEditor).First().Columns["PalletPackageID"].ReadOnly);
 
+                // The hash that the project file holds is no password.
+                window.Dialogs.Expect(ProgramWindow.Password(window.Manager.ProjectConfig.SecurityCheckPassword));
+                window.Dialogs.ExpectMessage();
                 window.Dialogs.Expect(ProgramWindow.Password("secret"));
                 window.DoubleClick(window.CellNode(9));
+                Assert.Equal("The password is not valid.", window.Dialogs.Messages.Last());
                 Assert.False(ProgramWindow.Field<TextBox>(editor.cellComponentsEditor, "cellNameTextBox").ReadOnly);
                 Assert.False(infeed.Columns["Width"].ReadOnly);
             }

@@ -48,6 +48,8 @@ namespace PatternGenerator.Tests.PatternFileManager
             int layerStyleId = AddPlacedLayerStyle(helper);
             int layerIndex = 0;
             helper.CommandAddLayer(layerStyleId, ref layerIndex);
+            // As read from a pattern file that carries an infeed offset.
+            helper.patternInfo.InfeedOffsetY = 12.5;
             string saved = Path.GetTempFileName();
             string savedAgain = Path.GetTempFileName();
             try
@@ -65,6 +67,7 @@ namespace PatternGenerator.Tests.PatternFileManager
                 Assert.Equal(new[] { 1, 1 }, cycle.PlacementInformation.Placements.Single().Packages.Select(p => p.GripperZoneAction));
                 Assert.Equal(layerStyleId, loaded.listOfLayers.Single().LayerStyleIndex);
                 Assert.Equal(200, loaded.TotalBuildHeight);
+                Assert.Equal(12.5, loaded.patternInfo.InfeedOffsetY);
             }
             finally
             {
@@ -216,6 +219,15 @@ namespace PatternGenerator.Tests.PatternFileManager
             // The pick moves onto the infeed conveyor (stopper offset, centered rows) and is rounded.
             Assert.Equal(new[] { 10.1235, 400 }, new[] { cycle.PickInformation.Coordinates.X, cycle.PickInformation.Coordinates.Y });
             Assert.Equal(new[] { 1, 2 }, cycle.PlacementInformation.Placements.Single().Packages.Select(p => p.GripperPackageIndex));
+
+            // Two drops in one cycle: the gripper package numbers run on from one placement to the next.
+            int secondZone = helper.FindPlacement(layerStyleId, 1, 1).Packages.Last().GripperZoneIndex;
+            helper.CommandCyclePlacementSetGripperZoneAction(layerStyleId, 1, 1, secondZone, 0);
+            Assert.True(helper.CommandCycleAddNewPlacement(layerStyleId, 1, out int secondPlacement));
+            helper.CommandCyclePlacementSetGripperZoneAction(layerStyleId, 1, secondPlacement, secondZone, 1);
+            Assert.True(helper.ValidateAll().Valid);
+            cycle = helper.ProduceOutputFile().LayerStylesInfo.LayerStyles.Single(ls => ls.PackageIndex == 1).Cycles.Single();
+            Assert.Equal(new[] { 1, 2 }, cycle.PlacementInformation.Placements.SelectMany(p => p.Packages).Select(p => p.GripperPackageIndex));
         }
 
         [Fact]
@@ -236,6 +248,23 @@ namespace PatternGenerator.Tests.PatternFileManager
             cape.ImportCapeData(capeFile);
             Assert.Equal(expected, cape.listOfLayerStyles.Where(cape.IsBoxOrBagLayerStyle).Select(ls => Canvas(cape, ls)));
             Assert.Equal(1500, cape.patternInfo.MaxBuildHeight);
+
+            // The file's decimal point is read as such where the culture writes a decimal comma.
+            CultureInfo current = CultureInfo.CurrentCulture;
+            string decimals = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(decimals, File.ReadAllText(DataFile("TwoLayers.crf")).Replace("SPODLength=400", "SPODLength=400.5"));
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                var germanParser = new CapeParser();
+                germanParser.SetGUIStrings(resources, CultureInfo.InvariantCulture);
+                Assert.Equal(400.5, germanParser.ParseCapeCrfFile(decimals).SpInfo.SPODLength);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = current;
+                File.Delete(decimals);
+            }
 
             var topsParser = new TopsParser();
             topsParser.SetGUIStrings(resources, CultureInfo.InvariantCulture);

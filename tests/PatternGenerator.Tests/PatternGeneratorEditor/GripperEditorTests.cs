@@ -94,6 +94,8 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
                 config.SecurityCheck = true;
                 config.SecurityCheckPassword = "secret";
                 config.Authenticated = false;
+                // As Options does on OK: the project keeps the password's hash.
+                program.Manager.SetProjectConfigToDataSet();
                 TreeView tree = (TreeView)program.Form.Controls.Find("projectExplorerTreeView", true)[0];
                 tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => ((ProjectExplorerNodeInfo)n.Tag).Type == Globals.ProjectExplorerNodeType.Grippers);
                 MenuItem addBagGripper = ProgramWindow.Field<ContextMenu>(tree, "gripperContextMenu").MenuItems[0].MenuItems[6];

@@ -204,6 +204,28 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
         }
 
         [Fact]
+        public void ASegmentAlignedOnThePreviousSegmentsCentreIsCentredOnIt()
+        {
+            string folder = CopyOfPredefinedLayerStyles();
+            // A row of three boxes, then one box below it on the row's centre.
+            string segment = "<Segment><SegmentNum>{0}</SegmentNum><NumRows>1</NumRows><NumCols>{1}</NumCols><BaseRotation>0</BaseRotation><SpreadtoSegment>False</SpreadtoSegment>"
+                           + "<SegmentAlignment>4</SegmentAlignment><ExtendSegmentInY>True</ExtendSegmentInY><ExtendInNegative>{2}</ExtendInNegative></Segment>";
+            File.WriteAllText(Path.Combine(folder, "Centred.xml"), "<Root><PatternName>Centred</PatternName><NumLayers>1</NumLayers><Centered>True</Centered>"
+                              + string.Format(segment, 1, 3, "False") + string.Format(segment, 2, 1, "True") + "</Root>");
+            File.Move(Path.Combine(folder, "6B.png"), Path.Combine(folder, "Centred.png"));
+            File.Delete(Path.Combine(folder, "6B.xml"));
+
+            using (PredefinedLayerStyleForm form = new PredefinedLayerStyleForm(folder, Pattern, new KeyNameResourceManager(), null))
+            {
+                form.SetBoxAndPalletDimensions(400, 300, 1200, 800, 0, 0, 0, 0);
+                Dialogs.Answer(DialogResult.OK, () => form.ShowDialog());
+                Assert.Equal(new[] { 200.0, 600, 1000, 600 }, form.LayerStyleCanvas.ListOfPackages.Select(p => p.X));
+                Assert.Equal(new[] { 550.0, 550, 550, 250 }, form.LayerStyleCanvas.ListOfPackages.Select(p => p.Y));
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void APredefinedLayerStyleThatDoesNotValidateIsLeftOut()
         {
             string folder = CopyOfPredefinedLayerStyles();

@@ -141,6 +141,15 @@ namespace PatternGenerator.Tests.PatternGeneratorEditor
             Assert.Equal(PatternFixture.OtherCellId, host.Manager.DataSet.Pattern.FindByPatternFileID(patternId).CellID);
             Assert.Null(PatternNode(host.CellGroup(PatternFixture.CellId), patternId));
             Assert.Equal("Mixed layers", PatternNode(host.CellGroup(PatternFixture.OtherCellId), patternId).Text);
+
+            // Renamed while another pattern's tab is selected, only its own tab takes the name.
+            host.AddPattern(PatternFixture.CellId);
+            TabPage otherTab = ProgramWindow.Tabs(host.Editor).SelectedTab;
+            string otherText = otherTab.Text;
+            name.Text = "Two drops";
+            editor.UpdateData(true);
+            Assert.Equal(otherText, otherTab.Text);
+            Assert.StartsWith("Two drops", host.Editor.FindPatternTabPageByID(patternId).Text);
         }
 
         [Fact]

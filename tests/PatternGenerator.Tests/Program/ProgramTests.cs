@@ -167,6 +167,7 @@ namespace PatternGenerator.Tests.Program
             using (ProgramWindow program = new ProgramWindow())
             {
                 program.NewProject("Project");
+                DialogResult closing = DialogResult.None;
                 Func<string, Action<Form>> named = name => dialog =>
                 {
                     if (!(dialog is OptionsForm))
@@ -176,14 +177,19 @@ namespace PatternGenerator.Tests.Program
                     ProgramWindow.Find<ComboBox>(dialog, "UserDefinedDataType1ComboBox").Text = ProgramWindow.Text("OptionsForm_UserDefinedData_Type_Integer");
                     ProgramWindow.Find<TextBox>(dialog, "UserDefinedDataName1TextBox").Text = name;
                     ProgramWindow.Find<Button>(dialog, "okButton").PerformClick();
+                    closing = dialog.DialogResult;
                 };
 
+                // A refused name keeps the dialog open; the user then cancels it.
                 Assert.Contains(string.Format(ProgramWindow.Text("OptionsForm_UserDefinedData_CannotBeEmpty"), "User Data 1") + "\n",
-                                program.Click("optionsToolStripMenuItem", DialogResult.OK, named("")));
+                                program.Click("optionsToolStripMenuItem", DialogResult.Cancel, named("")));
+                Assert.Equal(DialogResult.None, closing);
                 Assert.Contains(ProgramWindow.Text("OptionsForm_UserDefinedData_InvalidDataType") + "\n",
-                                program.Click("optionsToolStripMenuItem", DialogResult.OK, named("Lot@No#1")));
+                                program.Click("optionsToolStripMenuItem", DialogResult.Cancel, named("Lot@No#1")));
+                Assert.Equal(DialogResult.None, closing);
                 Assert.DoesNotContain(ProgramWindow.Text("OptionsForm_UserDefinedData_InvalidDataType"),
                                       program.Click("optionsToolStripMenuItem", DialogResult.OK, named("Lot No-1")));
+                Assert.Equal(DialogResult.OK, closing);
             }
         }
 

@@ -142,7 +142,7 @@ namespace PatternGenerator.Tests.WinformExtensions
         }
 
         [Fact]
-        public void ContextMenuSetsTheGapOfTheSelectionThroughTheDialog()
+        public void ContextMenuSetsTheGapAndPositionOfTheSelectionThroughTheDialog()
         {
             View2DItem a = AddItem(100, 50, 0, 0);
             View2DItem b = AddItem(100, 50, 150, 0);
@@ -153,6 +153,20 @@ namespace PatternGenerator.Tests.WinformExtensions
             Dialogs.Run(() => MenuCommand(200, 170, NortaZaStrings.strSetItemGapX), XYValues(7.5, 99));
 
             Assert.Equal(new[] { 7.5, 7.5, 0, 0 }, new[] { a.AirGapX, b.AirGapX, a.AirGapY, b.AirGapY });
+
+            // World (0, 100), at (200, 70), is beside both items, and the selection stays.
+            view.AutomaticMultipleSelectionEnabled = true;
+            Dialogs.Run(() => MenuCommand(200, 70, NortaZaStrings.strMoveItems), XYValues(10, 5));
+            Assert.Equal(new[] { 10.0, 160, 5, 5 }, new[] { a.CenterPositionX, b.CenterPositionX, a.CenterPositionY, b.CenterPositionY });
+
+            // The position offered is that of the first selected item; the selection moves with it.
+            Dialogs.Run(() => MenuCommand(200, 70, NortaZaStrings.strSetItemPosition), form =>
+            {
+                View2DItemXYValueForm box = (View2DItemXYValueForm)form;
+                box.ValueX += 20;
+                box.DialogResult = DialogResult.OK;
+            });
+            Assert.Equal(new[] { 30.0, 180, 5, 5 }, new[] { a.CenterPositionX, b.CenterPositionX, a.CenterPositionY, b.CenterPositionY });
         }
 
         [Fact]

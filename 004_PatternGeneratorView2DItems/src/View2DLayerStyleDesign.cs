@@ -479,9 +479,9 @@ namespace PatternGenerator.View2DItems
         // This needs the same layout of four consecutive overhang items from PalletOverhangTop
         // that LoadContextLayerStyleDesign uses for scaling.
         FindRectangleSurroundingItems(view2DContextLayerStyleDesign.listOfBuildStationItems.GetRange(BuildStationItems.PalletOverhangTop, 4), ref xMinBuildStation, ref yMinBuildStation, ref xMaxBuildStation, ref yMaxBuildStation);
-        // The selection is shifted so that its minimum corner lands on the minimum corner of the
-        // four overhang items; for example, with an overhang xMin of 50 and a selection xMin of
-        // 20, every selected box moves 30 in X.
+        // FindRectangleSurroundingItems gives the centre of the bounds, so the selection's centre
+        // is shifted onto the centre of the four overhang items; for example, with the overhang's
+        // centre at x 600 and the selection's at 570, every selected box moves 30 in X.
         double xDifference = xMinBuildStation - xMinPackagesSelected;
         double yDifference = yMinBuildStation - yMinPackagesSelected;
         // The shift is rounded once before it is applied, so every box moves by exactly the same
@@ -516,8 +516,9 @@ namespace PatternGenerator.View2DItems
         double xMaxPackagesSelected = 0.0, yMaxPackagesSelected = 0.0;
         FindRectangleSurroundingItems(lstPackagesSelected, ref xMinPackagesSelected, ref yMinPackagesSelected, ref xMaxPackagesSelected, ref yMaxPackagesSelected);
         double xDiffCenter = 0.0, yDiffCenter = 0.0;
-        // Each box is moved to 2 * xMinPackagesSelected - CenterPositionX; for example, with xMin
-        // 100 a box at 150 gets a difference of 100 and moves to 50, and a box at 80 gets 40 and
+        // xMinPackagesSelected holds the centre of the selection's bounds, and each box is
+        // mirrored about it, to 2 * centre - CenterPositionX; for example, with the centre at 100
+        // a box at 150 gets a difference of 100 and moves to 50, and a box at 80 gets 40 and
         // moves to 120.
         foreach (View2DItem it in lstPackagesSelected)
         {
@@ -564,8 +565,8 @@ namespace PatternGenerator.View2DItems
         FindRectangleSurroundingItems(lstPackagesSelected, ref xMinPackagesSelected, ref yMinPackagesSelected, ref xMaxPackagesSelected, ref yMaxPackagesSelected);
         double xDiffCenter = 0.0, yDiffCenter = 0.0;
         // This uses the same rule as the X flip on the Y axis: a box moves to 2 *
-        // yMinPackagesSelected - CenterPositionY, and only boxes at 90 or 270 degrees are turned
-        // by 180.
+        // yMinPackagesSelected (the centre of the bounds) - CenterPositionY, and only boxes at 90
+        // or 270 degrees are turned by 180.
         foreach (View2DItem it in lstPackagesSelected)
         {
           if (it.CenterPositionY <= yMinPackagesSelected)

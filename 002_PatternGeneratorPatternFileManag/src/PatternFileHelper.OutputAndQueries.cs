@@ -172,12 +172,10 @@ namespace PatternGenerator.PatternFileManager
                 ls.LayerStyleIndex = ls2 + 1;
                 ++ls2;
 
-                // inside a layer style we may need to renumber the packageInformation package index within a placement
-                //will run iteratively through all within loop - PackageInformation is designed to repeat indepedently on each iteration
+                // inside a layer style we may need to renumber the packageInformation gripper package index
+                // of each cycle: it runs on across the cycle's placements, as ClearUnwantedFields assigned it
                 foreach (LayerBuildCycle c in ls.Cycles)
                 {
-                    // Gripper package numbering runs on across the placements of a cycle, as
-                    // ClearUnwantedFields assigned it earlier.
                     int packageIndexA = 1;
                     foreach (Placement p in c.PlacementInformation.Placements)
                     {
